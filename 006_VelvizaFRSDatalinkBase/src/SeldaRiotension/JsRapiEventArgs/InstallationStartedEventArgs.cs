@@ -1,0 +1,14 @@
+using System;
+
+namespace Velviza.FRS.Datalink.Base.SeldaRiotension.JsRapiEventArgs
+{
+   /// <summary>
+   /// Raised when an installation starts; PromptUser says whether the user should be asked.
+   /// </summary>
+   public class InstallationStartedEventArgs : EventArgs
+   {
+      public string DisplayName { get; set; }
+      public short ProgressStep { get; set; }
+      public bool PromptUser { get; set; }
+   }
+}
