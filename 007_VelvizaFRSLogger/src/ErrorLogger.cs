@@ -24,7 +24,9 @@ namespace Velviza.FRS.Logger
 
 			FlatOpen,
 
-			CircularOpen
+			CircularOpen,
+
+			Text = CircularOpenClose
 		}
 
 		/// <summary>
