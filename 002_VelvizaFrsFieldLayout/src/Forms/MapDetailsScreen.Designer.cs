@@ -11,6 +11,7 @@ namespace Velviza.Frs.FieldLayout.Forms
     using Velviza.Frs.Database.Data;
     using Velviza.Frs.Database.Exceptions;
     using Microsoft.WindowsCE.Forms;
+    using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
     using Resco.Controls.CommonControls;
     using Resco.Controls.DetailView;
     using Resco.Controls.NumericUpDown;

@@ -8,7 +8,6 @@ using Velviza.FRS.Base.CollectData;
 using Velviza.FRS.Base.GuiLogic;
 using Velviza.FRS.Logger;
 using Velviza.Frs.Database.Data;
-using ScreenOrientation = Microsoft.WindowsCE.Forms.ScreenOrientation;
 
 namespace Velviza.FRS.Mobile.Forms {
     public class AddEditTemplateScreen : Form {

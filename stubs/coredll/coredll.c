@@ -1,0 +1,218 @@
+/*
+ * Stand-in for coredll.dll, the Windows CE system library, on Linux under Mono.
+ * Mono loads this file (libcoredll.so, beside the assemblies) for DllImport("coredll.dll").
+ * Only the calls the code reaches are here:
+ *   GetDeviceUniqueID  (004 WindowsCEIdGenerator)  an id for this machine: SHA-1 of /etc/machine-id and the salt
+ *   keybd_event        (005 TabHelper)             the key is sent into the X display through XTest
+ *   AlphaBlend         (008 AlphaBlender)          a constant-alpha blend done with cairo on libgdiplus' graphics
+ */
+#include <dlfcn.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <string.h>
+#include <X11/Xlib.h>
+#include <X11/keysym.h>
+#include <X11/extensions/XTest.h>
+
+/* ---- SHA-1 (FIPS 180-1) ---- */
+
+#define ROL(x, n) (((x) << (n)) | ((x) >> (32 - (n))))
+
+typedef struct { uint32_t h[5]; uint64_t len; uint8_t buf[64]; size_t used; } Sha1;
+
+static void sha1_block(Sha1 *s, const uint8_t *p)
+{
+    uint32_t w[80], a = s->h[0], b = s->h[1], c = s->h[2], d = s->h[3], e = s->h[4], f, k, t;
+    int i;
+    for (i = 0; i < 16; i++)
+        w[i] = (uint32_t) p[4 * i] << 24 | (uint32_t) p[4 * i + 1] << 16 | (uint32_t) p[4 * i + 2] << 8 | p[4 * i + 3];
+    for (; i < 80; i++)
+        w[i] = ROL(w[i - 3] ^ w[i - 8] ^ w[i - 14] ^ w[i - 16], 1);
+    for (i = 0; i < 80; i++) {
+        if (i < 20)      { f = (b & c) | (~b & d);          k = 0x5A827999; }
+        else if (i < 40) { f = b ^ c ^ d;                   k = 0x6ED9EBA1; }
+        else if (i < 60) { f = (b & c) | (b & d) | (c & d); k = 0x8F1BBCDC; }
+        else             { f = b ^ c ^ d;                   k = 0xCA62C1D6; }
+        t = ROL(a, 5) + f + e + k + w[i];
+        e = d; d = c; c = ROL(b, 30); b = a; a = t;
+    }
+    s->h[0] += a; s->h[1] += b; s->h[2] += c; s->h[3] += d; s->h[4] += e;
+}
+
+static void sha1_update(Sha1 *s, const uint8_t *p, size_t n)
+{
+    s->len += n;
+    while (n--) {
+        s->buf[s->used++] = *p++;
+        if (s->used == 64) { sha1_block(s, s->buf); s->used = 0; }
+    }
+}
+
+static void sha1_final(Sha1 *s, uint8_t out[20])
+{
+    uint64_t bits = s->len * 8;
+    uint8_t pad = 0x80, len[8];
+    int i;
+    sha1_update(s, &pad, 1);
+    pad = 0;
+    while (s->used != 56)
+        sha1_update(s, &pad, 1);
+    for (i = 0; i < 8; i++)
+        len[i] = (uint8_t) (bits >> (56 - 8 * i));
+    sha1_update(s, len, 8);
+    for (i = 0; i < 20; i++)
+        out[i] = (uint8_t) (s->h[i / 4] >> (24 - 8 * (i % 4)));
+}
+
+/* ---- GetDeviceUniqueID ---- */
+
+#define E_FAIL 0x80004005
+
+/* HRESULT GetDeviceUniqueID(LPBYTE pbApplicationData, DWORD cbApplicationData, DWORD dwDeviceIDVersion,
+ *                           LPBYTE pbDeviceIDOutput, DWORD *pcbDeviceIDOutput)
+ * The id is the SHA-1 of this machine's id (machine-id) followed by the application's salt: the same on
+ * every call on this machine, different for each salt. Up to 20 bytes are written. */
+int GetDeviceUniqueID(const uint8_t *salt, uint32_t saltSize, uint32_t version, uint8_t *id, uint32_t *idSize)
+{
+    static const char *paths[] = { "/etc/machine-id", "/var/lib/dbus/machine-id" };
+    char machine[128];
+    size_t n = 0;
+    uint8_t digest[20];
+    Sha1 s = { { 0x67452301, 0xEFCDAB89, 0x98BADCFE, 0x10325476, 0xC3D2E1F0 }, 0, { 0 }, 0 };
+    int i;
+
+    for (i = 0; i < 2 && n == 0; i++) {
+        FILE *f = fopen(paths[i], "r");
+        if (f) {
+            n = fread(machine, 1, sizeof machine, f);
+            fclose(f);
+        }
+    }
+    while (n > 0 && (machine[n - 1] == '\n' || machine[n - 1] == ' '))
+        n--;
+    if (n == 0)
+        return (int) E_FAIL;
+
+    sha1_update(&s, (const uint8_t *) machine, n);
+    sha1_update(&s, salt, saltSize);
+    sha1_final(&s, digest);
+    if (*idSize > sizeof digest)
+        *idSize = sizeof digest;
+    memcpy(id, digest, *idSize);
+    return 0;
+}
+
+/* ---- keybd_event ---- */
+
+#define KEYEVENTF_KEYUP 0x2
+
+/* The Windows virtual keys the code sends, as X keysyms. */
+static KeySym keysym_of(uint8_t vk)
+{
+    switch (vk) {
+    case 0x08: return XK_BackSpace;
+    case 0x0D: return XK_Return;
+    case 0x26: return XK_Up;
+    case 0x28: return XK_Down;
+    default:   return NoSymbol;
+    }
+}
+
+/* With no window manager (Xvfb) the X focus stays PointerRoot and keys would go to whatever lies under the
+ * pointer; as a window manager would, the focus is given to the topmost window on the screen. Mono hands
+ * every key its windows receive to the control that has the focus in the program. */
+static void focus_topmost_window(Display *display)
+{
+    Window focus, root, parent, *children;
+    unsigned int n;
+    int revert;
+    XWindowAttributes attributes;
+
+    XGetInputFocus(display, &focus, &revert);
+    if (focus != PointerRoot && focus != None)
+        return;
+    if (!XQueryTree(display, DefaultRootWindow(display), &root, &parent, &children, &n))
+        return;
+    while (n-- > 0) {
+        /* children are listed from the bottom of the stack to the top */
+        if (XGetWindowAttributes(display, children[n], &attributes) && attributes.map_state == IsViewable
+            && attributes.class == InputOutput) {
+            XSetInputFocus(display, children[n], RevertToPointerRoot, CurrentTime);
+            break;
+        }
+    }
+    if (children)
+        XFree(children);
+}
+
+/* void keybd_event(BYTE bVk, BYTE bScan, DWORD dwFlags, DWORD dwExtraInfo): the key goes down (or up with
+ * KEYEVENTF_KEYUP) in the X display named by DISPLAY, so the window with the keyboard focus receives it. */
+void keybd_event(uint8_t vk, uint8_t scan, uint32_t flags, uint32_t extra)
+{
+    static Display *display;
+    KeyCode code;
+
+    if (display == NULL && (display = XOpenDisplay(NULL)) == NULL)
+        return;
+    code = XKeysymToKeycode(display, keysym_of(vk));
+    if (code == 0)
+        return;
+    focus_topmost_window(display);
+    XTestFakeKeyEvent(display, code, (flags & KEYEVENTF_KEYUP) ? False : True, CurrentTime);
+    XFlush(display);
+}
+
+/* ---- AlphaBlend ---- */
+
+/* Under Mono, Graphics.GetHdc gives libgdiplus' own GpGraphics pointer (libgdiplus has no GDI device
+ * context). Its first fields are the back end (0 = cairo) and the cairo context that draws on the
+ * window or bitmap; the blend is done with cairo, loaded by libgdiplus in this process. */
+typedef struct { int backend; void *ct; } GdipGraphics;
+
+typedef struct { uint8_t BlendOp, BlendFlags, SourceConstantAlpha, AlphaFormat; } BLENDFUNCTION;
+
+#define CAIRO_CONTENT_COLOR 0x1000
+
+/* BOOL AlphaBlend(HDC hdcDest, int xDest, int yDest, int cxDest, int cyDest, HDC hdcSrc, int xSrc, int ySrc,
+ *                 int cxSrc, int cySrc, BLENDFUNCTION blendFunction)
+ * Blends the source rectangle over the destination rectangle (stretched to it) with the constant alpha
+ * SourceConstantAlpha/255, in device coordinates. AlphaFormat 0: the source's own alpha is not used. */
+int AlphaBlend(GdipGraphics *dest, int xd, int yd, int wd, int hd, GdipGraphics *src, int xs, int ys, int ws, int hs,
+               BLENDFUNCTION blend)
+{
+    static void *cairo;
+    void *(*get_target)(void *);
+    void (*fn)(void *);
+    void (*rect)(void *, double, double, double, double);
+    void (*xy)(void *, double, double);
+    void (*push_group)(void *, int);
+    void (*set_source_surface)(void *, void *, double, double);
+    void (*paint_with_alpha)(void *, double);
+    void *ct;
+
+    if (dest == NULL || src == NULL || dest->backend != 0 || src->backend != 0 || ws <= 0 || hs <= 0)
+        return 0;
+    if (cairo == NULL && (cairo = dlopen("libcairo.so.2", RTLD_LAZY)) == NULL)
+        return 0;
+    ct = dest->ct;
+    get_target = (void *(*)(void *)) dlsym(cairo, "cairo_get_target");
+    rect = (void (*)(void *, double, double, double, double)) dlsym(cairo, "cairo_rectangle");
+    push_group = (void (*)(void *, int)) dlsym(cairo, "cairo_push_group_with_content");
+    set_source_surface = (void (*)(void *, void *, double, double)) dlsym(cairo, "cairo_set_source_surface");
+    paint_with_alpha = (void (*)(void *, double)) dlsym(cairo, "cairo_paint_with_alpha");
+
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_save"); fn(ct);
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_identity_matrix"); fn(ct);
+    rect(ct, xd, yd, wd, hd);
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_clip"); fn(ct);
+    xy = (void (*)(void *, double, double)) dlsym(cairo, "cairo_translate"); xy(ct, xd, yd);
+    xy = (void (*)(void *, double, double)) dlsym(cairo, "cairo_scale"); xy(ct, (double) wd / ws, (double) hd / hs);
+    /* an opaque copy of the source rectangle, then painted over the destination with the constant alpha */
+    push_group(ct, CAIRO_CONTENT_COLOR);
+    set_source_surface(ct, get_target(src->ct), -xs, -ys);
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_paint"); fn(ct);
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_pop_group_to_source"); fn(ct);
+    paint_with_alpha(ct, blend.SourceConstantAlpha / 255.0);
+    fn = (void (*)(void *)) dlsym(cairo, "cairo_restore"); fn(ct);
+    return 1;
+}
