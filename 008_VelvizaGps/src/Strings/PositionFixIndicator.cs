@@ -26,6 +26,13 @@ namespace Velviza.Gps.Strings
       DeadReckoningFix = 6,
 
       /// <summary>
+      /// Field Layout's names for the three fixes above.
+      /// </summary>
+      Gps = GpsSpsFix,
+      Differential = DifferentialFix,
+      DeadReckoning = DeadReckoningFix,
+
+      /// <summary>
       /// Fix type is unknown.
       /// </summary>
       Unknown
