@@ -222,8 +222,8 @@ namespace Velviza.Gps {
         public void PanNorth(double meters) {
             if ( meters < 0 ) meters = -meters;
             meters = meters / Zoom;
-            // Projected Y grows southward here, so north subtracts and south adds.
-            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y - meters));
+            // Projected Y grows northward, so north adds and south subtracts.
+            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y + meters));
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace Velviza.Gps {
         public void PanSouth(double meters) {
             if ( meters < 0 ) meters = -meters;
             meters = meters / Zoom;
-            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y + meters));
+            SetCenterPoint(new PointD(_projectedCenter.X, _projectedCenter.Y - meters));
         }
         #endregion
     }

@@ -1107,6 +1107,8 @@ namespace Velviza.Gps.Strings
                 // Cog			    ------- elements 8
                 // Date			------- elements 9
                 // Magnetic		------- elements 10
+                // MagneticEw	------- elements 11
+                // Mode			------- elements 12
                 MessageId = elements[0];
                 UtcTime = sp.GetUtcTime(elements[1]);
                 Status = sp.GetStatus(elements[2]);
@@ -1121,7 +1123,7 @@ namespace Velviza.Gps.Strings
                 Date = sp.GetDate(elements[9]);
                 MagneticVariation = elements.Length >= 11 ? sp.GetDouble(elements[10]) : 0;
                 //Some older GPS receiver do not send the Mode field on the RMC string.
-                Mode = elements.Length >= 12 ? sp.GetMode(elements[11]) : Mode.NotValid;
+                Mode = elements.Length >= 13 ? sp.GetMode(elements[12]) : Mode.NotValid;
             }
         }
     }
