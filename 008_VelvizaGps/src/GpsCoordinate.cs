@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Velviza.Gps.Strings;
 
 namespace Velviza.Gps
@@ -71,12 +72,12 @@ namespace Velviza.Gps
             }
 
             // Fields follow the ddmm.mmmm and dddmm.mmmm forms. "4807.038" gives 48 degrees and
-            // 7.038 minutes, which is 48.1173 decimal. Parsing uses the current culture's number
-            // format.
+            // 7.038 minutes, which is 48.1173 decimal. NMEA writes '.' as the decimal mark in every
+            // culture.
             LatitudeDegrees = Convert.ToInt32(latitude.Substring(0, 2));
-            LatitudeMinutes = Convert.ToDouble(latitude.Substring(2));
+            LatitudeMinutes = Convert.ToDouble(latitude.Substring(2), CultureInfo.InvariantCulture);
             LongitudeDegrees = Convert.ToInt32(longitude.Substring(0, 3));
-            LongitudeMinutes = Convert.ToDouble(longitude.Substring(3));
+            LongitudeMinutes = Convert.ToDouble(longitude.Substring(3), CultureInfo.InvariantCulture);
             LatitudeDirection = northSouth;
             LongitudeDirection = eastWest;
 

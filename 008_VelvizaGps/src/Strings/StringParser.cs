@@ -16,9 +16,9 @@ namespace Velviza.Gps.Strings
         /// <returns>Returns the UTC time as a DateTime.</returns>
         public DateTime GetUtcTime(string timeString)
         {
-            // Only the time comes from the sentence; the date comes from the local clock, so near
+            // Only the time comes from the sentence; the date comes from the UTC clock, so near
             // midnight the date may not match the UTC time.
-            var now = DateTime.Now;
+            var now = DateTime.UtcNow;
             var stringArray = timeString.Split('.');
             var hour = 0;
             var minute = 0;
@@ -171,9 +171,8 @@ namespace Velviza.Gps.Strings
             {
                 try
                 {
-                    // Parses with the current culture, so where the decimal mark is a comma "1.5"
-                    // fails and gives 0.
-                    ret = double.Parse(doubleString);
+                    // NMEA always writes '.' as the decimal mark, whatever the current culture.
+                    ret = double.Parse(doubleString, CultureInfo.InvariantCulture);
                 }
                 catch (FormatException)
                 {
