@@ -43,6 +43,9 @@ namespace Velviza.Stubs.GpsReceiver
         [DllImport("libc", SetLastError = true)]
         private static extern int symlink(string target, string linkPath);
 
+        [DllImport("libc", SetLastError = true)]
+        private static extern int unlink(string path);
+
         /// <summary>
         /// GpsReceiver.exe POSITIONS-FILE [--interval MS] [--link /dev/ttySn]
         /// POSITIONS-FILE: one "latitude, longitude[, altitude]" per line in decimal degrees
@@ -81,9 +84,10 @@ namespace Velviza.Stubs.GpsReceiver
             string port = Marshal.PtrToStringAnsi(ptsname(master));
             if (link != null)
             {
-                if (File.Exists(link)) File.Delete(link);
+                // A link left by an earlier run (it is not removed when the program is killed) is replaced.
+                unlink(link);
                 if (symlink(port, link) != 0) Console.Error.WriteLine("cannot link " + link + ": errno " + Marshal.GetLastWin32Error());
-                Console.CancelKeyPress += (s, e) => File.Delete(link);
+                Console.CancelKeyPress += (s, e) => unlink(link);
             }
             Console.WriteLine(port);
             Console.Out.Flush();
