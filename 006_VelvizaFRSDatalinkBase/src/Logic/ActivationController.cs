@@ -153,10 +153,10 @@ namespace Velviza.FRS.Datalink.Base.Logic
             var deviceId = string.Empty;
             switch (productId)
             {
-                case ProductActivation.ProductId.Frs:
+                case ProductActivation.ProductId.NoteTaking:
                     deviceId = jsRapiEx.GetDeviceId("^$@FRSMB@$^");
                     break;
-                case ProductActivation.ProductId.Fl:
+                case ProductActivation.ProductId.FieldLayout:
                     deviceId = jsRapiEx.GetDeviceId("^$@FRSFL@$^");
                     break;
             }

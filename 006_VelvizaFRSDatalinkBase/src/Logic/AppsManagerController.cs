@@ -28,7 +28,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
             _fileUtilities = new FileUtilities(deviceManager);
 
             _deployableAppsDirectory =
-                Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace(@"file:\", string.Empty);
+                Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
             _deployableAppsDirectory = Path.Combine(_deployableAppsDirectory, DeployableAppsDirectoryName);
 
             _prerequisitesFolder = Path.Combine(_deployableAppsDirectory, PrerequisitesFolderName);

@@ -1145,6 +1145,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
             // example \Temp\Maps matches, while Temp\Maps, \\Temp and \Temp\a*.map do not.
             // Regex.IsMatch throws ArgumentNullException for a null path, so a null path raises
             // that exception.
+            if (Path.DirectorySeparatorChar == '/') path = path?.Replace('/', '\\'); // on Mono '/' is the separator: read it as a backslash
             var rgx = new Regex(
                  "^(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$",
                  RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -1167,6 +1168,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
             // letter and colon or with a backslash. C:\Data\Maps and C:\ match, and so does
             // \\server\share. C: on its own, Data\Maps and C:/Data do not match. File paths match
             // too, which is why the file methods also use this check.
+            if (Path.DirectorySeparatorChar == '/') path = path?.Replace('/', '\\'); // on Mono '/' is the separator: read it as a backslash
             var rgx = new Regex(
                 "^(([a-zA-Z]\\:)|(\\\\))(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);

@@ -380,7 +380,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
                             // "ABCD-1234" is checked as "ABCD1234".
                             activationCode = activationCode.Replace("-", string.Empty);
                             registrationId = registrationId.Replace("-", string.Empty);
-                            if (!ProductActivation.IsActivationCodeValid(activationCode, registrationId))
+                            if (!ProductActivation.IsActivationCodeValid(registrationId, activationCode))
                             {
                                 mapInfo.IsChecked = false;
                                 ErrorLogger.WriteErrorToLog("Map - {0} - no valid activation code", mapInfo.Name);

@@ -1,29 +1,29 @@
 using System;
 
-namespace Velviza.FRS.Datalink.Base.SeldaRiotension.Exceptions
+namespace Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions
 {
     /// <summary>
     /// Thrown when an expected desktop file is missing; ExceptionName holds the type name for the
     /// logger and callers.
     /// </summary>
-    public class SeldaRioDesktopFileNotFoundException : SeldaRioException
+    public class JsRapiExDesktopFileNotFoundException : JsRapiExException
     {
         /// <summary>
         /// Main constructor
         /// </summary>
-        public SeldaRioDesktopFileNotFoundException(string message)
+        public JsRapiExDesktopFileNotFoundException(string message)
             : base(message)
         {
-            ExceptionName = "SeldaRioDesktopFileNotFoundException";
+            ExceptionName = "JsRapiExDesktopFileNotFoundException";
         }
 
         /// <summary>
         /// Constructor with innerException
         /// </summary>
-        public SeldaRioDesktopFileNotFoundException(string message, Exception innerExcetion)
+        public JsRapiExDesktopFileNotFoundException(string message, Exception innerExcetion)
             : base(message, innerExcetion)
         {
-            ExceptionName = "SeldaRioDesktopFileNotFoundException";
+            ExceptionName = "JsRapiExDesktopFileNotFoundException";
         }
     }
 }

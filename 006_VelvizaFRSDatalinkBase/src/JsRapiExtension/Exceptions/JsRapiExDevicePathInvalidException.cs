@@ -1,29 +1,29 @@
 using System;
 
-namespace Velviza.FRS.Datalink.Base.SeldaRiotension.Exceptions
+namespace Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions
 {
     /// <summary>
     /// Thrown when the device path is not valid; ExceptionName holds the type name for logging and
     /// error reports in callers.
     /// </summary>
-    public class SeldaRioDevicePathInvalidException : SeldaRioException
+    public class JsRapiExDevicePathInvalidException : JsRapiExException
     {
         /// <summary>
         /// Main constructor
         /// </summary>
-        public SeldaRioDevicePathInvalidException(string message)
+        public JsRapiExDevicePathInvalidException(string message)
             : base(message)
         {
-            ExceptionName = "SeldaRioDevicePathInvalidException";
+            ExceptionName = "JsRapiExDevicePathInvalidException";
         }
 
         /// <summary>
         /// Constructor with innerException
         /// </summary>
-        public SeldaRioDevicePathInvalidException(string message, Exception innerExcetion)
+        public JsRapiExDevicePathInvalidException(string message, Exception innerExcetion)
             : base(message, innerExcetion)
         {
-            ExceptionName = "SeldaRioDevicePathInvalidException";
+            ExceptionName = "JsRapiExDevicePathInvalidException";
         }
     }
 }

@@ -1,29 +1,29 @@
 using System;
 
-namespace Velviza.FRS.Datalink.Base.SeldaRiotension.Exceptions
+namespace Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions
 {
     /// <summary>
     /// Thrown when a unique id is too small for the extension's data; ExceptionName names the type
     /// for logging.
     /// </summary>
-    public class SeldaRioUniqueIdToSmallException : SeldaRioException
+    public class JsRapiExUniqueIdToSmallException : JsRapiExException
     {
         /// <summary>
         /// Main constructor
         /// </summary>
-        public SeldaRioUniqueIdToSmallException(string message)
+        public JsRapiExUniqueIdToSmallException(string message)
             : base(message)
         {
-            ExceptionName = "SeldaRioUniqueIdToSmallException";
+            ExceptionName = "JsRapiExUniqueIdToSmallException";
         }
 
         /// <summary>
         /// Constructor with innerException
         /// </summary>
-        public SeldaRioUniqueIdToSmallException(string message, Exception innerExcetion)
+        public JsRapiExUniqueIdToSmallException(string message, Exception innerExcetion)
             : base(message, innerExcetion)
         {
-            ExceptionName = "SeldaRioUniqueIdToSmallException";
+            ExceptionName = "JsRapiExUniqueIdToSmallException";
         }
     }
 }

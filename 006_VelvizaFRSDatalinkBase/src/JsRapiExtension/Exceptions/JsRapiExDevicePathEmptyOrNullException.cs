@@ -1,29 +1,29 @@
 using System;
 
-namespace Velviza.FRS.Datalink.Base.SeldaRiotension.Exceptions
+namespace Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions
 {
     /// <summary>
     /// Thrown when the device path is null or empty; ExceptionName names the type so the failure is
     /// logged consistently.
     /// </summary>
-    public class SeldaRioDevicePathEmptyOrNullException : SeldaRioException
+    public class JsRapiExDevicePathEmptyOrNullException : JsRapiExException
     {
         /// <summary>
         /// Main constructor
         /// </summary>
-        public SeldaRioDevicePathEmptyOrNullException(string message)
+        public JsRapiExDevicePathEmptyOrNullException(string message)
             : base(message)
         {
-            ExceptionName = "SeldaRioDevicePathEmptyOrNullException";
+            ExceptionName = "JsRapiExDevicePathEmptyOrNullException";
         }
 
         /// <summary>
         /// Constructor with innerException
         /// </summary>
-        public SeldaRioDevicePathEmptyOrNullException(string message, Exception innerExcetion)
+        public JsRapiExDevicePathEmptyOrNullException(string message, Exception innerExcetion)
             : base(message, innerExcetion)
         {
-            ExceptionName = "SeldaRioDevicePathEmptyOrNullException";
+            ExceptionName = "JsRapiExDevicePathEmptyOrNullException";
         }
     }
 }

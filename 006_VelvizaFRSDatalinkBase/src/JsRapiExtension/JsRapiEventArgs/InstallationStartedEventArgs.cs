@@ -1,6 +1,6 @@
 using System;
 
-namespace Velviza.FRS.Datalink.Base.SeldaRiotension.JsRapiEventArgs
+namespace Velviza.FRS.Datalink.Base.JsRapiExtension.JsRapiEventArgs
 {
    /// <summary>
    /// Raised when an installation starts; PromptUser says whether the user should be asked.
