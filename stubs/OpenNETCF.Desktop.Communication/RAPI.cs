@@ -294,7 +294,7 @@ namespace OpenNETCF.Desktop.Communication
             resultXml = null;
             DevicePath(@"\", "Could not process the configuration ");
             XDocument document = XDocument.Parse(configXml);
-            var policies = DeviceRegistry.Load(_root).Values(@"HKEY_LOCAL_MACHINE\Security\Policies\Policies");
+            var policies = DeviceRegistry.Load(_root).Values(@"HKEY_LOCAL_MACHINE\Security\Policies\Policies") ?? new Dictionary<string, object>();
             object rapiPolicy;
             if (policies.TryGetValue("00001001", out rapiPolicy) && Convert.ToInt32(rapiPolicy) == 2)
             {

@@ -48,6 +48,13 @@ namespace Velviza.FRS.Datalink.Base.Logic
         #region Constructors and Destructors
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="FileUtilities"/> class for local files only.
+        /// </summary>
+        public FileUtilities() : this(null)
+        {
+        }
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="FileUtilities"/> class.
         /// </summary>
         /// <param name="deviceManager">
@@ -1168,7 +1175,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
             // letter and colon or with a backslash. C:\Data\Maps and C:\ match, and so does
             // \\server\share. C: on its own, Data\Maps and C:/Data do not match. File paths match
             // too, which is why the file methods also use this check.
-            if (Path.DirectorySeparatorChar == '/') path = path?.Replace('/', '\\'); // on Mono '/' is the separator: read it as a backslash
+            if (Path.DirectorySeparatorChar == '/' && path != null) path = "C:" + path.Replace('/', '\\'); // on Mono: one root, no drive, '/' separators
             var rgx = new Regex(
                 "^(([a-zA-Z]\\:)|(\\\\))(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);
