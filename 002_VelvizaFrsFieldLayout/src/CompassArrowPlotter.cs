@@ -5,7 +5,7 @@ namespace Velviza.Frs.FieldLayout
     using System.Drawing.Imaging;
     using System.Globalization;
     using System.Windows.Forms;
-    using Velviza.FRS.Database.Data;
+    using Velviza.Frs.Database.Data;
     using Velviza.Gps;
     using Resco.Controls.DetailView;
 

@@ -288,7 +288,7 @@ namespace Velviza.Frs.FieldLayout
             string oldMapName,
             string newMapName,
             SystemDatabase systemDatabase,
-            Velviza.FRS.Database.MapDatabase mapDatabase)
+            Velviza.Frs.Database.MapDatabase mapDatabase)
         {
             #region null argument checking
 
@@ -481,7 +481,7 @@ namespace Velviza.Frs.FieldLayout
         /// <param name="map">Map Object, must have connected to the database</param>
         /// <param name="oldDescription">Old Description to update from</param>
         /// <param name="newDescription">New Description to update to</param>
-        public static void UpdateMapDescription(Map map, string oldDescription, string newDescription, SystemDatabase systemDatabase, Velviza.FRS.Database.MapDatabase mapDatabase)
+        public static void UpdateMapDescription(Map map, string oldDescription, string newDescription, SystemDatabase systemDatabase, Velviza.Frs.Database.MapDatabase mapDatabase)
         {
             // Order: the system record first, then the map database. Nothing is caught, so
             // exceptions still reach the caller after the finally block runs.

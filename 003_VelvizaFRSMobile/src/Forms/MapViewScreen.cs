@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Velviza.FRS.Database;
+using Velviza.Frs.Database;
 using Velviza.FRS.Database.Cache;
 using Velviza.Frs.Database.Data;
 using Microsoft.WindowsCE.Forms;

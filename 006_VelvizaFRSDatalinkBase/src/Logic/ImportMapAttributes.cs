@@ -283,7 +283,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
             {
                 var id = new Identifier();
                 Trait.TraitType type = DetermineTraitType(identifierName);
-                id.Type = type;
+                id.Type = (Identifier.IdentifierType)type;
                 id.Name = identifierName;
                 importMapAttributes.ImportIdentifierList.Add(id);
             }

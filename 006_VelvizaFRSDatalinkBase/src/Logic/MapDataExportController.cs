@@ -12,7 +12,7 @@ using Velviza.Activation;
 using Velviza.Frs.Database.Data;
 using Velviza.FRS.Database.DataCollections;
 using Velviza.Frs.Database.Exceptions;
-using Velviza.FRS.Database;
+using Velviza.Frs.Database;
 using Velviza.FRS.Database.Export;
 using Velviza.FRS.Datalink.Base.Types;
 using Velviza.FRS.Logger;

@@ -57,6 +57,7 @@ namespace Velviza.Frs.Database.Data
             BaseLeftLongitude = SqlDouble.Null;
             BaseRightLatitude = SqlDouble.Null;
             BaseRightLongitude = SqlDouble.Null;
+            SubMaps = new MapDataCollection<SubMap>();
         }
 
         public string Name { get; set; }
