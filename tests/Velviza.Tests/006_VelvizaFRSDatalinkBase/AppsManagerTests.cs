@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using Velviza.Activation;
+using Velviza.FRS.Datalink.Base.Deploy;
+using Velviza.FRS.Datalink.Base.JsRapiExtension;
+using Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions;
+using Velviza.FRS.Datalink.Base.Logic;
+using Xunit;
+
+namespace Velviza.Tests.DatalinkBase
+{
+    [Collection("ErrorLogger")]
+    public class AppsManagerTests
+    {
+        private const string InstalledApps = @"\Application Data\Velviza Systems\Installed Apps\";
+
+        private static string ExeFolder
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'); }
+        }
+
+        /// <summary>As 001's AppsManager builds it: Deploy\JsRapiEx.dll beside the program.</summary>
+        private static JsRapiEx CreateJsRapiEx(Handheld handheld)
+        {
+            return new JsRapiEx(handheld.Manager.Rapi, string.Format("{0}{1}", ExeFolder, "\\Deploy\\JsRapiEx.dll"), "\\Program Files\\JsRapiEx\\JsRapiEx.dll");
+        }
+
+        [Fact]
+        public void InstalledAndAvailableVersionsAreCompared()
+        {
+            using (var handheld = new Handheld())
+            {
+                handheld.PutOnDevice(InstalledApps + "NoteTaking.xml",
+                    "<InstalledApplication xmlns=\"urn:velviza:datalink:installedapplication\"><Name>Note Taking</Name><Version>0.9.0.0</Version></InstalledApplication>");
+                var controller = new AppsManagerController(handheld.Manager);
+
+                DeployableApplication available = controller.GetDeployableApplicationInfo("Note Taking");
+                Assert.Equal("1.0.0.0", available.Version);
+                Assert.Equal("0.9.0.0", controller.HandheldInstallState.GetAppVersion("Note Taking"));
+                Assert.True(controller.HandheldInstallState.IsInstalledAppOlder("Note Taking", available.Version));
+                Assert.False(controller.HandheldInstallState.IsAppInstalled("Field Layout"));
+            }
+        }
+
+        [Fact]
+        public void AnAppIsDeployedWithItsPrerequisites()
+        {
+            using (var handheld = new Handheld())
+            {
+                JsRapiEx jsRapiEx = CreateJsRapiEx(handheld);
+                Assert.True(jsRapiEx.UnSecureDevice);
+                var controller = new AppsManagerController(handheld.Manager);
+                DeployableApplication application = controller.GetDeployableApplication("Field Layout");
+                var deploy = new AppDeployController(application, jsRapiEx);
+                Assert.Equal(5, deploy.InstallList.Count);
+
+                string last = null;
+                deploy.ProgressChanged += (s, e) => last = e.Text;
+                Handheld.RunToCompletion(h => deploy.ProgressChanged += h, deploy.StartInstall);
+                controller.RefreshHandheldInstallState();
+
+                Assert.StartsWith("Installation Complete.", last);
+                Assert.Equal("1.0.0.0", controller.HandheldInstallState.GetAppVersion("Field Layout"));
+                Assert.True(PrerequisiteManager.IsNetCFInstalled());
+                Assert.True(PrerequisiteManager.IsSqlCeInstalled());
+                Assert.True(PrerequisiteManager.IsSqlCeReplInstalled());
+            }
+        }
+
+        [Fact]
+        public void InstallerCabsAreFoundForCopying()
+        {
+            var finder = new DeployableApplicationFinder(Path.Combine(ExeFolder, "Deploy"));
+            finder.FindDeployableApplications();
+
+            Assert.Equal(new[] { "Field Layout", "Note Taking" }, finder.DeployableApplications.Select(a => a.Name).OrderBy(n => n));
+            Assert.All(finder.DeployableApplications, a => Assert.True(File.Exists(a.Cab.FullCabPath), a.Cab.FullCabPath));
+        }
+
+        [Fact]
+        public void RegistrationCodeComesFromTheHandheldAndAWrongCodeIsRefused()
+        {
+            using (var handheld = new Handheld())
+            {
+                var activation = new ActivationController(new FileUtilities(handheld.Manager));
+                string frsMobile = activation.GetRegistrationCodeViaJsRapiEx(ProductActivation.ProductId.NoteTaking, CreateJsRapiEx(handheld));
+                string fieldLayout = activation.GetRegistrationCodeViaJsRapiEx(ProductActivation.ProductId.FieldLayout, CreateJsRapiEx(handheld));
+
+                Assert.Matches("^FMB0-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{4}$", frsMobile);
+                Assert.Equal(frsMobile, activation.GetRegistrationCodeViaJsRapiEx(ProductActivation.ProductId.NoteTaking, CreateJsRapiEx(handheld)));
+                Assert.StartsWith("FLB0-", fieldLayout);
+                Assert.NotEqual(frsMobile.Substring(5), fieldLayout.Substring(5));
+                Assert.False(activation.ValidateActivationCode("0000-0000-0000-0000", frsMobile));
+            }
+        }
+
+        [Fact]
+        public void WithoutJsRapiExOnTheHandheldTheDeviceIdIsRefused()
+        {
+            using (var handheld = new Handheld())
+            {
+                JsRapiEx jsRapiEx = CreateJsRapiEx(handheld);
+                File.Delete(handheld.OnDevice(@"\Program Files\JsRapiEx\JsRapiEx.dll"));
+                Assert.Throws<JsRapiExFileNotFoundException>(() => jsRapiEx.GetDeviceId(ProductActivation.FrsMobileSalt));
+            }
+        }
+
+        [Fact]
+        public void StoredCodesAreWrittenBackToTheHandheld()
+        {
+            using (var handheld = new Handheld())
+            {
+                handheld.PutOnDevice(InstalledApps + "NoteTaking.xml", "<InstalledApplication/>");
+                string local = Path.Combine(handheld.Folder("config/Velviza Systems/FRS"), "systemdata.xml");
+                File.WriteAllText(local, "<SystemData>codes</SystemData>");
+                var activation = new ActivationController(new FileUtilities(handheld.Manager));
+
+                Assert.True(activation.CopyToRemoteSystemDataFile());
+                Assert.Equal("<SystemData>codes</SystemData>", File.ReadAllText(handheld.OnDevice(@"\Application Data\Velviza Systems\FRS\systemdata.xml")));
+                Assert.True(activation.DeleteLocalSystemDataFile());
+                Assert.True(activation.CopyRemoteSystemDataFile());
+                Assert.True(File.Exists(local));
+            }
+        }
+    }
+}
