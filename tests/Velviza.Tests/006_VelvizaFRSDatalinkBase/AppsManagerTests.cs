@@ -6,6 +6,7 @@ using Velviza.FRS.Datalink.Base.Deploy;
 using Velviza.FRS.Datalink.Base.JsRapiExtension;
 using Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions;
 using Velviza.FRS.Datalink.Base.Logic;
+using Velviza.Frs.Database.Data;
 using Xunit;
 
 namespace Velviza.Tests.DatalinkBase
@@ -112,15 +113,20 @@ namespace Velviza.Tests.DatalinkBase
             using (var handheld = new Handheld())
             {
                 handheld.PutOnDevice(InstalledApps + "NoteTaking.xml", "<InstalledApplication/>");
-                string local = Path.Combine(handheld.Folder("config/Velviza Systems/FRS"), "systemdata.xml");
-                File.WriteAllText(local, "<SystemData>codes</SystemData>");
+                SystemData.DisposeInstance();
+                SystemData.Instance.NoteTakingRegistrationNumber = "FMB0-1234-5678-9ABC";
+                SystemData.Instance.NoteTakingActivationCode = "0000-1111-2222-3333";
+                SystemData.Instance.Save();
                 var activation = new ActivationController(new FileUtilities(handheld.Manager));
 
                 Assert.True(activation.CopyToRemoteSystemDataFile());
-                Assert.Equal("<SystemData>codes</SystemData>", File.ReadAllText(handheld.OnDevice(@"\Application Data\Velviza Systems\FRS\systemdata.xml")));
+                Assert.Contains("0000-1111-2222-3333", File.ReadAllText(handheld.OnDevice(@"\Application Data\Velviza Systems\FRS\systemdata.xml")));
+                SystemData.DisposeInstance();
                 Assert.True(activation.DeleteLocalSystemDataFile());
                 Assert.True(activation.CopyRemoteSystemDataFile());
-                Assert.True(File.Exists(local));
+                SystemData.Instance.Load(true);
+                Assert.Equal("FMB0-1234-5678-9ABC", SystemData.Instance.NoteTakingRegistrationNumber);
+                SystemData.DisposeInstance();
             }
         }
     }
