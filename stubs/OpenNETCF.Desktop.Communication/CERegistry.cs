@@ -54,13 +54,8 @@ namespace OpenNETCF.Desktop.Communication
             return _values.TryGetValue(name, out value) ? value : null;
         }
 
-        public void Close()
-        {
-        }
-
         public void Dispose()
         {
-            Close();
         }
     }
 

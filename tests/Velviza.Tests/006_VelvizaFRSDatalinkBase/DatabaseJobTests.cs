@@ -232,5 +232,16 @@ namespace Velviza.Tests.DatalinkBase
                 }
             }
         }
+
+        [Fact]
+        public void AnEmptyExportFolderIsRefusedWithItsMessage()
+        {
+            using (var handheld = new Handheld())
+            using (var controller = new MapDataExportController(PreferencesIn(handheld), new FileUtilities()))
+            {
+                var error = Assert.Throws<Velviza.FRS.Datalink.Base.Exceptions.DatalinkException>(() => controller.ExportPath = " ");
+                Assert.Equal("File path is empty.", error.Message);
+            }
+        }
     }
 }
