@@ -160,6 +160,16 @@ namespace Velviza.Frs.Database.DataImport
         public void ImportRangeRow(List<Trait> traits, List<Identifier> identifiers)
         {
             List<PlotPosition> positions = ReadPositions();
+            foreach (Trait trait in traits.Where(t => t.Length == 0))
+            {
+                // A trait named by its column only takes the length and precision of the values read.
+                Trait proposed = TraitList.FirstOrDefault(t => t.Name == trait.Name);
+                if (proposed != null)
+                {
+                    trait.Length = proposed.Length;
+                    trait.Precision = proposed.Precision;
+                }
+            }
             CreateMap(identifiers, traits, (map, identifierColumns) =>
                 {
                     List<int> traitColumns = traits.Select(t => Headers.IndexOf(t.Name)).ToList();
@@ -263,14 +273,30 @@ namespace Velviza.Frs.Database.DataImport
             return map.AddPlotRecord(plot);
         }
 
-        private static void AddIdentifierValues(MapDatabase map, int plotId, List<Identifier> identifiers, List<int> columns, string[] values)
+        /// <summary>
+        /// Stores the identifier values of a plot; numbers and dates in the invariant form the
+        /// search reads.
+        /// </summary>
+        private void AddIdentifierValues(MapDatabase map, int plotId, List<Identifier> identifiers, List<int> columns, string[] values)
         {
             for (int i = 0; i < identifiers.Count; i++)
             {
                 if (columns[i] >= 0 && values[columns[i]].Length > 0)
                 {
+                    string value = values[columns[i]];
+                    double number;
+                    DateTime date;
+                    if ((identifiers[i].Type == Identifier.IdentifierType.Integer || identifiers[i].Type == Identifier.IdentifierType.Float)
+                        && double.TryParse(value, NumberStyles.Float, _culture, out number))
+                    {
+                        value = number.ToString(CultureInfo.InvariantCulture);
+                    }
+                    else if (identifiers[i].Type == Identifier.IdentifierType.Date && DateTime.TryParse(value, _culture, DateTimeStyles.None, out date))
+                    {
+                        value = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
+                    }
                     map.Store.Execute("INSERT OR REPLACE INTO IdentifierData (PlotId, SubPlotId, IdentifierId, Value) VALUES (@p0, 0, @p1, @p2)",
-                                      plotId, identifiers[i].DatabaseId, values[columns[i]]);
+                                      plotId, identifiers[i].DatabaseId, value);
                 }
             }
         }
