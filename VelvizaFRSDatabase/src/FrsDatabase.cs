@@ -58,15 +58,10 @@ namespace Velviza.Frs.Database
         {
             Map.Disconnect();
             Map.CreateDatabase(path, map);
-            if (catalogue && System.IsConnected && !IsCatalogued(map.Name))
+            if (catalogue && System.IsConnected && System.ReadMapInfoRecord(map.Name) == null)
             {
                 System.AddMapInfoRecord(new MapInfo { Name = map.Name, Path = path, Description = map.Description });
             }
-        }
-
-        private bool IsCatalogued(string mapName)
-        {
-            return System.GetMapsAsList().Exists(m => string.Equals(m.Name, mapName, global::System.StringComparison.OrdinalIgnoreCase));
         }
 
         /// <summary>
@@ -75,13 +70,10 @@ namespace Velviza.Frs.Database
         public void DeleteMap(string mapName)
         {
             string path = Path.Combine(SystemData.Instance.MapDirectory, mapName + Map.MapExtension);
-            if (System.IsConnected && IsCatalogued(mapName))
+            MapInfo catalogued = System.IsConnected ? System.ReadMapInfoRecord(mapName) : null;
+            if (catalogued != null && !string.IsNullOrEmpty(catalogued.Path))
             {
-                string catalogued = System.ReadMapInfoRecord(mapName).Path;
-                if (!string.IsNullOrEmpty(catalogued))
-                {
-                    path = catalogued;
-                }
+                path = catalogued.Path;
             }
             if (Map.IsConnected && string.Equals(Path.GetFullPath(Map.DatabasePath), Path.GetFullPath(path)))
             {

@@ -27,17 +27,22 @@ namespace Velviza.Frs.Database
         }
 
         /// <summary>
-        /// Creates the file with the given tables and the version stamp, and leaves it connected.
+        /// Creates the file (and its folder) with the given tables and the version stamp, and leaves it connected.
         /// </summary>
         internal void Create(string path, string[] tables)
         {
-            CheckPath(path);
+            CheckName(path);
             if (File.Exists(path))
             {
                 throw new DatabaseFileAlreadyExistsException("The database file already exists: " + path);
             }
             try
             {
+                string directory = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
+                if (!string.IsNullOrEmpty(directory))
+                {
+                    Directory.CreateDirectory(directory);
+                }
                 using (var engine = new SqlCeEngine("Data Source=" + path))
                 {
                     engine.CreateDatabase();
@@ -55,6 +60,10 @@ namespace Velviza.Frs.Database
             {
                 throw new InvalidDatabasePathException(ex.Message, ex);
             }
+            catch (NotSupportedException ex)
+            {
+                throw new InvalidDatabasePathException(ex.Message, ex);
+            }
             Connect(path);
             foreach (string table in tables)
             {
@@ -69,7 +78,7 @@ namespace Velviza.Frs.Database
         /// </summary>
         internal void Connect(string path)
         {
-            CheckPath(path);
+            CheckName(path);
             Disconnect();
             var connection = new SqlCeConnection("Data Source=" + path);
             try
@@ -100,6 +109,7 @@ namespace Velviza.Frs.Database
                 Connection.Close();
                 Connection = null;
             }
+            DatabasePath = null;
         }
 
         /// <summary>
@@ -232,16 +242,11 @@ namespace Velviza.Frs.Database
             }
         }
 
-        private static void CheckPath(string path)
+        private static void CheckName(string path)
         {
             if (string.IsNullOrEmpty(path) || path.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
             {
                 throw new InvalidDatabasePathException("The database path is not valid: " + path);
-            }
-            string directory = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
-            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
-            {
-                throw new InvalidDatabasePathException("The database folder does not exist: " + directory);
             }
         }
 

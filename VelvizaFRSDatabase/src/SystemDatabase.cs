@@ -49,11 +49,6 @@ namespace Velviza.Frs.Database
         {
             if (!string.IsNullOrEmpty(sdfPath) && !File.Exists(sdfPath))
             {
-                string directory = Path.GetDirectoryName(sdfPath);
-                if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
-                {
-                    Directory.CreateDirectory(directory);
-                }
                 _store.Create(sdfPath, Schema.SystemTables);
                 return;
             }
@@ -74,10 +69,13 @@ namespace Velviza.Frs.Database
                            mapInfo.CreationDate.IsNull ? new SqlDateTime(DateTime.Now) : mapInfo.CreationDate);
         }
 
+        /// <summary>
+        /// The catalogue entry of a map; null when there is none.
+        /// </summary>
         public MapInfo ReadMapInfoRecord(string name)
         {
-            return _store.Single(ToMapInfo, "Map " + name,
-                                 "SELECT Name, Path, Description, CreationDate FROM MapInfo WHERE Name = @p0", name);
+            List<MapInfo> found = _store.List(ToMapInfo, "SELECT Name, Path, Description, CreationDate FROM MapInfo WHERE Name = @p0", name);
+            return found.Count == 0 ? null : found[0];
         }
 
         /// <summary>

@@ -158,10 +158,14 @@ namespace Velviza.Frs.Database.Data
         {
         }
 
+        /// <summary>
+        /// A map without a sub-plot layout gets an empty one, not yet stored (id 0).
+        /// </summary>
         public MapSubPlot(Map map, SubPlotInfo subPlotInfo)
         {
             Map = map;
-            SubPlotInfo = subPlotInfo;
+            SubPlotInfo = subPlotInfo ?? new SubPlotInfo();
+            ContainsSubPlots = subPlotInfo != null;
         }
 
         public Map Map { get; private set; }
@@ -174,6 +178,24 @@ namespace Velviza.Frs.Database.Data
         {
             get { return Map.Name; }
             set { Map.Name = value; }
+        }
+
+        public Map.MapType Type
+        {
+            get { return Map.Type; }
+            set { Map.Type = value; }
+        }
+
+        public int SubPlotRangesDeep
+        {
+            get { return SubPlotInfo.MapSize.RangesDeep; }
+            set { SubPlotInfo.MapSize = new MapSize(value, SubPlotInfo.MapSize.RowsWide); }
+        }
+
+        public int SubPlotRowsWide
+        {
+            get { return SubPlotInfo.MapSize.RowsWide; }
+            set { SubPlotInfo.MapSize = new MapSize(SubPlotInfo.MapSize.RangesDeep, value); }
         }
 
         public int RowsWide

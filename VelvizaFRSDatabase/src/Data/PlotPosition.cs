@@ -22,13 +22,23 @@ namespace Velviza.Frs.Database.Data
 
         public static bool IsNullOrEmpty(PlotPosition position)
         {
-            return position == null || position.Equals(Empty);
+            return ReferenceEquals(position, null) || position.Equals(Empty);
+        }
+
+        public static bool operator ==(PlotPosition left, PlotPosition right)
+        {
+            return ReferenceEquals(left, null) ? ReferenceEquals(right, null) : left.Equals(right);
+        }
+
+        public static bool operator !=(PlotPosition left, PlotPosition right)
+        {
+            return !(left == right);
         }
 
         public override bool Equals(object obj)
         {
             var other = obj as PlotPosition;
-            return other != null && other.Range == Range && other.Row == Row;
+            return !ReferenceEquals(other, null) && other.Range == Range && other.Row == Row;
         }
 
         public override int GetHashCode()

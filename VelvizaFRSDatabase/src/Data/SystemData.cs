@@ -41,14 +41,14 @@ namespace Velviza.Frs.Database.Data
         }
 
         /// <summary>
-        /// The level data is collected at.
+        /// The level data is collected at; the first three in the order of the collection level combo.
         /// </summary>
         public enum CollectionLevels
         {
             Plot,
             SubPlot,
-            SubSubPlot,
-            Both
+            Both,
+            SubSubPlot
         }
 
         private static SystemData _instance;

@@ -29,6 +29,7 @@ namespace Velviza.Tests.Database
             string path;
             MapDatabase database = NewMap(out path);
             database.Disconnect();
+            Assert.Null(database.DatabasePath);
             database.Connect(path);
             Assert.False(database.IsOlderDatabase);
 

@@ -57,7 +57,7 @@ namespace Velviza.Tests.Database
             renamed.Path = "/maps/Oats.sdf";
             system.UpdateMapInfoRecord("Wheat", renamed);
             Assert.Equal(new[] { "Barley", "Oats" }, system.GetMapsAsList().Select(m => m.Name));
-            Assert.Throws<RecordNotFoundException>(() => system.ReadMapInfoRecord("Wheat"));
+            Assert.Null(system.ReadMapInfoRecord("Wheat"));
 
             system.DeleteMapInfoRecord("Oats");
             system.DeleteMapInfoRecord("Oats");
@@ -176,12 +176,12 @@ namespace Velviza.Tests.Database
         {
             string settings = FreshSettings();
             string maps = Path.Combine(settings, "maps");
-            Directory.CreateDirectory(maps);
             SystemData.Instance.MapDirectory = maps;
             FrsDatabase frs = FrsDatabase.Instance;
             frs.System.Connect(Path.Combine(settings, "Velviza Systems", "FRS", "master.sdf"));
 
             string path = Path.Combine(maps, "Wheat" + frs.Map.MapExtension);
+            Assert.Throws<DatabaseFileNotFoundException>(() => frs.Map.Connect(path));
             frs.CreateNewMap(path, new Map { Name = "Wheat", MapSize = new MapSize(4, 3) }, true);
             Assert.True(File.Exists(path));
             Assert.True(frs.Map.IsConnected);
