@@ -58,8 +58,9 @@ namespace Velviza.FRS.Database.Cache
 
         public string ReadIdentifierValue(int plotId, int subPlotId, int identifierId)
         {
+            // A sub-plot shows its plot's value unless it has one of its own.
             object value = _map.Store.Scalar(
-                "SELECT Value FROM IdentifierData WHERE PlotId = @p0 AND SubPlotId = @p1 AND IdentifierId = @p2",
+                "SELECT Value FROM IdentifierData WHERE PlotId = @p0 AND SubPlotId IN (0, @p1) AND IdentifierId = @p2 ORDER BY SubPlotId DESC",
                 plotId, subPlotId, identifierId);
             return value == null || value is DBNull ? null : Convert.ToString(value);
         }

@@ -115,11 +115,15 @@ namespace Velviza.FRS.Database.Export
             _map.Store.Execute("UPDATE TraitData SET Exported = 1 WHERE TraitDataId <= @p0", lastTraitDataId);
         }
 
+        /// <summary>
+        /// Reads the identifier values of a plot, a sub-plot's own values replacing its plot's.
+        /// </summary>
         private Dictionary<int, string> ReadIdentifierValues(int plotId, int subPlotId)
         {
             var values = new Dictionary<int, string>();
             using (SqlCeResultSet rs = _map.Store.Query(
-                "SELECT IdentifierId, Value FROM IdentifierData WHERE PlotId = @p0 AND SubPlotId = @p1", plotId, subPlotId))
+                "SELECT IdentifierId, Value FROM IdentifierData WHERE PlotId = @p0 AND SubPlotId IN (0, @p1) ORDER BY SubPlotId",
+                plotId, subPlotId))
             {
                 while (rs.Read())
                 {
