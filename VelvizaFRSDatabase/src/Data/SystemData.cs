@@ -213,7 +213,11 @@ namespace Velviza.Frs.Database.Data
                     if (property.CanWrite)
                     {
                         XmlElement element = document.CreateElement(property.Name);
-                        element.InnerText = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        string value = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        if (!string.IsNullOrEmpty(value))
+                        {
+                            element.InnerText = value;
+                        }
                         root.AppendChild(element);
                     }
                 }
