@@ -41,14 +41,14 @@ namespace Velviza.Frs.Database.Data
         }
 
         /// <summary>
-        /// The level data is collected at.
+        /// The level data is collected at; the first three in the order of the collection level combo.
         /// </summary>
         public enum CollectionLevels
         {
             Plot,
             SubPlot,
-            SubSubPlot,
-            Both
+            Both,
+            SubSubPlot
         }
 
         private static SystemData _instance;
@@ -213,7 +213,11 @@ namespace Velviza.Frs.Database.Data
                     if (property.CanWrite)
                     {
                         XmlElement element = document.CreateElement(property.Name);
-                        element.InnerText = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        string value = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        if (!string.IsNullOrEmpty(value))
+                        {
+                            element.InnerText = value;
+                        }
                         root.AppendChild(element);
                     }
                 }
