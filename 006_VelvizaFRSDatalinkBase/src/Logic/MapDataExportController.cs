@@ -12,7 +12,7 @@ using Velviza.Activation;
 using Velviza.Frs.Database.Data;
 using Velviza.FRS.Database.DataCollections;
 using Velviza.Frs.Database.Exceptions;
-using Velviza.FRS.Database;
+using Velviza.Frs.Database;
 using Velviza.FRS.Database.Export;
 using Velviza.FRS.Datalink.Base.Types;
 using Velviza.FRS.Logger;
@@ -380,7 +380,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
                             // "ABCD-1234" is checked as "ABCD1234".
                             activationCode = activationCode.Replace("-", string.Empty);
                             registrationId = registrationId.Replace("-", string.Empty);
-                            if (!ProductActivation.IsActivationCodeValid(activationCode, registrationId))
+                            if (!ProductActivation.IsActivationCodeValid(registrationId, activationCode))
                             {
                                 mapInfo.IsChecked = false;
                                 ErrorLogger.WriteErrorToLog("Map - {0} - no valid activation code", mapInfo.Name);
