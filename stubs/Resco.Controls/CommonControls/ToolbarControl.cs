@@ -32,6 +32,9 @@ namespace Resco.Controls.CommonControls
             _items = new ToolbarItemCollection(this);
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint
                      | ControlStyles.ResizeRedraw, true);
+            // A tap on the toolbar leaves the focus where it was (e.g. in the field being edited).
+            SetStyle(ControlStyles.Selectable, false);
+            TabStop = false;
             TouchSensitivity = 10;
             EnableTouchScrolling = true;
         }
@@ -361,7 +364,9 @@ namespace Resco.Controls.CommonControls
                 case ToolbarItemSizeType.Scalable:
                     return new Size(-1, height);
                 default:
-                    return new Size(Math.Max(8, Math.Max(image != null ? image.Width : 0, text.Width + 8)), height);
+                    int imageWidth = image != null ? image.Width : 0;
+                    bool sideBySide = (int)item.ImageAlignment % 3 != (int)item.TextAlignment % 3 && imageWidth > 0 && text.Width > 0;
+                    return new Size(Math.Max(8, sideBySide ? imageWidth + text.Width + 8 : Math.Max(imageWidth, text.Width + 8)), height);
             }
         }
 

@@ -11,8 +11,8 @@ namespace Resco.Controls.Keyboard
 {
     /// <summary>
     /// Draws its active layout; releasing a key raises <see cref="KeyboardKeyUp"/>, and a key the handler leaves
-    /// unhandled whose Text is one character is typed into the focused control. The keyboard never takes the
-    /// focus itself.
+    /// unhandled whose Text is one character is typed into the form's focused control (at the caret of a text
+    /// box). The keyboard never takes the focus itself.
     /// </summary>
     public class CustomKeyboard : Control
     {
@@ -143,7 +143,32 @@ namespace Resco.Controls.Keyboard
             }
             if (!args.Handled && key.Text.Length == 1)
             {
-                SendKeys.Send("+^%~(){}[]".IndexOf(key.Text[0]) >= 0 ? "{" + key.Text + "}" : key.Text);
+                Type(key.Text);
+            }
+        }
+
+        /// <summary>
+        /// Types <paramref name="text"/> into the focused control: at the caret of a text box, else as keystrokes.
+        /// </summary>
+        private void Type(string text)
+        {
+            Form form = FindForm();
+            Control focused = form != null ? form.ActiveControl : null;
+            while (focused is ContainerControl && ((ContainerControl)focused).ActiveControl != null)
+            {
+                focused = ((ContainerControl)focused).ActiveControl;
+            }
+            TextBoxBase textBox = focused as TextBoxBase;
+            if (textBox != null)
+            {
+                if (!textBox.ReadOnly)
+                {
+                    textBox.SelectedText = text;
+                }
+            }
+            else if (focused != null)
+            {
+                SendKeys.Send("+^%~(){}[]".IndexOf(text[0]) >= 0 ? "{" + text + "}" : text);
             }
         }
 

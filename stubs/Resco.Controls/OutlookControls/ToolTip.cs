@@ -81,14 +81,15 @@ namespace Resco.Controls.OutlookControls
         }
 
         /// <summary>
-        /// Shows the box where it was placed, in front of the parent's other controls, and paints it at once.
+        /// Shows the box where it was placed, in front of the parent's other controls, and lets the pending window
+        /// messages run so that it is painted at once (a caller may show it and then keep the UI thread busy).
         /// </summary>
         public new void Show()
         {
             AttachParent();
             Visible = true;
             BringToFront();
-            Refresh();
+            Application.DoEvents();
         }
 
         protected override void OnClick(EventArgs e)
@@ -99,7 +100,12 @@ namespace Resco.Controls.OutlookControls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Graphics g = e.Graphics;
+            Draw(e.Graphics);
+            base.OnPaint(e);
+        }
+
+        private void Draw(Graphics g)
+        {
             g.Clear(BackColor);
             Rectangle body = ClientRectangle;
             if (_showTitle)
@@ -122,14 +128,13 @@ namespace Resco.Controls.OutlookControls
                 ControlPaint.DrawBorder(g, ClientRectangle, Color.Black,
                                         _borderStyle == BorderStyle.Fixed3D ? ButtonBorderStyle.Outset : ButtonBorderStyle.Solid);
             }
-            base.OnPaint(e);
         }
 
         private Control AttachParent()
         {
-            if (Parent == null && Form.ActiveForm != null)
+            if (Parent == null)
             {
-                Parent = Form.ActiveForm;
+                Parent = Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[Application.OpenForms.Count - 1] : null);
             }
             return Parent;
         }
