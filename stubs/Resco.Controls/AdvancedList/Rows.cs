@@ -42,8 +42,20 @@ namespace Resco.Controls.AdvancedList
 
         internal AdvancedList Owner { get; set; }
 
-        public int TemplateIndex { get; set; }
-        public int SelectedTemplateIndex { get; set; }
+        private int _templateIndex;
+        private int _selectedTemplateIndex;
+
+        public int TemplateIndex
+        {
+            get { return _templateIndex; }
+            set { _templateIndex = value; if (Owner != null) Owner.RowsChanged(null); }
+        }
+
+        public int SelectedTemplateIndex
+        {
+            get { return _selectedTemplateIndex; }
+            set { _selectedTemplateIndex = value; if (Owner != null) Owner.RowsChanged(null); }
+        }
 
         /// <summary>The row's position in the list's DataRows (-1 when not in a list).</summary>
         public int Index

@@ -291,34 +291,39 @@ namespace Resco.Controls.DetailView
             }
         }
 
+        /// <summary>Keys pressed in an item's editor reach the view's KeyDown, then the item navigation.</summary>
         internal void OnEditorKeyDown(Item item, KeyEventArgs e)
         {
-            if (!KeyNavigation || (e.KeyCode != Keys.Up && e.KeyCode != Keys.Down))
-                return;
+            OnKeyDown(e);
+            if (!e.Handled && Navigate(item, e.KeyData))
+            {
+                e.Handled = true;
+                e.SuppressKeyPress = true;
+            }
+        }
+
+        /// <summary>With KeyNavigation, Up/Down move to the previous/next usable item of the page.</summary>
+        /// <returns>true when the focus moved.</returns>
+        internal bool Navigate(Item item, Keys keyData)
+        {
+            if (!KeyNavigation || (keyData != Keys.Up && keyData != Keys.Down))
+                return false;
             var combo = item.Control as ComboBox;
             var box = item.Control as TextBox;
             if ((combo != null && combo.DroppedDown) || (box != null && box.Multiline))
-                return;
-            var numeric = item as ItemNumeric;
-            if (numeric != null && e.Modifiers == Keys.Control)
-            {
-                numeric.Step(e.KeyCode == Keys.Up ? 1 : -1);
-                e.Handled = true;
-                return;
-            }
+                return false;
             Page page = CurrentPage;
-            int step = e.KeyCode == Keys.Up ? -1 : 1;
+            int step = keyData == Keys.Up ? -1 : 1;
             for (int i = _items.IndexOf(item) + step; i >= page.FirstIndex && i < page.FirstIndex + page.Count; i += step)
             {
                 Item next = _items[i];
                 if (next.Visible && next.Enabled && next.Control != null)
                 {
                     FocusItem(next);
-                    e.Handled = true;
-                    e.SuppressKeyPress = true;
-                    return;
+                    return true;
                 }
             }
+            return false;
         }
 
         private void ChangePage(int newIndex)

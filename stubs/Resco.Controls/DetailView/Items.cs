@@ -654,8 +654,9 @@ namespace Resco.Controls.DetailView
 
         protected override Control CreateControl()
         {
-            _box = new ComboBox
+            _box = new NavigatingComboBox
             {
+                Item = this,
                 DropDownStyle = _dropDownStyle == RescoComboBoxStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown,
                 FlatStyle = FlatStyle.Flat
             };
@@ -664,6 +665,19 @@ namespace Resco.Controls.DetailView
             _box.SelectedIndex = _selectedIndex;
             _box.SelectedIndexChanged += (s, e) => Select(_box.SelectedIndex);
             return _box;
+        }
+
+        /// <summary>A ComboBox that leaves Up/Down to the view's item navigation while closed.</summary>
+        private sealed class NavigatingComboBox : ComboBox
+        {
+            internal Item Item;
+
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+            {
+                if (!DroppedDown && Item.Owner != null && Item.Owner.Navigate(Item, keyData))
+                    return true;
+                return base.ProcessCmdKey(ref msg, keyData);
+            }
         }
 
         /// <summary>The choices of an ItemComboBox.</summary>
