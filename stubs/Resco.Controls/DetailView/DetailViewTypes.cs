@@ -46,6 +46,19 @@ namespace Resco.Controls.DetailView
         public Color EndColor { get; set; }
         public FillDirection FillDirection { get; set; }
 
+        /// <summary>Reads "top; bottom" or "top; bottom; FillDirection" (colours as in the templates).</summary>
+        public static GradientColor Parse(string text)
+        {
+            string[] parts = text.Split(';');
+            if (parts.Length < 2)
+                throw new FormatException("A gradient is written top; bottom[; direction].");
+            var converter = new ColorConverter();
+            var top = (Color)converter.ConvertFromInvariantString(parts[0].Trim());
+            var bottom = (Color)converter.ConvertFromInvariantString(parts[1].Trim());
+            var direction = parts.Length > 2 ? (FillDirection)Enum.Parse(typeof(FillDirection), parts[2].Trim(), true) : FillDirection.Vertical;
+            return new GradientColor(top, bottom, direction);
+        }
+
         internal void Fill(Graphics g, Rectangle r)
         {
             if (r.Width <= 0 || r.Height <= 0)
