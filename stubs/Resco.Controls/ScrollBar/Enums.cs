@@ -2,7 +2,7 @@
 namespace Resco.Controls.ScrollBar
 {
     /// <summary>
-    /// The edge drawn around a track or thumb: None and Fill draw none; Raised, Raised3D, RaisedInner,
+    /// The edge drawn around a track or thumb: None and Fill draw none; Raised3D, RaisedInner,
     /// FullRaised and Bump a raised edge; Inset a sunken one; the others a line in the border colour.
     /// </summary>
     public enum ScrollBarBorderStyle
@@ -14,7 +14,6 @@ namespace Resco.Controls.ScrollBar
         FullFlat,
         FlatShadow,
         Rounded,
-        Raised,
         Raised3D,
         RaisedInner,
         FullRaised,

@@ -118,7 +118,6 @@ namespace Resco.Controls.ScrollBar
                 case ScrollBarBorderStyle.None:
                 case ScrollBarBorderStyle.Fill:
                     break;
-                case ScrollBarBorderStyle.Raised:
                 case ScrollBarBorderStyle.Raised3D:
                 case ScrollBarBorderStyle.RaisedInner:
                 case ScrollBarBorderStyle.FullRaised:
