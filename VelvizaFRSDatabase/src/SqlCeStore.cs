@@ -71,6 +71,7 @@ namespace Velviza.Frs.Database
             }
             Execute("CREATE TABLE DatabaseVersion (Version INTEGER NOT NULL)");
             Execute("INSERT INTO DatabaseVersion (Version) VALUES (@p0)", CurrentVersion);
+            IsOlderDatabase = false;
         }
 
         /// <summary>
@@ -86,8 +87,8 @@ namespace Velviza.Frs.Database
                 connection.Open();
                 Connection = connection;
                 DatabasePath = path;
-                // Reads the schema once, so a file that is no database fails here.
-                Scalar("SELECT COUNT(*) FROM sqlite_master");
+                // Reads the schema, so a file that is no database fails here.
+                IsOlderDatabase = ReadIsOlder;
             }
             catch (SqlCeException ex)
             {
@@ -113,9 +114,12 @@ namespace Velviza.Frs.Database
         }
 
         /// <summary>
-        /// True when the file carries no version stamp or an older one than this layer writes.
+        /// True when the file connected last carries no version stamp or an older one than this
+        /// layer writes; it stays readable after Disconnect.
         /// </summary>
-        internal bool IsOlderDatabase
+        internal bool IsOlderDatabase { get; private set; }
+
+        private bool ReadIsOlder
         {
             get
             {

@@ -28,8 +28,10 @@ namespace Velviza.Tests.Database
         {
             string path;
             MapDatabase database = NewMap(out path);
+            Assert.False(database.IsOlderDatabase);
             database.Disconnect();
             Assert.Null(database.DatabasePath);
+            Assert.False(database.IsOlderDatabase);
             database.Connect(path);
             Assert.False(database.IsOlderDatabase);
 
@@ -64,6 +66,10 @@ namespace Velviza.Tests.Database
             Assert.Equal("A1", activation);
             Assert.Equal("R1", registration);
             Assert.Equal(new[] { "Range", "Row" }, database.GetIdentifersAsList(false).Select(i => i.Name));
+
+            database.Store.Execute("UPDATE DatabaseVersion SET Version = 0");
+            database.Connect(path);
+            Assert.True(database.IsOlderDatabase);
             database.Disconnect();
         }
 
