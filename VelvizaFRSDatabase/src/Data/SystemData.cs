@@ -53,6 +53,8 @@ namespace Velviza.Frs.Database.Data
 
         private static SystemData _instance;
 
+        private bool _loaded;
+
         private SystemData()
         {
             string personal = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
@@ -170,7 +172,7 @@ namespace Velviza.Frs.Database.Data
         /// </summary>
         public void Load(bool reload)
         {
-            if ((!reload && _instance == this) || !File.Exists(FilePath))
+            if ((!reload && _loaded) || !File.Exists(FilePath))
             {
                 return;
             }
@@ -190,6 +192,7 @@ namespace Velviza.Frs.Database.Data
                                        : node.InnerText;
                     property.SetValue(this, value, null);
                 }
+                _loaded = true;
             }
             catch (Exception ex)
             {
