@@ -50,6 +50,8 @@ namespace Velviza.Frs.Database.Data
             RowIncrement = 1;
             RepIncrement = 1;
             PlotIncrement = 1;
+            PlotsPerRep = 1;
+            StartingPlotIdentifier = 1;
             PlotWidth = SqlDouble.Null;
             PlotDepth = SqlDouble.Null;
             AlleyDepth = SqlDouble.Null;
