@@ -5,7 +5,7 @@ namespace Velviza.FRS.Datalink
     using System.Diagnostics.CodeAnalysis;
     using System.Windows;
     using System.Windows.Controls;
-    using Velviza.Activation.ProductActivation;
+    using static Velviza.Activation.ProductActivation;
     using Velviza.Frs.Database.Data;
     using Velviza.FRS.Datalink.Base;
     using Velviza.FRS.Datalink.Base.JsRapiExtension;

@@ -2,6 +2,7 @@ using Velviza.FRS.Datalink.Base;
 using Velviza.FRS.Datalink.Base.Exceptions;
 using Velviza.FRS.Datalink.Base.Logic;
 using Velviza.FRS.Logger;
+using Base = Velviza.FRS.Datalink.Base;
 using System;
 using System.IO;
 using System.Windows;

@@ -16,8 +16,9 @@ using Velviza.FRS.Datalink.Base.JsRapiExtension.Exceptions;
 using Velviza.FRS.Datalink.Base.Logic;
 using Velviza.FRS.Logger;
 using Velviza.Frs.Database;
-using Velviza.Frs.Datalink.App;
+using static Velviza.Frs.Datalink.App;
 using Velviza.FRS.Datalink.Base.Deploy;
+using Velviza.FRS.Datalink.Base.Resources;
 using Velviza.FRS.Datalink.Base.Exceptions;
 
 namespace Velviza.FRS.Datalink

@@ -15,8 +15,8 @@ namespace Velviza.Frs.Datalink
         }
 
         /// <summary>
-        /// Menu buttons are always enabled; navigation uses each button's CommandParameter as the
-        /// page name.
+        /// Menu buttons are always enabled; MainWindow opens the page for each button's
+        /// DatalinkMenuItem.
         /// </summary>
         public void CanClickMenuItem(object sender, CanExecuteRoutedEventArgs e)
         {
