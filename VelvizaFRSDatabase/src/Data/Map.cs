@@ -217,5 +217,89 @@ namespace Velviza.Frs.Database.Data
             get { return Map.MapPatternDirection; }
             set { Map.MapPatternDirection = value; }
         }
+
+        public string Description
+        {
+            get { return Map.Description; }
+            set { Map.Description = value; }
+        }
+
+        public int RangesDeep
+        {
+            get { return Map.MapSize.RangesDeep; }
+            set { Map.MapSize = new MapSize(value, Map.MapSize.RowsWide); }
+        }
+
+        public int RangeIncrement
+        {
+            get { return Map.RangeIncrement; }
+            set { Map.RangeIncrement = value; }
+        }
+
+        public int RowIncrement
+        {
+            get { return Map.RowIncrement; }
+            set { Map.RowIncrement = value; }
+        }
+
+        public int StartingRange
+        {
+            get { return Map.StartPlotPosition.Range; }
+            set { Map.StartPlotPosition = new PlotPosition(value, Map.StartPlotPosition.Row); }
+        }
+
+        public int StartingRow
+        {
+            get { return Map.StartPlotPosition.Row; }
+            set { Map.StartPlotPosition = new PlotPosition(Map.StartPlotPosition.Range, value); }
+        }
+
+        public int StartingPlotId
+        {
+            get { return Map.StartingPlotIdentifier; }
+            set { Map.StartingPlotIdentifier = value; }
+        }
+
+        public int PlotsPerRep
+        {
+            get { return Map.PlotsPerRep; }
+            set { Map.PlotsPerRep = value; }
+        }
+
+        public int RepIncrement
+        {
+            get { return Map.RepIncrement; }
+            set { Map.RepIncrement = value; }
+        }
+
+        public int PlotIncrement
+        {
+            get { return Map.PlotIncrement; }
+            set { Map.PlotIncrement = value; }
+        }
+
+        public int SubPlotRangeIncrement
+        {
+            get { return SubPlotInfo.RangeIncrement; }
+            set { SubPlotInfo.RangeIncrement = value; }
+        }
+
+        public int SubPlotRowIncrement
+        {
+            get { return SubPlotInfo.RowIncrement; }
+            set { SubPlotInfo.RowIncrement = value; }
+        }
+
+        public int SubPlotStartingRange
+        {
+            get { return SubPlotInfo.StartPlotPosition.Range; }
+            set { SubPlotInfo.StartPlotPosition = new PlotPosition(value, SubPlotInfo.StartPlotPosition.Row); }
+        }
+
+        public int SubPlotStartingRow
+        {
+            get { return SubPlotInfo.StartPlotPosition.Row; }
+            set { SubPlotInfo.StartPlotPosition = new PlotPosition(SubPlotInfo.StartPlotPosition.Range, value); }
+        }
     }
 }

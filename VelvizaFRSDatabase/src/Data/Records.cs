@@ -339,7 +339,7 @@ namespace Velviza.Frs.Database.Data
 
         public int Precision { get; set; }
 
-        public string DefaultValue { get; set; }
+        public object DefaultValue { get; set; }
 
         public TraitDataSource DataSource { get; set; }
 

@@ -28,7 +28,11 @@ namespace Velviza.Frs.Database.Data
         /// </summary>
         public enum Language
         {
-            English
+            English,
+            French,
+            German,
+            Italian,
+            Spanish
         }
 
         /// <summary>
@@ -160,6 +164,14 @@ namespace Velviza.Frs.Database.Data
             {
                 switch (CurrentLanguage)
                 {
+                    case Language.French:
+                        return new CultureInfo("fr-FR");
+                    case Language.German:
+                        return new CultureInfo("de-DE");
+                    case Language.Italian:
+                        return new CultureInfo("it-IT");
+                    case Language.Spanish:
+                        return new CultureInfo("es-ES");
                     default:
                         return new CultureInfo("en-US");
                 }

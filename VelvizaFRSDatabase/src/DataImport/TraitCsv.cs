@@ -18,7 +18,7 @@ namespace Velviza.Frs.Database.DataImport
             return new[]
                        {
                            trait.Name, trait.Description, trait.Type.ToString(), trait.Length.ToString(culture),
-                           trait.Precision.ToString(culture), trait.DefaultValue, trait.DataSource.ToString(), trait.Repetitive.ToString()
+                           trait.Precision.ToString(culture), Convert.ToString(trait.DefaultValue, culture), trait.DataSource.ToString(), trait.Repetitive.ToString()
                        };
         }
 
