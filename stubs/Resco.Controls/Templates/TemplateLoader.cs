@@ -93,7 +93,7 @@ namespace Resco.Controls.Templates
 
         /// <summary>
         /// Turns an attribute's text into a value of <paramref name="type"/>: strings as they are, enums by member
-        /// name, images from a file beside the template, types with a static Parse(string) through it, and
+        /// name, string lists split at '|', images from a file beside the template, types with a static Parse(string) through it, and
         /// everything else (int, bool, Color, Size, Point, Rectangle, Font...) through its invariant TypeConverter.
         /// </summary>
         public static object Convert(string text, Type type, XElement element)
@@ -107,6 +107,10 @@ namespace Resco.Controls.Templates
                 if (type.IsEnum)
                 {
                     return Enum.Parse(type, text, true);
+                }
+                if (type == typeof(string[]))
+                {
+                    return text.Split('|');
                 }
                 if (typeof(Image).IsAssignableFrom(type))
                 {
