@@ -18,9 +18,9 @@ namespace Velviza.Frs.Database.Data
 
         public string Name { get; set; }
 
-        public string Path { get; set; }
-
         public string Description { get; set; }
+
+        public string Path { get; set; }
 
         public SqlDateTime CreationDate { get; set; }
 
