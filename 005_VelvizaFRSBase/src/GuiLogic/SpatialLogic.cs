@@ -31,7 +31,11 @@ namespace Velviza.FRS.Base.GuiLogic
             Data,
             CurrentPlot,    
             OutOfSubMap,
-            NonActive
+            NonActive,
+            // The names the sub-map grid uses for the same styles.
+            Selected = CurrentPlot,
+            Traits = Data,
+            Inactive = Filler
         }
 
         #endregion Enums 

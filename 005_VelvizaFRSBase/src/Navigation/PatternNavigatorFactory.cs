@@ -16,6 +16,11 @@ namespace Velviza.FRS.Base.Navigation
             {
                 case NavigationPattern.Unknown:
                 case NavigationPattern.Serpentine:
+                // Random, FourRowScan and SubMap have no path of their own, so they walk the
+                // serpentine; the Navigator keeps the pattern for the callers that act on it.
+                case NavigationPattern.Random:
+                case NavigationPattern.FourRowScan:
+                case NavigationPattern.SubMap:
                     navigator = new SerpentinePatternNavigator();
                     break;
                 case NavigationPattern.Sequential:

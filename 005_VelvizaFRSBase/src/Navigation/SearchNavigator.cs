@@ -48,8 +48,8 @@ namespace Velviza.FRS.Base.Navigation
         }
 
         /// <summary>
-        /// Returns true when no move happened because the last plot is already current. Returns
-        /// false after a successful step.
+        /// Returns true after a successful step. Returns false when no move happened because the
+        /// last plot is already current.
         /// </summary>
         public bool MoveToNextLocation()
         {
@@ -57,9 +57,9 @@ namespace Velviza.FRS.Base.Navigation
             {
                 _currentPlotIndex++;
                 UpdateCurrentPlotPosition();
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
 
         public bool MoveToPreviousLocation()
@@ -68,9 +68,9 @@ namespace Velviza.FRS.Base.Navigation
             {
                 _currentPlotIndex--;
                 UpdateCurrentPlotPosition();
-                return false;
+                return true;
             }
-            return true;
+            return false;
         }
 
         public IList<PlotPosition> GetNextList(PlotPosition startingPlot, int numberOfItems)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Velviza.FRS.Base.Collectors;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;

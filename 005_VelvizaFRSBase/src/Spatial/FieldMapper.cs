@@ -777,7 +777,7 @@ namespace Velviza.FRS.Base.Spatial
                         var args = new RequestDataEventArgs(new PlotPosition(rangeStart, rowStart));
                         RequestData(this, args);
 
-                        PlotInformation plotData = args.PlotData;
+                        SpatialGridPlotData plotData = args.PlotData;
 
                         // The selected plot is drawn in selection style whatever its PlotStyle,
                         // and its label is still drawn afterwards.
