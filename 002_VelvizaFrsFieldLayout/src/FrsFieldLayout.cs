@@ -32,7 +32,7 @@ namespace Velviza.Frs.FieldLayout
 
         public static readonly string PlotLayoutApplicationDataDirectory = Path.Combine(ApplicationDataDirectory, PlotLayoutApplicationDataPath);
             
-        public static readonly string RunningDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public static readonly string RunningDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
         
         public static readonly string SerialPortSettingsPath = Path.Combine(PlotLayoutApplicationDataDirectory, SerialPortSettingsFileName);
 

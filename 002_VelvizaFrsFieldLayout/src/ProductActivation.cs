@@ -1,4 +1,5 @@
 using System;
+using Velviza.Activation;
 
 namespace Velviza.Frs.FieldLayout
 {

@@ -42,7 +42,7 @@ namespace Velviza.Frs.FieldLayout
         /// <remarks>
         /// This method blocks the invoking thread.
         /// </remarks>
-        public static void UpdateLabelText(Label label, string text)
+        public static void UpdateLabelText(this Label label, string text)
         {
             if (label != null)
             {
@@ -136,7 +136,7 @@ namespace Velviza.Frs.FieldLayout
         /// <param name="ensureVisible">
         /// A value indicating whether the newly added <see cref="ListViewItem"/> instance will be visible.
         /// </param>
-        public static void AddRowToListView(ListView listView, ListViewItem row, bool ensureVisible, int maxItems)
+        public static void AddRowToListView(this ListView listView, ListViewItem row, bool ensureVisible, int maxItems)
         {
             if (listView.InvokeRequired)
             {
@@ -206,7 +206,7 @@ namespace Velviza.Frs.FieldLayout
         /// the column should be resized based on the size of the column's header text.
         /// </param>
         /// <seealso cref="ColumnHeader.Width" />
-        public static void ResizeListViewColumn(ListView listView, int column, bool byDataSize)
+        public static void ResizeListViewColumn(this ListView listView, int column, bool byDataSize)
         {
             if (listView != null)
             {
@@ -245,7 +245,7 @@ namespace Velviza.Frs.FieldLayout
         /// <param name="listView">
         /// The <see cref="ListView"/> instance to be cleared.
         /// </param>
-        public static void ClearListView(ListView listView)
+        public static void ClearListView(this ListView listView)
         {
             if (listView.InvokeRequired)
             {
@@ -273,7 +273,7 @@ namespace Velviza.Frs.FieldLayout
         /// <param name="control">
         /// The <see cref="Control"/> instance to be invalidated.
         /// </param>
-        public static void InvalidateControl(Control control)
+        public static void InvalidateControl(this Control control)
         {
             if (control.InvokeRequired)
             {
@@ -387,7 +387,7 @@ namespace Velviza.Frs.FieldLayout
             }
         }
 
-        public static void UpdateTextInToolBarItem(ToolbarControl toolBar, ToolbarItem item, string text)
+        public static void UpdateTextInToolBarItem(this ToolbarControl toolBar, ToolbarItem item, string text)
         {
             if (toolBar.InvokeRequired)
             {
@@ -413,7 +413,7 @@ namespace Velviza.Frs.FieldLayout
             progressBar.Value = value;
         }
 
-        public static void SetToolBarItemDefaultImage(ToolbarControl toolbar, ToolbarItem toolbarItem, Bitmap image)
+        public static void SetToolBarItemDefaultImage(this ToolbarControl toolbar, ToolbarItem toolbarItem, Bitmap image)
         {
             if (toolbar.InvokeRequired)
             {

@@ -32,9 +32,9 @@ namespace Velviza.Frs.FieldLayout.Forms {
         /// The template files are chosen by screen orientation in GpsScreen_Resize.
         /// </summary>
         private const string MainMenuTemplate320X240File = "ToolbarWithMenuButton320x240.xml";
-        private const string MainMenuTemplate240X320File = "ToolbarWithMenuButton240X320.xml";
-        private const string GpsMenuTemplate240X320File = "GpsToolbar240X320.xml";
-        private const string GpsMenuTemplate320X240File = "GpsToolbar320X240.xml";
+        private const string MainMenuTemplate240X320File = "ToolbarWithMenuButton240x320.xml";
+        private const string GpsMenuTemplate240X320File = "GpsToolbar240x320.xml";
+        private const string GpsMenuTemplate320X240File = "GpsToolbar320x240.xml";
 
 
         // Toolbar item indexes.

@@ -9,7 +9,7 @@ using System.Windows.Forms;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
-using Velviza.Frs.Database.Export;
+using Velviza.FRS.Database.Export;
 using Velviza.FRS.Logger;
 using Microsoft.WindowsCE.Forms;
 using Form=System.Windows.Forms.Form;
@@ -19,7 +19,6 @@ using Resco.Controls.ScrollBar;
 using HorizontalAlignment=Resco.Controls.AdvancedList.HorizontalAlignment;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
-using Alignment=System.Windows.Forms.Alignment;
 using VScrollBar=Resco.Controls.ScrollBar.VScrollBar;
 
 namespace Velviza.Frs.FieldLayout.Forms
