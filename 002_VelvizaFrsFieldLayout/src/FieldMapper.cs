@@ -1207,8 +1207,8 @@ namespace Velviza.Frs.FieldLayout
 
                 // Zoom limits depend only on plot dimensions, and the extent zoom on the field
                 // size against the map.
-                _zoom.MinimumZoom = FieldMapperCalculator.GetMapMinimumZoomValue(_map.PlotDepth, _map.PlotWidth);
-                _zoom.MaximumZoom = FieldMapperCalculator.GetMapMaximumZoomValue(_map.PlotDepth, _map.PlotWidth);
+                _zoom.MinimumZoom = FieldMapperCalculator.GetMapMinimumZoomValue((double)_map.PlotDepth, (double)_map.PlotWidth);
+                _zoom.MaximumZoom = FieldMapperCalculator.GetMapMaximumZoomValue((double)_map.PlotDepth, (double)_map.PlotWidth);
 
                 _zoom.SetZoomToExtent(
                     _calculator.GetXAxisExtentZoomValue(MapWidth, _map.FieldWidth),
@@ -1236,8 +1236,8 @@ namespace Velviza.Frs.FieldLayout
         /// </summary>
         private void HandleZoomChanged(object sender, ZoomChangedEventArgs e)
         {
-            _calculator.UpdatePlotPixelWidthByZoom(_zoom.XAxisZoom, _map.PlotWidth, _map.MapSize.RowsWide);
-            _calculator.UpdatePlotPixelHeightByZoom(_zoom.YAxisZoom, _map.PlotDepth, _map.MapSize.RangesDeep);
+            _calculator.UpdatePlotPixelWidthByZoom(_zoom.XAxisZoom, (double)_map.PlotWidth, _map.MapSize.RowsWide);
+            _calculator.UpdatePlotPixelHeightByZoom(_zoom.YAxisZoom, (double)_map.PlotDepth, _map.MapSize.RangesDeep);
             _plotDrawer.RefillBuffers(_calculator.PlotPixelWidth, _calculator.PlotPixelHeight);
 
             lock (_currentPositionPadlock)

@@ -16,7 +16,6 @@ using Form=System.Windows.Forms.Form;
 using System.Data.Common;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.ScrollBar;
-using HorizontalAlignment=Resco.Controls.AdvancedList.HorizontalAlignment;
 using Resco.Controls.CommonControls;
 using Resco.Controls.OutlookControls;
 using VScrollBar=Resco.Controls.ScrollBar.VScrollBar;
