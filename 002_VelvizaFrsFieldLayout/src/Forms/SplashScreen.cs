@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using System.Windows.Forms;
 
 namespace Velviza.Frs.FieldLayout.Forms
@@ -11,6 +13,24 @@ namespace Velviza.Frs.FieldLayout.Forms
         {
             Text = FrsFieldLayout.ApplicationName;
             ControlBox = false;
+            Application.Idle += FillScreen;
+        }
+
+        /// <summary>
+        /// Windows CE shows every form full screen, and the Resize that this raises is where each
+        /// form loads its layout templates. X without a window manager leaves a form at its designed
+        /// size, so each Field Layout form is given the screen here once it is shown.
+        /// </summary>
+        private static void FillScreen(object sender, EventArgs e)
+        {
+            foreach (Form form in new ArrayList(Application.OpenForms))
+            {
+                if (form.Visible && form.GetType().Assembly == typeof(SplashScreen).Assembly
+                    && form.Bounds != Screen.PrimaryScreen.WorkingArea)
+                {
+                    form.Bounds = Screen.PrimaryScreen.WorkingArea;
+                }
+            }
         }
     }
 }
