@@ -1,0 +1,428 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+using Resco.Controls.DetailView;
+using Resco.Controls.Keyboard;
+using Resco.Controls.OutlookControls;
+using Velviza.Frs.Database;
+using Velviza.Frs.Database.Data;
+using Velviza.Frs.FieldLayout;
+using Velviza.Frs.FieldLayout.Forms;
+using Velviza.FRS.Base;
+using Velviza.Gps;
+using Xunit;
+
+namespace Velviza.Tests.FieldLayout
+{
+    /// <summary>
+    /// Field Layout's jobs, each driven through its real screen: the screen is shown, given the
+    /// 240x320 screen as Windows CE does (its Resize loads the layout templates), and tapped.
+    /// Message boxes are answered as they appear. FrsFieldLayout, SystemData, FrsDatabase and GpsData
+    /// are process-wide, so every test starts Field Layout afresh in its own folders.
+    /// </summary>
+    [Collection("Database")]
+    public class FieldLayoutTests : IDisposable
+    {
+        private static readonly string Config = NewFolder();
+        private readonly List<string> _messages = new List<string>();
+        private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
+        private DialogResult _answer = DialogResult.OK;
+        private Process _receiver;
+        private readonly string _maps;
+
+        public FieldLayoutTests()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Config);
+            FrsFieldLayout.Exit();
+            _maps = NewFolder();
+            string frs = Path.Combine(Path.Combine(Config, "Velviza Systems"), "FRS");
+            Directory.CreateDirectory(frs);
+            foreach (string file in Directory.GetFiles(frs, "*", SearchOption.AllDirectories))
+            {
+                File.Delete(file);
+            }
+            File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
+                "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + Path.Combine(_maps, "exports") + "</ExportDirectory></SystemData>");
+            FrsFieldLayout.Initialize();
+            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Start();
+        }
+
+        public void Dispose()
+        {
+            _answerer.Stop();
+            FrsFieldLayout.Exit();
+            if (_receiver != null && !_receiver.HasExited)
+            {
+                _receiver.Kill();
+                _receiver.WaitForExit();
+            }
+        }
+
+        [Fact]
+        public void J1_AWrongUnlockCodeIsRefused()
+        {
+            var screen = Show(new ActivationScreen());
+            var details = Find<DetailView>(screen);
+            details.Items["SerialNumber"].Text = "12345";
+            details.Items["UnlockCode"].Text = "ABCD-EFGH-IJKL";
+            TapItem(Find<ToolbarControl>(screen), 0);
+
+            Assert.Equal(FrsFieldLayout.GetResourceString("UnlockCodeInvalidMessage"), _messages.Single());
+            Assert.True(screen.Visible);
+            Assert.Equal(string.Empty, SystemData.Instance.FieldLayoutActivationCode);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J2_DemoLeadsOnWithoutActivating()
+        {
+            var screen = Show(new ActivationScreen());
+            TapItem(Find<ToolbarControl>(screen), 2);
+
+            Assert.Equal(FrsFieldLayout.GetResourceString("EnteringDemoModeMessage"), _messages.Single());
+            Assert.Equal(DialogResult.OK, screen.DialogResult);
+            Assert.False(ProductActivation.IsFieldLayoutActivated(ProductActivation.GetRegistrationCode(), SystemData.Instance.FieldLayoutActivationCode));
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J3_TheReceiversPortIsPickedAndSaved()
+        {
+            string port = StartReceiver();
+            _answer = DialogResult.Yes;
+            RunWhenShown<GpsScreen>(() => FrsFieldLayout.LoadSerialPortSettings(), screen =>
+                {
+                    var ports = (ComboBox)screen.Controls.Find("comboBox_Port", true)[0];
+                    Assert.Contains(port, ports.Items.Cast<string>());
+                    ports.SelectedItem = port;
+                    ((Button)screen.Controls.Find("button_SaveGpsSettings", true)[0]).PerformClick();
+                    screen.Close();
+                });
+
+            Assert.Equal(FrsFieldLayout.GetResourceString("GpsNoSettingsPrompt"), _messages.First());
+            Assert.Equal(port, SerialPortSettings.Deserialize(FrsFieldLayout.SerialPortSettingsPath).PortName);
+            Assert.Equal(port, GpsData.Instance.PortName);
+        }
+
+        [Fact]
+        public void J4_TheReceiverIsConnectedAtStart()
+        {
+            string port = StartReceiver();
+            WriteSerialPortSettings(port);
+            Assert.True(FrsFieldLayout.LoadSerialPortSettings());
+            FrsFieldLayout.ConnectToGpsReceiver();
+
+            Assert.True(GpsData.Instance.IsConnected);
+            Assert.Equal(port, GpsData.Instance.PortName);
+            Assert.Empty(_messages);
+        }
+
+        [Fact]
+        public void J5_MapsInTheFolderAreListedAndCatalogued()
+        {
+            CreateMap("Wheat", 2, 3);
+            CreateMap("Barley", 2, 3);
+            FrsDatabase.Instance.System.DeleteMapInfoRecord("Wheat");
+
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+
+            Assert.Equal(new[] { "Barley", "Wheat" }, FrsDatabase.Instance.System.GetMapsAsList().Select(m => m.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "Barley", "Wheat" }, Enumerable.Range(0, list.DataRows.Count).Select(i => (string)list.DataRows[i][0]));
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J6_TheSortButtonTurnsTheOrder()
+        {
+            CreateMap("Barley", 2, 3);
+            CreateMap("Wheat", 2, 3);
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            Func<string> first = () => (string)list.DataRows[0][0];
+
+            Assert.Equal("Barley", first());
+            TapCell(list, -1, 1);
+            Assert.Equal("Wheat", first());
+            Assert.Equal(FrsFieldLayout.GetResourceString("MapNameDescendingSortLabel"), ((TextCell)list.Templates[0][2]).CellSource.ConstantData);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J9_DeleteRemovesTheMapFileAndItsEntry()
+        {
+            CreateMap("Barley", 2, 3);
+            CreateMap("Wheat", 2, 3);
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            _answer = DialogResult.Yes;
+            TapCell(list, 0, 0);
+            TapCell(list, 0, 6);
+
+            Assert.Equal(FrsFieldLayout.GetResourceString("MapScreenDeleteMapConfirmationMessage"), _messages.Single());
+            Assert.False(File.Exists(Path.Combine(_maps, "Barley" + FrsDatabase.Instance.Map.MapExtension)));
+            Assert.Equal(new[] { "Wheat" }, FrsDatabase.Instance.System.GetMapsAsList().Select(m => m.Name));
+            Assert.Equal("Wheat", (string)list.DataRows.Cast<Row>().Single()[0]);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J10_ExportWritesEveryPlotInSerpentineOrder()
+        {
+            CreateMap("Wheat", 2, 3);
+            Map map = FrsDatabase.Instance.Map.ReadMapRecord();
+            map.BaseLeftLatitude = 45.5;
+            map.BaseLeftLongitude = -73.5;
+            var right = GreatCircle.GetDestinationCoordinate(new GpsCoordinate(45.5, -73.5), 90, 3 * (double)map.PlotWidth);
+            map.BaseRightLatitude = right.LatitudeDecimal;
+            map.BaseRightLongitude = right.LongitudeDecimal;
+            FrsDatabase.Instance.Map.UpdateMap(map);
+
+            var screen = Show(new ExportScreen());
+            TapItem(Find<ToolbarControl>(screen), 0);
+            var status = (Label)screen.Controls.Find("lblStatus", true)[0];
+            Assert.True(WaitFor(() => status.Text == FrsFieldLayout.GetResourceString("ExportCompleteMessage")), string.Join("|", _messages) + status.Text);
+
+            string[] lines = File.ReadAllLines(Path.Combine(Path.Combine(_maps, "exports"), "Wheat.csv"));
+            Assert.Equal(FrsFieldLayout.GetResourceString("ExportFileHeader"), lines[0]);
+            Assert.Equal(new[] { "1,1", "1,2", "1,3", "2,3", "2,2", "2,1" }, lines.Skip(1).Select(l => string.Join(",", l.Split(',').Take(2))));
+            screen.Close();
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J24_GpsPagesShowTheReceiversOutput()
+        {
+            WriteSerialPortSettings(StartReceiver());
+            FrsFieldLayout.LoadSerialPortSettings();
+            var screen = Show(new GpsScreen());
+            var gpsToolbar = (ToolbarControl)screen.Controls.Find("toolbarGps", true)[0];
+            TapItem(gpsToolbar, 0);
+            Assert.True(GpsData.Instance.IsConnected);
+
+            var latitude = (Label)screen.Controls.Find("lblLatitude", true)[0];
+            Assert.True(WaitFor(() => latitude.Text.StartsWith("45", StringComparison.Ordinal)));
+            TapItem(gpsToolbar, 4);
+            var nmea = (ListView)screen.Controls.Find("listViewNmea", true)[0];
+            Assert.True(WaitFor(() => nmea.Items.Count > 0));
+            var filter = (ComboBox)screen.Controls.Find("cboFilter", true)[0];
+            filter.SelectedItem = filter.Items.Cast<object>().First(i => i.ToString().Contains("GGA"));
+            ((Button)screen.Controls.Find("button_Clear", true)[0]).PerformClick();
+            Assert.True(WaitFor(() => nmea.Items.Count > 0));
+            Assert.All(nmea.Items.Cast<ListViewItem>(), i => Assert.StartsWith("$GPGGA", i.Text));
+
+            ((Button)screen.Controls.Find("button_Freeze", true)[0]).PerformClick();
+            int frozen = nmea.Items.Count;
+            WaitFor(() => false, 1500);
+            Assert.Equal(frozen, nmea.Items.Count);
+
+            TapItem(gpsToolbar, 0);
+            Assert.False(GpsData.Instance.IsConnected);
+            screen.Close();
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J25_UnitsAndLanguageAreSaved()
+        {
+            var screen = Show(new SettingsScreen());
+            var details = Find<DetailView>(screen);
+            ((ItemComboBox)details.Items["cboUnits"]).SelectedIndex = (int)SystemData.Unit.English;
+            ((ItemComboBox)details.Items["cboLanguage"]).SelectedIndex = 1;
+            TapItem((ToolbarControl)screen.Controls.Find("toolBar", true)[0], 0);
+
+            SystemData.DisposeInstance();
+            Assert.Equal(SystemData.Unit.English, SystemData.Instance.CurrentUnits);
+            Assert.Equal(1, (int)SystemData.Instance.CurrentLanguage);
+            Assert.Equal(SystemData.Instance.CurrentLanguageCulture, FrsFieldLayout.UICulture);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J26_AboutShowsTheRegistration()
+        {
+            SystemData.Instance.FieldLayoutSerialNumber = "SN-77";
+            var screen = Show(new AboutScreen());
+            var details = Find<DetailView>(screen);
+
+            Assert.Equal("SN-77", details.Items["SerialNumber"].Text);
+            Assert.Equal(FrsFieldLayout.GetResourceString("ApplicationName"), details.Items["ApplicationName"].Text);
+            Assert.StartsWith("Version: ", details.Items["Version"].Text);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J27_TheOnScreenKeyboardTypesIntoTheField()
+        {
+            var screen = Show(new ActivationScreen());
+            screen.Activate();
+            TapItem(Find<ToolbarControl>(screen), 4);
+            var keyboard = Find<CustomKeyboard>(screen);
+            Assert.True(keyboard.Parent.Visible);
+
+            Tap(keyboard, new Point(12, 26 + 13));
+            Application.DoEvents();
+            Assert.Equal("q", Find<DetailView>(screen).Items["SerialNumber"].Text);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void J28_ExitClosesTheMainMenuAndReleasesTheDatabase()
+        {
+            var menu = Show(new MainMenuScreen());
+            var exit = Find<ImageButton>(menu, b => b.Name == "btnExit");
+            Tap(exit, new Point(exit.Width / 2, exit.Height / 2));
+            Assert.False(menu.Visible);
+
+            FrsFieldLayout.Exit();
+            Assert.False(SystemData.IsInstanceActive);
+            Assert.False(GpsData.Instance.IsConnected);
+        }
+
+        private void AnswerMessageBoxes(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    form.DialogResult = _answer;
+                }
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "velviza-fl-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static T Show<T>(T screen) where T : Form
+        {
+            screen.Show();
+            screen.Bounds = new Rectangle(0, 0, 240, 320);
+            Application.DoEvents();
+            return screen;
+        }
+
+        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
+        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+                {
+                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (screen != null)
+                    {
+                        timer.Stop();
+                        screen.Bounds = new Rectangle(0, 0, 240, 320);
+                        Application.DoEvents();
+                        drive(screen);
+                    }
+                };
+            timer.Start();
+            call();
+            timer.Dispose();
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                var found = child as T;
+                if (found != null && (match == null || match(found)))
+                {
+                    return found;
+                }
+                found = Find(child, match);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static void Tap(Control control, Point point)
+        {
+            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+            // As a tap on the screen: button down, button up, and for a plain button its click.
+            foreach (string name in control is ImageButton ? new[] { "OnMouseDown", "OnMouseUp", "OnClick" } : new[] { "OnMouseDown", "OnMouseUp" })
+            {
+                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
+                method.Invoke(control, new object[] { args });
+            }
+            Application.DoEvents();
+        }
+
+        private static void TapItem(ToolbarControl toolbar, int index)
+        {
+            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
+            Rectangle r = bounds[index];
+            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
+        private static void TapCell(AdvancedList list, int row, int cell)
+        {
+            Rectangle r = row < 0
+                ? new Rectangle(list.Templates[list.HeaderRow.TemplateIndex][cell].Location, list.Templates[list.HeaderRow.TemplateIndex][cell].Size)
+                : list.GetCellBounds(row, cell);
+            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        private void CreateMap(string name, int ranges, int rows)
+        {
+            var map = new Map { Name = name, Description = name + " trial", PlotDepth = 6, PlotWidth = 2, AlleyDepth = 1 };
+            map.MapSize = new MapSize(ranges, rows);
+            MapDatabaseHelper.CreateNewMap(map);
+        }
+
+        /// <summary>Starts the GPS receiver stand-in on a pseudo-terminal listed as a serial port.</summary>
+        private string StartReceiver()
+        {
+            string track = Path.Combine(NewFolder(), "track.txt");
+            File.WriteAllText(track, "45.5017, -73.5673, 30\n");
+            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(FieldLayoutTests).Assembly.CodeBase).LocalPath), "GpsReceiver.exe");
+            string link = "/dev/ttyS" + (40 + new Random().Next(50));
+            var startInfo = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + track + "\" --interval 250 --link " + link)
+                                {
+                                    UseShellExecute = false,
+                                    RedirectStandardOutput = true,
+                                    RedirectStandardError = true
+                                };
+            startInfo.EnvironmentVariables.Remove("LD_PRELOAD");
+            _receiver = Process.Start(startInfo);
+            _receiver.StandardOutput.ReadLine();
+            return link;
+        }
+
+        private static void WriteSerialPortSettings(string port)
+        {
+            SerialPortSettings.Serialize(FrsFieldLayout.SerialPortSettingsPath, new SerialPortSettings { PortName = port, BaudRate = 4800 });
+        }
+    }
+}
