@@ -27,17 +27,22 @@ namespace Velviza.Frs.Database
         }
 
         /// <summary>
-        /// Creates the file with the given tables and the version stamp, and leaves it connected.
+        /// Creates the file (and its folder) with the given tables and the version stamp, and leaves it connected.
         /// </summary>
         internal void Create(string path, string[] tables)
         {
-            CheckPath(path);
+            CheckName(path);
             if (File.Exists(path))
             {
                 throw new DatabaseFileAlreadyExistsException("The database file already exists: " + path);
             }
             try
             {
+                string directory = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
+                if (!string.IsNullOrEmpty(directory))
+                {
+                    Directory.CreateDirectory(directory);
+                }
                 using (var engine = new SqlCeEngine("Data Source=" + path))
                 {
                     engine.CreateDatabase();
@@ -55,6 +60,10 @@ namespace Velviza.Frs.Database
             {
                 throw new InvalidDatabasePathException(ex.Message, ex);
             }
+            catch (NotSupportedException ex)
+            {
+                throw new InvalidDatabasePathException(ex.Message, ex);
+            }
             Connect(path);
             foreach (string table in tables)
             {
@@ -62,6 +71,7 @@ namespace Velviza.Frs.Database
             }
             Execute("CREATE TABLE DatabaseVersion (Version INTEGER NOT NULL)");
             Execute("INSERT INTO DatabaseVersion (Version) VALUES (@p0)", CurrentVersion);
+            IsOlderDatabase = false;
         }
 
         /// <summary>
@@ -69,7 +79,7 @@ namespace Velviza.Frs.Database
         /// </summary>
         internal void Connect(string path)
         {
-            CheckPath(path);
+            CheckName(path);
             Disconnect();
             var connection = new SqlCeConnection("Data Source=" + path);
             try
@@ -77,8 +87,8 @@ namespace Velviza.Frs.Database
                 connection.Open();
                 Connection = connection;
                 DatabasePath = path;
-                // Reads the schema once, so a file that is no database fails here.
-                Scalar("SELECT COUNT(*) FROM sqlite_master");
+                // Reads the schema, so a file that is no database fails here.
+                IsOlderDatabase = ReadIsOlder;
             }
             catch (SqlCeException ex)
             {
@@ -100,12 +110,16 @@ namespace Velviza.Frs.Database
                 Connection.Close();
                 Connection = null;
             }
+            DatabasePath = null;
         }
 
         /// <summary>
-        /// True when the file carries no version stamp or an older one than this layer writes.
+        /// True when the file connected last carries no version stamp or an older one than this
+        /// layer writes; it stays readable after Disconnect.
         /// </summary>
-        internal bool IsOlderDatabase
+        internal bool IsOlderDatabase { get; private set; }
+
+        private bool ReadIsOlder
         {
             get
             {
@@ -232,16 +246,11 @@ namespace Velviza.Frs.Database
             }
         }
 
-        private static void CheckPath(string path)
+        private static void CheckName(string path)
         {
             if (string.IsNullOrEmpty(path) || path.IndexOfAny(Path.GetInvalidPathChars()) >= 0)
             {
                 throw new InvalidDatabasePathException("The database path is not valid: " + path);
-            }
-            string directory = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
-            if (!string.IsNullOrEmpty(directory) && !Directory.Exists(directory))
-            {
-                throw new InvalidDatabasePathException("The database folder does not exist: " + directory);
             }
         }
 

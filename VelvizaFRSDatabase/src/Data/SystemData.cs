@@ -41,17 +41,19 @@ namespace Velviza.Frs.Database.Data
         }
 
         /// <summary>
-        /// The level data is collected at.
+        /// The level data is collected at; the first three in the order of the collection level combo.
         /// </summary>
         public enum CollectionLevels
         {
             Plot,
             SubPlot,
-            SubSubPlot,
-            Both
+            Both,
+            SubSubPlot
         }
 
         private static SystemData _instance;
+
+        private bool _loaded;
 
         private SystemData()
         {
@@ -170,7 +172,7 @@ namespace Velviza.Frs.Database.Data
         /// </summary>
         public void Load(bool reload)
         {
-            if ((!reload && _instance == this) || !File.Exists(FilePath))
+            if ((!reload && _loaded) || !File.Exists(FilePath))
             {
                 return;
             }
@@ -190,6 +192,7 @@ namespace Velviza.Frs.Database.Data
                                        : node.InnerText;
                     property.SetValue(this, value, null);
                 }
+                _loaded = true;
             }
             catch (Exception ex)
             {
@@ -213,7 +216,11 @@ namespace Velviza.Frs.Database.Data
                     if (property.CanWrite)
                     {
                         XmlElement element = document.CreateElement(property.Name);
-                        element.InnerText = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        string value = Convert.ToString(property.GetValue(this, null), CultureInfo.InvariantCulture);
+                        if (!string.IsNullOrEmpty(value))
+                        {
+                            element.InnerText = value;
+                        }
                         root.AppendChild(element);
                     }
                 }
