@@ -16,7 +16,8 @@ namespace Velviza.FRS.Base.Navigation
 
         public DownRightCircular(Direction startPrimary, Direction startSecondary, MapSize size, int collectorCount)
         {
-            StartPrimary = startPrimary;
+            // This navigator walks the ranges as Asc and Desc, starting down from the last range.
+            StartPrimary = Direction.Desc;
             StartSecondary = startSecondary;
 
             CurrentPrimary = StartPrimary;
@@ -162,6 +163,8 @@ namespace Velviza.FRS.Base.Navigation
                 return new CollectorPiece(positions, currentPiece.IsFlipped) { CurrentCollectorSound = NavSounds.Sound.ChangeDirection };
             }
 
+            // No turn was made, so the position pushed above is taken back off the stack.
+            _previousPositions.Pop();
             return null;
         }
 

@@ -51,7 +51,8 @@ namespace Velviza.FRS.Base.Navigation
         public UpRightCircular(Direction startPrimary, Direction startSecondary,
                                MapSize size, int collectorCount)
         {
-            StartPrimary = startPrimary;
+            // This navigator walks the ranges as Right (up) and Left (down), starting up from range 1.
+            StartPrimary = Direction.Right;
             StartSecondary = startSecondary;
             CurrentPrimary = StartPrimary;
             CurrentSecondary = StartSecondary;
@@ -323,6 +324,8 @@ namespace Velviza.FRS.Base.Navigation
             }
 
             //move is NOT ok so at the end return null
+            // No turn was made, so the position pushed above is taken back off the stack.
+            _previousPositions.Pop();
             return null;
         }
 
