@@ -36,6 +36,7 @@ namespace Velviza.Tests.FieldLayout
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
         private DialogResult _answer = DialogResult.OK;
         private Process _receiver;
+        private string _link;
         private readonly string _maps;
 
         public FieldLayoutTests()
@@ -64,6 +65,10 @@ namespace Velviza.Tests.FieldLayout
             {
                 _receiver.Kill();
                 _receiver.WaitForExit();
+            }
+            if (_link != null)
+            {
+                File.Delete(_link);
             }
         }
 
@@ -97,13 +102,13 @@ namespace Velviza.Tests.FieldLayout
         [Fact]
         public void J3_TheReceiversPortIsPickedAndSaved()
         {
-            string port = StartReceiver();
+            string port = StartReceiver(true);
             _answer = DialogResult.Yes;
             RunWhenShown<GpsScreen>(() => FrsFieldLayout.LoadSerialPortSettings(), screen =>
                 {
                     var ports = (ComboBox)screen.Controls.Find("comboBox_Port", true)[0];
                     Assert.Contains(port, ports.Items.Cast<string>());
-                    ports.SelectedItem = port;
+                    ports.Text = port;
                     ((Button)screen.Controls.Find("button_SaveGpsSettings", true)[0]).PerformClick();
                     screen.Close();
                 });
@@ -401,14 +406,17 @@ namespace Velviza.Tests.FieldLayout
             MapDatabaseHelper.CreateNewMap(map);
         }
 
-        /// <summary>Starts the GPS receiver stand-in on a pseudo-terminal listed as a serial port.</summary>
-        private string StartReceiver()
+        /// <summary>
+        /// Starts the GPS receiver stand-in and gives its pseudo-terminal, or with listed a /dev/ttyS* link to it,
+        /// which SerialPort.GetPortNames lists.
+        /// </summary>
+        private string StartReceiver(bool listed = false)
         {
             string track = Path.Combine(NewFolder(), "track.txt");
             File.WriteAllText(track, "45.5017, -73.5673, 30\n");
             string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(FieldLayoutTests).Assembly.CodeBase).LocalPath), "GpsReceiver.exe");
-            string link = "/dev/ttyS" + (40 + new Random().Next(50));
-            var startInfo = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + track + "\" --interval 250 --link " + link)
+            _link = listed ? "/dev/ttyS" + (40 + new Random().Next(50)) : null;
+            var startInfo = new ProcessStartInfo("mono", "\"" + exe + "\" \"" + track + "\" --interval 250" + (listed ? " --link " + _link : ""))
                                 {
                                     UseShellExecute = false,
                                     RedirectStandardOutput = true,
@@ -416,8 +424,8 @@ namespace Velviza.Tests.FieldLayout
                                 };
             startInfo.EnvironmentVariables.Remove("LD_PRELOAD");
             _receiver = Process.Start(startInfo);
-            _receiver.StandardOutput.ReadLine();
-            return link;
+            string port = _receiver.StandardOutput.ReadLine();
+            return _link ?? port;
         }
 
         private static void WriteSerialPortSettings(string port)
