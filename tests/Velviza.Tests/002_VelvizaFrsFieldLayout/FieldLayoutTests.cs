@@ -46,7 +46,8 @@ namespace Velviza.Tests.FieldLayout
             _maps = NewFolder();
             string frs = Path.Combine(Path.Combine(Config, "Velviza Systems"), "FRS");
             Directory.CreateDirectory(frs);
-            foreach (string file in Directory.GetFiles(frs, "*", SearchOption.AllDirectories))
+            // The master database and the settings go; the error log stays open for the whole run.
+            foreach (string file in Directory.GetFiles(frs, "*.*", SearchOption.AllDirectories).Where(f => f.EndsWith(".sdf") || f.EndsWith(".xml")))
             {
                 File.Delete(file);
             }
@@ -59,7 +60,7 @@ namespace Velviza.Tests.FieldLayout
 
         public void Dispose()
         {
-            _answerer.Stop();
+            _answerer.Dispose();
             FrsFieldLayout.Exit();
             if (_receiver != null && !_receiver.HasExited)
             {
@@ -84,6 +85,22 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(FrsFieldLayout.GetResourceString("UnlockCodeInvalidMessage"), _messages.Single());
             Assert.True(screen.Visible);
             Assert.Equal(string.Empty, SystemData.Instance.FieldLayoutActivationCode);
+            screen.Dispose();
+        }
+
+        [Fact]
+        public void ActivationAsksForTheSerialNumberThenTheUnlockCode()
+        {
+            var screen = Show(new ActivationScreen());
+            var details = Find<DetailView>(screen);
+            var toolbar = Find<ToolbarControl>(screen);
+            TapItem(toolbar, 0);
+            details.Items["SerialNumber"].Text = "12345";
+            details.Items["UnlockCode"].Text = " - ";
+            TapItem(toolbar, 0);
+
+            Assert.Equal(new[] { FrsFieldLayout.GetResourceString("EmptySerialNumberMessage"), FrsFieldLayout.GetResourceString("EmptyUnlockCodeMessage") }, _messages);
+            Assert.True(screen.Visible);
             screen.Dispose();
         }
 
@@ -129,6 +146,17 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(GpsData.Instance.IsConnected);
             Assert.Equal(port, GpsData.Instance.PortName);
             Assert.Empty(_messages);
+        }
+
+        [Fact]
+        public void UnreadableGpsSettingsOfferTheGpsScreenAndDeclinedLeaveTheReceiverAlone()
+        {
+            File.WriteAllText(FrsFieldLayout.SerialPortSettingsPath, "<SerialPortSettings");
+            _answer = DialogResult.No;
+
+            Assert.False(FrsFieldLayout.LoadSerialPortSettings());
+            Assert.Equal(FrsFieldLayout.GetResourceString("GpsSettingsLoadErrorPrompt"), _messages.Single());
+            Assert.False(GpsData.Instance.IsConnected);
         }
 
         [Fact]
