@@ -14,6 +14,7 @@ namespace Velviza.Tests.Base
         public void InitializeOnAFreshMachineMakesLogMasterAndTestMapAndExitClosesThem()
         {
             string frs = Path.Combine(Machine.Fresh(), "config", "Velviza Systems", "FRS");
+            Assert.False(Directory.Exists(SystemData.Instance.MapDirectory));
             FrsBase.Initialize();
 
             Assert.True(File.Exists(Path.Combine(frs, "Note Taking", "ErrorLog.txt")));

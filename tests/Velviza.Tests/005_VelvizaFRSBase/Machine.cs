@@ -31,7 +31,6 @@ namespace Velviza.Tests.Base
             data.MapDirectory = Path.Combine(root, "maps");
             data.ExportDirectory = Path.Combine(root, "exports");
             data.BackupDirectory = Path.Combine(root, "backups");
-            Directory.CreateDirectory(data.MapDirectory);
             Directory.CreateDirectory(data.BackupDirectory);
             data.Save();
             return root;
