@@ -244,6 +244,9 @@ namespace Velviza.Tests.FieldLayout
 
             var latitude = (Label)screen.Controls.Find("lblLatitude", true)[0];
             Assert.True(WaitFor(() => latitude.Text.StartsWith("45", StringComparison.Ordinal)));
+            TapItem(gpsToolbar, 3);
+            var satelliteIds = screen.Controls.Find("lblId", true);
+            Assert.True(WaitFor(() => satelliteIds.Any(l => l.Text.Length > 0)));
             TapItem(gpsToolbar, 4);
             var nmea = (ListView)screen.Controls.Find("listViewNmea", true)[0];
             Assert.True(WaitFor(() => nmea.Items.Count > 0));
