@@ -184,7 +184,7 @@ namespace Velviza.Frs.FieldLayout
 
         public void DrawCompass(Graphics graphics)
         {
-            using (Bitmap bitmap = new Bitmap(this._plotWidth, this._plotHeight, PixelFormat.Format16bppRgb565))
+            using (Bitmap bitmap = new Bitmap(this._plotWidth, this._plotHeight, PixelFormat.Format32bppRgb))
             {
                 using (Graphics bitmapGraphics = Graphics.FromImage(bitmap))
                 {
