@@ -53,6 +53,9 @@ namespace Velviza.FRS.Base.Navigation
     public enum NavigationSequenceDirection
     {
         Forward,
-        Backward
+        Backward,
+        // The names the list view uses for the same directions.
+        Next = Forward,
+        Previous = Backward
     }
 }

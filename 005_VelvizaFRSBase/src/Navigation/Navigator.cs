@@ -12,7 +12,9 @@ namespace Velviza.FRS.Base.Navigation
     /// </summary>
     public class Navigator : INavigator
     {
-        public enum Order { NoteTaking, Harvest }
+        // Circular is the name the navigation screen shows the circular pattern under: it is the harvest
+        // order, since note taking cannot be ordered for a circular pattern.
+        public enum Order { NoteTaking, Harvest, Circular = Harvest }
         private const int MinimumObservers = 1;
 
         public CollectorPiece _collectors;

@@ -21,7 +21,8 @@ namespace Velviza.Tests.Base
         private static string Walk(CommonCollectionData ccd, Func<bool> move)
         {
             var positions = new List<PlotPosition> {ccd.CurrentPlotPosition};
-            while (move())
+            // A path running off the map stops here rather than walking on for ever.
+            while (positions.Count < 100 && move())
             {
                 positions.Add(ccd.CurrentPlotPosition);
             }
