@@ -71,6 +71,7 @@ namespace Velviza.Tests.FieldLayout
             {
                 File.Delete(_link);
             }
+            Directory.Delete(_maps, true);
         }
 
         [Fact]
