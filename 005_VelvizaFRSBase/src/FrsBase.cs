@@ -306,8 +306,9 @@ namespace Velviza.FRS.Base
             OperatingSystem osInfo = Environment.OSVersion;
             // Windows CE paths have no drive letter and must start with a backslash, as in
             // "\Storage\Maps". Desktop paths need a drive letter or a leading backslash, as in
-            // "C:\Maps". Relative paths fail on both.
-            Regex validDirectory = osInfo.Platform == PlatformID.WinCE
+            // "C:\Maps". Relative paths fail on both. Unix paths are rooted without a drive letter too, so
+            // they are checked like Windows CE ones, with their slashes read as backslashes.
+            Regex validDirectory = osInfo.Platform == PlatformID.WinCE || osInfo.Platform == PlatformID.Unix
                                        ? new Regex(
                                            @"^(\\{1}|((\\{1})[^\\]([^/:*?<>""|]*))+)$",
                                            RegexOptions.Compiled | RegexOptions.IgnoreCase)
@@ -315,7 +316,7 @@ namespace Velviza.FRS.Base
                                            @"^(([a-zA-Z]\:)|(\\))(\\{1}|((\\{1})[^\\]([^/:*?<>""|]*))+)$",
                                            RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
-            return validDirectory.IsMatch(path);
+            return validDirectory.IsMatch(osInfo.Platform == PlatformID.Unix ? path.Replace('/', '\\') : path);
         }
 
         /// <summary>

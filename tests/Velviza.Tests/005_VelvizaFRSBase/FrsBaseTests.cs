@@ -46,6 +46,15 @@ namespace Velviza.Tests.Base
         }
 
         [Fact]
+        public void FolderPathsMustBeRootedAndFreeOfWildcards()
+        {
+            Assert.True(FrsBase.IsValidFolderPath("/home/user/My FRS Maps/Trial.sdf"));
+            Assert.True(FrsBase.IsValidFolderPath(@"\tmp\maps"));
+            Assert.False(FrsBase.IsValidFolderPath("maps/trial"));
+            Assert.False(FrsBase.IsValidFolderPath("/tmp/ma*ps"));
+        }
+
+        [Fact]
         public void MasterTemplatesListHoldsEveryTemplate()
         {
             Machine.Fresh();
