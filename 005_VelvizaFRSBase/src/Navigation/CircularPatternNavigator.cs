@@ -11,19 +11,31 @@ namespace Velviza.FRS.Base.Navigation
     {
         private ICircularNavigator _navigator;
 
+        /// <summary>
+        /// The piece the circular navigator handed out last; its turns state belongs to this piece.
+        /// </summary>
+        private CollectorPiece _lastPiece;
+
 
         public CollectorPiece MoveNextPosition(CollectorPiece currentPiece)
         {
-            return _navigator.MoveNext(currentPiece);
+            CollectorPiece piece = Resync(currentPiece);
+            return _lastPiece = _navigator.MoveNext(piece);
         }
 
         public CollectorPiece MovePreviousPosition(CollectorPiece currentPiece)
         {
-            return _navigator.MovePrevious(currentPiece);
+            CollectorPiece piece = Resync(currentPiece);
+            return _lastPiece = _navigator.MovePrevious(piece);
         }
+
+        /// <summary>
+        /// The circular navigators keep their turns in their own state, so a position is sought by
+        /// replaying a new navigator from the start location.
+        /// </summary>
         public CollectorPiece MoveToPosition(PlotPosition position)
         {
-            return _navigator.MoveToPosition(position);
+            return Start(CollectorCount, CollectionOrder, StartPosition, position, position);
         }
 
         /// <summary>
@@ -31,7 +43,17 @@ namespace Velviza.FRS.Base.Navigation
         /// </summary>
         public CollectorPiece MoveToPosition(PlotPosition position, NavigationSequenceDirection seekDirection)
         {
-            return _navigator.MoveToPosition(position);
+            return MoveToPosition(position);
+        }
+
+        /// <summary>
+        /// A piece other than the last one handed out (the real collectors after a look-ahead list,
+        /// or after a move that failed) is first replayed from the start, so the turns state fits it.
+        /// The replay makes a new navigator, so callers take _navigator only after this.
+        /// </summary>
+        private CollectorPiece Resync(CollectorPiece piece)
+        {
+            return piece == _lastPiece ? piece : MoveToPosition(piece.CurrentCollector);
         }
 
         /// <summary>
@@ -68,7 +90,7 @@ namespace Velviza.FRS.Base.Navigation
 
             // start and currrentPrimaryCollector do not affect positioning. The piece comes from
             // replaying the navigator up to current.
-            return _navigator.MoveToPosition(current);
+            return _lastPiece = _navigator.MoveToPosition(current);
         }
 
 

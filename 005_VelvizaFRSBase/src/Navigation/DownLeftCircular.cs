@@ -318,8 +318,6 @@ namespace Velviza.FRS.Base.Navigation
                            {CurrentCollectorSound = NavSounds.Sound.ChangeDirection};
             }
 
-            // No turn was made, so the position pushed above is taken back off the stack.
-            _previousPositions.Pop();
             return null;
         }
         private CollectorPiece MoveSecondaryDirectionBackwards(CollectorPiece currentPiece)

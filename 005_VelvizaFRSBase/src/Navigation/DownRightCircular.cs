@@ -163,8 +163,6 @@ namespace Velviza.FRS.Base.Navigation
                 return new CollectorPiece(positions, currentPiece.IsFlipped) { CurrentCollectorSound = NavSounds.Sound.ChangeDirection };
             }
 
-            // No turn was made, so the position pushed above is taken back off the stack.
-            _previousPositions.Pop();
             return null;
         }
 

@@ -326,11 +326,6 @@ namespace Velviza.FRS.Base.Navigation
                 collectorPiece.CurrentCollectorSound = NavSounds.Sound.ChangeDirection;
                 plotPosition = collectorPiece;
             }
-            else
-            {
-                // No turn was made, so the position pushed above is taken back off the stack.
-                _previousPositions.Pop();
-            }
             return plotPosition;
         }
 

@@ -324,8 +324,6 @@ namespace Velviza.FRS.Base.Navigation
             }
 
             //move is NOT ok so at the end return null
-            // No turn was made, so the position pushed above is taken back off the stack.
-            _previousPositions.Pop();
             return null;
         }
 

@@ -60,6 +60,25 @@ namespace Velviza.Tests.Base
         }
 
         [Fact]
+        public void LookAheadListsOfTheListViewLeaveTheWalkInPlace()
+        {
+            CommonCollectionData ccd = Machine.StartCollecting(Machine.NewMap("Field", 4, 3),
+                                                               new Trait {Name = "Height", Type = Trait.TraitType.Integer, Length = 3});
+            Machine.ApplyNavigation(ccd, NavigationPattern.Circular, 1, new PlotPosition(1, 1), Direction.Up, Direction.Right);
+            for (int i = 0; i < 5; i++)
+            {
+                ccd.MovePlotNavigatorNext();
+            }
+            var here = new NavPosition(ccd.CurrentPlotPosition, PlotPosition.Empty);
+            Assert.Equal(new PlotPosition(3, 3), here.Plot);
+
+            Assert.Equal("2,3 1,3 1,2", string.Join(" ", ccd.GetNavigationList(here, 3, NavigationSequenceDirection.Forward).Select(p => p.Plot)));
+            Assert.Equal("3,1 4,1 4,3", string.Join(" ", ccd.GetNavigationList(here, 3, NavigationSequenceDirection.Backward).Select(p => p.Plot)));
+            Assert.True(ccd.MovePlotNavigatorNext());
+            Assert.Equal(new PlotPosition(2, 3), ccd.CurrentPlotPosition);
+        }
+
+        [Fact]
         public void PatternsWithoutAPathOfTheirOwnWalkTheSerpentine()
         {
             CommonCollectionData ccd = Machine.StartCollecting(Machine.NewMap("Field", 2, 2),
