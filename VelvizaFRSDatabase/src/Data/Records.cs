@@ -18,9 +18,9 @@ namespace Velviza.Frs.Database.Data
 
         public string Name { get; set; }
 
-        public string Path { get; set; }
-
         public string Description { get; set; }
+
+        public string Path { get; set; }
 
         public SqlDateTime CreationDate { get; set; }
 
@@ -339,7 +339,7 @@ namespace Velviza.Frs.Database.Data
 
         public int Precision { get; set; }
 
-        public string DefaultValue { get; set; }
+        public object DefaultValue { get; set; }
 
         public TraitDataSource DataSource { get; set; }
 
