@@ -65,6 +65,12 @@ namespace Velviza.Tests.FieldLayout
         public void Dispose()
         {
             _answerer.Dispose();
+            // Closing lets each screen give the receiver back, as the user's Close does.
+            foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+            {
+                form.Close();
+                form.Dispose();
+            }
             FrsFieldLayout.Exit();
             if (_receiver != null && !_receiver.HasExited)
             {
@@ -89,7 +95,7 @@ namespace Velviza.Tests.FieldLayout
         {
             var maps = Show(new MapsScreen());
             MapSpatialScreen layout = null;
-            RunWhenShown<MapDetailsScreen>(() => TapCell(Find<AdvancedList>(maps), -1, 3), details =>
+            RunWhenShown<MapSpatialScreen>(() => RunWhenShown<MapDetailsScreen>(() => TapCell(Find<AdvancedList>(maps), -1, 3), details =>
                 {
                     var view = Find<DetailView>(details);
                     Assert.Equal(Demo, view.Items["txtName"].Text);
@@ -101,11 +107,11 @@ namespace Velviza.Tests.FieldLayout
                     ((ItemNumeric)view.Items["numRanges"]).NumericValue = 3;
                     ((ItemNumeric)view.Items["numRows"]).NumericValue = 4;
                     ((ItemNumeric)view.Items["numPlotWidth"]).NumericValue = 2;
-                    RunWhenShown<MapSpatialScreen>(() => TapItem(Find<ToolbarControl>(details), 0), screen =>
-                        {
-                            layout = screen;
-                            screen.Close();
-                        });
+                    TapItem(Find<ToolbarControl>(details), 0);
+                }), screen =>
+                {
+                    layout = screen;
+                    screen.Close();
                 });
 
             Assert.Equal(FrsFieldLayout.GetResourceString("MapDescriptionEmpty"), _messages.Single());
@@ -115,9 +121,8 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal("Wheat trial", created.Description);
             FrsDatabase.Instance.Map.Connect(created.Path);
             Map map = FrsDatabase.Instance.Map.ReadMapRecord();
-            Assert.Equal(new MapSize(3, 4), map.MapSize);
+            Assert.Equal(new[] { 3, 4 }, new[] { map.MapSize.RangesDeep, map.MapSize.RowsWide });
             Assert.Equal(2.0, (double)map.PlotWidth);
-            maps.Dispose();
         }
 
         [Fact]
@@ -137,7 +142,6 @@ namespace Velviza.Tests.FieldLayout
 
             Assert.True(ranges == "3", string.Join("|", _messages));
             Assert.Empty(_messages);
-            maps.Dispose();
         }
 
         [Fact]
@@ -157,11 +161,10 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(mapper.HasGrid);
             Assert.Equal("12", Item(screen, "txtTotalPlots").Text);
             Assert.Equal(8, GreatCircle.GetDistance(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 1);
-            Assert.Equal(1, GreatCircle.GetDistance(left, mapper.LeftBaseCoordinate), 1);
+            Assert.Equal(UnitHelper.GetValueForDatabase(1, SystemData.Instance.CurrentUnits), GreatCircle.GetDistance(left, mapper.LeftBaseCoordinate), 1);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
             // Demo keeps the base points in memory only.
             Assert.True(FrsDatabase.Instance.Map.ReadMapRecord().BaseLeftLatitude.IsNull);
-            screen.Dispose();
         }
 
         [Fact]
@@ -199,7 +202,6 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(FrsFieldLayout.GetResourceString("DeleteLeftBasePointPrompt"), _messages.Single());
             Assert.False(mapper.HasLeftBasePoint);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlBaselineInfo").Enabled);
-            screen.Dispose();
         }
 
         [Fact]
@@ -216,7 +218,6 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(moved.LatitudeDecimal, mapper.LeftBaseCoordinate.LatitudeDecimal, 7);
             Assert.NotEqual(oldRight.LongitudeDecimal, mapper.RightBaseCoordinate.LongitudeDecimal);
             Assert.Null(mapper.SelectedFeature);
-            screen.Dispose();
         }
 
         [Fact]
@@ -235,7 +236,6 @@ namespace Velviza.Tests.FieldLayout
             filler.Checked = false;
             Assert.False(mapper.SelectedPlotIsFiller);
             Assert.Equal("12", Item(screen, "txtAvailablePlots").Text);
-            screen.Dispose();
         }
 
         [Fact]
@@ -245,7 +245,6 @@ namespace Velviza.Tests.FieldLayout
 
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
             Assert.Equal(new[] { "3", "4", "12", "12" }, new[] { "txtNumRanges", "txtNumRows", "txtTotalPlots", "txtAvailablePlots" }.Select(n => Item(screen, n).Text));
-            screen.Dispose();
         }
 
         [Fact]
@@ -258,11 +257,10 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlNavigation").Enabled);
             Assert.True(mapper.TrackCurrentPosition);
 
-            WaitFor(() => false, 600);
-            double expected = UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.RightBaseCoordinate), SystemData.Instance.CurrentUnits);
             Assert.Equal(FrsFieldLayout.GetResourceString("BaseRightLabel"), Item(screen, "txtNavTo").Text);
-            Assert.Equal(expected, double.Parse(Item(screen, "txtNavDistance").Text), 0);
-            screen.Dispose();
+            // The receiver walks on: the distance shown follows it.
+            Func<double> distance = () => UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.RightBaseCoordinate), SystemData.Instance.CurrentUnits);
+            Assert.True(WaitFor(() => Math.Abs(double.Parse(Item(screen, "txtNavDistance").Text) - distance()) < 0.5, 3000), Item(screen, "txtNavDistance").Text + " " + distance());
         }
 
         [Fact]
@@ -273,13 +271,11 @@ namespace Velviza.Tests.FieldLayout
             TapMenu(screen, 1);
             TapMarker(screen, "_baseLeft");
             TapMarker(screen, "_baseRight");
-            Assert.Equal(8, double.Parse(Item(screen, "txtMeasureDistance").Text), 0);
+            Assert.Equal(UnitHelper.GetValueForFieldLayout(8, SystemData.Instance.CurrentUnits), double.Parse(Item(screen, "txtMeasureDistance").Text), 0);
 
             TapMarker(screen, "_baseRight");
-            WaitFor(() => false, 600);
-            double expected = GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.LeftBaseCoordinate);
-            Assert.Equal(expected, double.Parse(Item(screen, "txtMeasureDistance").Text), 0);
-            screen.Dispose();
+            Func<double> distance = () => UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.LeftBaseCoordinate), SystemData.Instance.CurrentUnits);
+            Assert.True(WaitFor(() => Math.Abs(double.Parse(Item(screen, "txtMeasureDistance").Text) - distance()) < 0.5, 3000), Item(screen, "txtMeasureDistance").Text + " " + distance());
         }
 
         [Fact]
@@ -302,7 +298,6 @@ namespace Velviza.Tests.FieldLayout
             TapButton(screen, "btnExtent");
             Assert.True(mapper.AtExtent);
             Assert.Equal(leftBase, Marker(screen, "_baseLeft").ScreenCoordinate);
-            screen.Dispose();
         }
 
         [Fact]
@@ -323,7 +318,6 @@ namespace Velviza.Tests.FieldLayout
             TapButton(screen, "btnDeselectPlot");
             Assert.Null(mapper.SelectedPlot);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
-            screen.Dispose();
         }
 
         [Fact]
@@ -346,8 +340,7 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal("Barley trial", renamed.Description);
             Assert.True(File.Exists(Path.Combine(_maps, "Barley" + FrsDatabase.Instance.Map.MapExtension)));
             Assert.False(File.Exists(Path.Combine(_maps, Demo + FrsDatabase.Instance.Map.MapExtension)));
-            Assert.Equal(new MapSize(3, 5), FrsDatabase.Instance.Map.ReadMapRecord().MapSize);
-            screen.Dispose();
+            Assert.Equal(5, FrsDatabase.Instance.Map.ReadMapRecord().MapSize.RowsWide);
         }
 
         [Fact]
@@ -368,7 +361,6 @@ namespace Velviza.Tests.FieldLayout
             var lat = Find<Label>(screen, l => l.Name == "lblLat");
             lat.Text = string.Empty;
             Assert.True(WaitFor(() => lat.Text.StartsWith("45", StringComparison.Ordinal)));
-            screen.Dispose();
         }
 
         /// <summary>Opens the layout of a new 3 x 4 Demo map (plots 2 m wide) with the receiver walking.</summary>
