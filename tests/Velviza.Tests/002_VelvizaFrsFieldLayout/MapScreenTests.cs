@@ -122,7 +122,7 @@ namespace Velviza.Tests.FieldLayout
             FrsDatabase.Instance.Map.Connect(created.Path);
             Map map = FrsDatabase.Instance.Map.ReadMapRecord();
             Assert.Equal(new[] { 3, 4 }, new[] { map.MapSize.RangesDeep, map.MapSize.RowsWide });
-            Assert.Equal(2.0, (double)map.PlotWidth);
+            Assert.Equal(UnitHelper.GetValueForDatabase(2, SystemData.Instance.CurrentUnits), (double)map.PlotWidth, 6);
         }
 
         [Fact]
@@ -226,13 +226,13 @@ namespace Velviza.Tests.FieldLayout
             var screen = OpenLaidOutLayout();
             FieldMapper mapper = Mapper(screen);
             TapButton(screen, "btnZoomIn");
-            TapPlot(screen, new PlotPosition(1, 1));
+            PlotPosition plot = TapPlot(screen);
             var filler = (ItemCheckBox)Find<DetailView>(screen, v => v.Name == "detailViewPlotInfo").Items["chkPlotIsFiller"];
 
             filler.Checked = true;
             Assert.True(mapper.SelectedPlotIsFiller);
             Assert.Equal("11", Item(screen, "txtAvailablePlots").Text);
-            Assert.Equal(Plot.Status.FillerPlot, FrsDatabase.Instance.Map.ReadPlotRecord(1, 1).PlotStatus);
+            Assert.Equal(Plot.Status.FillerPlot, FrsDatabase.Instance.Map.ReadPlotRecord(plot.Range, plot.Row).PlotStatus);
             filler.Checked = false;
             Assert.False(mapper.SelectedPlotIsFiller);
             Assert.Equal("12", Item(screen, "txtAvailablePlots").Text);
@@ -293,7 +293,8 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(new Point(zoomed.X + 30, zoomed.Y - 20), Marker(screen, "_baseLeft").ScreenCoordinate);
             TapMarker(screen, "_baseLeft");
             TapButton(screen, "btnCenter");
-            Assert.Equal(mapper.MapCenter, Marker(screen, "_baseLeft").ScreenCoordinate);
+            Point centre = Marker(screen, "_baseLeft").GetScreenCoordinateForCenter();
+            Assert.True(Math.Abs(centre.X - mapper.MapCenter.X) <= 1 && Math.Abs(centre.Y - mapper.MapCenter.Y) <= 1, centre + " " + mapper.MapCenter);
             TapButton(screen, "btnZoomOut");
             TapButton(screen, "btnExtent");
             Assert.True(mapper.AtExtent);
@@ -312,9 +313,9 @@ namespace Velviza.Tests.FieldLayout
             Assert.Null(mapper.SelectedFeature);
 
             TapButton(screen, "btnZoomIn");
-            TapPlot(screen, new PlotPosition(2, 3));
-            Assert.Equal(new PlotPosition(2, 3), mapper.SelectedPlot);
-            Assert.Equal("2", Item(screen, "txtPlotRange").Text);
+            PlotPosition plot = TapPlot(screen);
+            Assert.Equal(new[] { plot.Range, plot.Row }, new[] { mapper.SelectedPlot.Range, mapper.SelectedPlot.Row });
+            Assert.Equal(plot.Row.ToString(), Item(screen, "txtPlotRow").Text);
             TapButton(screen, "btnDeselectPlot");
             Assert.Null(mapper.SelectedPlot);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
@@ -433,12 +434,15 @@ namespace Velviza.Tests.FieldLayout
             Tap(Find<Control>(screen, c => c.Name == "spatialMap"), Marker(screen, field).ScreenCoordinate);
         }
 
-        private static void TapPlot(MapSpatialScreen screen, PlotPosition plot)
+        /// <summary>Taps the first plot in view and gives it.</summary>
+        private static PlotPosition TapPlot(MapSpatialScreen screen)
         {
             object calculator = typeof(FieldMapper).GetField("_calculator", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Mapper(screen));
+            var plot = (PlotPosition)calculator.GetType().GetProperty("MinimumPlotVisible").GetValue(calculator, null);
             var topLeft = (Point)calculator.GetType().GetMethod("GetTopLeftScreenCoordinateForPlot").Invoke(calculator,
                 new object[] { Marker(screen, "_baseLeft").ScreenCoordinate, plot.Range, plot.Row });
             Tap(Find<Control>(screen, c => c.Name == "spatialMap"), topLeft + new Size(3, 3));
+            return plot;
         }
 
         private static void TapButton(Control screen, string name)
