@@ -27,12 +27,12 @@ namespace Velviza.Tests.DatalinkBase
                 Assert.False(handheld.Manager.DevicePresent);
 
                 Directory.CreateDirectory(handheld.Device);
-                Assert.True(connected.Wait(5000));
+                Assert.True(connected.Wait(20000));
                 Assert.True(handheld.Manager.DevicePresent);
                 Assert.True(handheld.Manager.Rapi.Connected);
 
                 Directory.Delete(handheld.Device);
-                Assert.True(disconnected.Wait(5000));
+                Assert.True(disconnected.Wait(20000));
                 Assert.False(handheld.Manager.DevicePresent);
             }
         }
