@@ -243,7 +243,7 @@ namespace Velviza.FRS.Mobile.Controls
                 e.Cell.Text = _gridCache[gridrow][gridColumn].Text;
                 // A selected cell always shows CurrentPlot, whatever status is cached.
                 e.Cell.Style = e.Cell.Selected
-                                   ? GetStyle(SpatialLogic.PlotStyle.Selected)
+                                   ? GetStyle(SpatialLogic.PlotStyle.CurrentPlot)
                                    : GetStyle(_gridCache[gridrow][gridColumn].StyleId);
             }
         }
@@ -255,11 +255,11 @@ namespace Velviza.FRS.Mobile.Controls
         {
       switch (style)      
       {
-        case SpatialLogic.PlotStyle.Selected:
+        case SpatialLogic.PlotStyle.CurrentPlot:
           return smartGrid.Styles["CurrentPlot"];
-        case SpatialLogic.PlotStyle.Traits:
+        case SpatialLogic.PlotStyle.Data:
           return smartGrid.Styles["Text"];
-        case SpatialLogic.PlotStyle.Inactive:
+        case SpatialLogic.PlotStyle.Filler:
           return smartGrid.Styles["Filler"];
         case SpatialLogic.PlotStyle.NonActive:
           return smartGrid.Styles["NonActive"];
@@ -277,11 +277,11 @@ namespace Velviza.FRS.Mobile.Controls
         {
           switch (style)      
           {
-            case (int)SpatialLogic.PlotStyle.Selected:
+            case (int)SpatialLogic.PlotStyle.CurrentPlot:
               return smartGrid.Styles["CurrentPlot"];
-            case (int)SpatialLogic.PlotStyle.Traits:
+            case (int)SpatialLogic.PlotStyle.Data:
               return smartGrid.Styles["Text"];
-            case (int)SpatialLogic.PlotStyle.Inactive:
+            case (int)SpatialLogic.PlotStyle.Filler:
               return smartGrid.Styles["Filler"];
             case (int)SpatialLogic.PlotStyle.NonActive:
               return smartGrid.Styles["NonActive"];
@@ -337,7 +337,7 @@ namespace Velviza.FRS.Mobile.Controls
                 // selected style.
                 smartGrid.Cells[e.OldActiveRowIndex, e.OldActiveColumnIndex].Style = GetStyle(_gridCache[e.OldActiveRowIndex][e.OldActiveColumnIndex].StyleId); 
             }
-            smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.Selected);
+            smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.CurrentPlot);
         }
 
         private void SpatialGridSelectionChanged(object sender, EventArgs e)

@@ -5,7 +5,6 @@ using Microsoft.WindowsCE.Forms;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
-using Velviza.Frs.Database.Logic;
 using Velviza.FRS.Base.GuiLogic;
 using Velviza.FRS.Logger;
 using Resco.Controls.AdvancedList;

@@ -11,6 +11,7 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Base.GuiLogic;
 using Velviza.FRS.Mobile.Keyboard;
 using Resco.Controls.OutlookControls;
+using ToolTip = Resco.Controls.OutlookControls.ToolTip;
 
 namespace Velviza.FRS.Mobile.Forms
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Velviza.FRS.Base;
-using Velviza.FRS.Base.CommonForms;
 using Velviza.FRS.Logger;
 
 namespace Velviza.FRS.Mobile.Forms
