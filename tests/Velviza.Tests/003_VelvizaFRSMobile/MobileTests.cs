@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+using Resco.Controls.DetailView;
+using Resco.Controls.OutlookControls;
+using Velviza.Activation;
+using Velviza.Frs.Database;
+using Velviza.Frs.Database.Data;
+using Velviza.Frs.Mobile.Forms;
+using Velviza.FRS.Base;
+using Velviza.FRS.Mobile;
+using Velviza.FRS.Mobile.Forms;
+using Xunit;
+
+namespace Velviza.Tests.Mobile
+{
+    /// <summary>
+    /// FRS Mobile's jobs, each driven through its real screen: the screen is shown full screen as on
+    /// Windows CE (its Resize loads the layout templates) and tapped; message boxes are answered as
+    /// they appear. SystemData, FrsDatabase and the log are process-wide, so every test starts FRS
+    /// Mobile afresh (FrsBase.Initialize) in its own settings and maps folders.
+    /// </summary>
+    [Collection("Database")]
+    public class MobileTests : IDisposable
+    {
+        private readonly List<string> _messages = new List<string>();
+        private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+        private readonly string _maps;
+        private readonly string _exports;
+
+        public MobileTests()
+        {
+            string config = NewFolder();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            FrsBase.Exit();
+            _maps = NewFolder();
+            _exports = NewFolder();
+            string frs = Path.Combine(Path.Combine(config, "Velviza Systems"), "FRS");
+            Directory.CreateDirectory(frs);
+            File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
+                "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + _exports +
+                "</ExportDirectory><BackupDirectory>" + _exports + "</BackupDirectory></SystemData>");
+            FrsBase.Initialize();
+            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Start();
+        }
+
+        public void Dispose()
+        {
+            _answerer.Stop();
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                form.Dispose();
+            }
+            FrsBase.Exit();
+        }
+
+        [Fact]
+        public void J0_StartOpensTheLogsAndTheDefaultTestMap()
+        {
+            var splash = Show(new SplashScreen());
+
+            Assert.NotNull(Find<PictureBox>(splash).Image);
+            Assert.True(File.Exists(Path.Combine(_maps, "Test.sdf")));
+            Assert.True(FrsDatabase.Instance.System.IsConnected);
+            Assert.True(FrsDatabase.Instance.Map.IsConnected);
+            Assert.True(ProductActivation.GetRegistrationCodeForFrsMobile().Length > 0);
+        }
+
+        [Fact]
+        public void J2_DemoLeadsOnWithoutActivating()
+        {
+            SystemData.Instance.NoteTakingRegistrationNumber = "FMB0-0000-0000-0000";
+            var screen = Show(new ActivationScreen());
+            Assert.Equal(ProductActivation.GetRegistrationCodeForFrsMobile(), Find<DetailView>(screen).Items["txtRegistrationNumber"].Text);
+            TapItem(Find<ToolbarControl>(screen), 2);
+
+            Assert.Equal(FrsMobile.GetResourceString("EnteringDemoModeMessage"), _messages.Single());
+            Assert.Equal(DialogResult.OK, screen.DialogResult);
+            Assert.Equal(string.Empty, SystemData.Instance.NoteTakingRegistrationNumber);
+            Assert.False(ProductActivation.IsFrsMobileActivated(ProductActivation.GetRegistrationCodeForFrsMobile(), SystemData.Instance.NoteTakingActivationCode));
+        }
+
+        [Fact]
+        public void J30_ExitClosesTheMainMenuAndTheDatabases()
+        {
+            var menu = Show(new MainMenuScreen());
+            Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonExit"));
+            Assert.False(menu.Visible);
+
+            FrsBase.Exit();
+            Assert.False(FrsDatabase.IsInstanceActive);
+            Assert.False(SystemData.IsInstanceActive);
+        }
+
+        [Fact]
+        public void J1_AWrongUnlockCodeIsRefused()
+        {
+            var screen = Show(new ActivationScreen());
+            var details = Find<DetailView>(screen);
+            details.Items["txtSerialNumber"].Text = "12345";
+            details.Items["txtUnlockCode"].Text = "ABCD-EFGH";
+            TapItem(Find<ToolbarControl>(screen), 0);
+
+            Assert.Equal(FrsMobile.GetResourceString("UnlockCodeInvalidMessage"), _messages.Single());
+            Assert.True(screen.Visible);
+            Assert.Equal(string.Empty, SystemData.Instance.NoteTakingActivationCode);
+
+            details.Items["txtSerialNumber"].Text = "no number";
+            TapItem(Find<ToolbarControl>(screen), 0);
+            Assert.Equal(FrsMobile.GetResourceString("InvalidSerialNumber"), _messages.Last());
+        }
+
+        private void AnswerMessageBoxes(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
+                }
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "velviza-mobile-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static void FillScreen(Form screen)
+        {
+            screen.Bounds = Screen.PrimaryScreen.WorkingArea;
+            Application.DoEvents();
+        }
+
+        private static T Show<T>(T screen) where T : Form
+        {
+            screen.Show();
+            FillScreen(screen);
+            return screen;
+        }
+
+        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
+        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+                {
+                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (screen != null)
+                    {
+                        timer.Stop();
+                        FillScreen(screen);
+                        drive(screen);
+                    }
+                };
+            timer.Start();
+            call();
+            timer.Dispose();
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                var found = child as T;
+                if (found != null && (match == null || match(found)))
+                {
+                    return found;
+                }
+                found = Find(child, match);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static void Tap(Control control, Point point)
+        {
+            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
+            {
+                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
+                if (name != "OnClick" || control is ImageButton)
+                {
+                    method.Invoke(control, new object[] { args });
+                }
+            }
+            Application.DoEvents();
+        }
+
+        private static void Tap(Control control)
+        {
+            Tap(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        private static void TapItem(ToolbarControl toolbar, int index)
+        {
+            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
+            Rectangle r = bounds[index];
+            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
+        private static void TapCell(AdvancedList list, int row, int cell)
+        {
+            Rectangle r;
+            if (row < 0)
+            {
+                Cell header = list.Templates[list.HeaderRow.TemplateIndex][cell];
+                r = new Rectangle(header.Location, header.Size);
+                if (r.Width < 0)
+                {
+                    r.Width = list.Width - r.X;
+                }
+            }
+            else
+            {
+                r = list.GetCellBounds(list.DataRows[row], cell);
+            }
+            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+    }
+}
