@@ -120,6 +120,62 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(FrsMobile.GetResourceString("InvalidSerialNumber"), _messages.Last());
         }
 
+        [Fact]
+        public void J14_MapsAreListedFromTheMapsFolderAndSortedFourWays()
+        {
+            File.Copy(Path.Combine(_maps, "Test.sdf"), Path.Combine(_maps, "Alpha.sdf"));
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            Assert.Equal(new[] { "Alpha", "Test" }, Names(list).OrderBy(n => n));
+
+            var orders = new List<string>();
+            for (int i = 0; i < 4; i++)
+            {
+                orders.Add(SortText(list));
+                if (orders.Last() == FrsBase.GetResourceString("AToZSort"))
+                {
+                    Assert.Equal(new[] { "Alpha", "Test" }, Names(list));
+                }
+                if (orders.Last() == FrsBase.GetResourceString("ZToASort"))
+                {
+                    Assert.Equal(new[] { "Test", "Alpha" }, Names(list));
+                }
+                TapCell(list, -1, 1);
+            }
+            Assert.Equal(4, orders.Distinct().Count());
+            Assert.Equal(orders[0], SortText(list));
+        }
+
+        [Fact]
+        public void J18_AMapIsDeletedOnlyOnceConfirmed()
+        {
+            File.Copy(Path.Combine(_maps, "Test.sdf"), Path.Combine(_maps, "Alpha.sdf"));
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("Alpha");
+            TapCell(list, row, 0);
+
+            _answers.Enqueue(DialogResult.No);
+            TapCell(list, row, 6);
+            Assert.True(File.Exists(Path.Combine(_maps, "Alpha.sdf")));
+
+            _answers.Enqueue(DialogResult.Yes);
+            TapCell(list, row, 6);
+            Assert.Equal(new[] { FrsMobile.GetResourceString("DeleteMapConfirmationPrompt"), FrsMobile.GetResourceString("DeleteMapConfirmationPrompt") }, _messages);
+            Assert.False(File.Exists(Path.Combine(_maps, "Alpha.sdf")));
+            Assert.Equal(new[] { "Test" }, Names(list));
+        }
+
+        private static List<string> Names(AdvancedList list)
+        {
+            return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
+        }
+
+        private static string SortText(AdvancedList list)
+        {
+            return Convert.ToString(list.HeaderRow.Template.CellTemplates["CurrentSortText"].CellSource.ConstantData);
+        }
+
         private void AnswerMessageBoxes(object sender, EventArgs e)
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
