@@ -166,6 +166,88 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(new[] { "Test" }, Names(list));
         }
 
+        [Fact]
+        public void J19_TraitsAndTemplatesAreListedAndSorted()
+        {
+            AddTrait("Yield");
+            AddTrait("Height");
+            FrsDatabase.Instance.System.AddMasterTemplatesRecord(new MasterTemplates { Name = "Spring", Description = "spring notes" });
+            var screen = Show(new TraitsAndTemplatesScreen());
+            var traits = Find<AdvancedList>(screen, l => l.Name == "_traitsList");
+            var header = Find<ToolbarControl>(screen, t => t.Name == "listHeader");
+            Assert.Equal(new[] { "Height", "Yield" }, Names(traits));
+
+            TapItem(header, 0);
+            Assert.Equal(new[] { "Yield", "Height" }, Names(traits));
+            Assert.Equal(FrsBase.GetResourceString("ZToASort"), header.Items[1].Text);
+
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbar"), 0);
+            Assert.Equal(new[] { "Spring" }, Names(Find<AdvancedList>(screen, l => l.Name == "_templatesList")));
+            Assert.Equal(FrsMobile.GetResourceString("TemplatesLabel"), header.Items[2].Text);
+        }
+
+        [Fact]
+        public void J20_ATraitIsAddedAndADuplicateNameRefused()
+        {
+            AddTrait("Yield");
+            var screen = Show(new TraitsAndTemplatesScreen());
+            var header = Find<ToolbarControl>(screen, t => t.Name == "listHeader");
+            RunWhenShown<AddEditTraitScreen>(() => TapItem(header, 3), trait =>
+                {
+                    var details = Find<DetailView>(trait);
+                    details.Items["_txtTraitName"].Text = "Yield";
+                    TapItem(Find<ToolbarControl>(trait), 0);
+                    Assert.Equal(FrsMobile.GetResourceString("AddEditTraitDuplicateTraitName"), _messages.Single());
+                    Assert.True(trait.Visible);
+
+                    details.Items["_txtTraitName"].Text = "Height";
+                    details.Items["_txtDescription"].Text = "plant height";
+                    TapItem(Find<ToolbarControl>(trait), 0);
+                });
+
+            Trait added = FrsDatabase.Instance.System.GetMasterTraitRecordsAsList().Single(t => t.Name == "Height");
+            Assert.Equal("plant height", added.Description);
+            Assert.Contains("Height", Names(Find<AdvancedList>(screen, l => l.Name == "_traitsList")));
+        }
+
+        [Fact]
+        public void J21_ATraitIsEdited()
+        {
+            AddTrait("Yield");
+            var screen = Show(new TraitsAndTemplatesScreen());
+            var traits = Find<AdvancedList>(screen, l => l.Name == "_traitsList");
+            TapCell(traits, 0, 0);
+            RunWhenShown<AddEditTraitScreen>(() => TapCell(traits, 0, 3), trait =>
+                {
+                    Assert.Equal("Yield", Find<DetailView>(trait).Items["_txtTraitName"].Text);
+                    Find<DetailView>(trait).Items["_txtDescription"].Text = "grain weight";
+                    TapItem(Find<ToolbarControl>(trait), 0);
+                });
+
+            Assert.Equal("grain weight", FrsDatabase.Instance.System.GetMasterTraitRecordsAsList().Single().Description);
+        }
+
+        [Fact]
+        public void J22_ATraitIsDeletedOnceConfirmed()
+        {
+            AddTrait("Yield");
+            AddTrait("Height");
+            var screen = Show(new TraitsAndTemplatesScreen());
+            var traits = Find<AdvancedList>(screen, l => l.Name == "_traitsList");
+            TapCell(traits, 0, 0);
+            _answers.Enqueue(DialogResult.Yes);
+            TapCell(traits, 0, 4);
+
+            Assert.Equal(FrsMobile.GetResourceString("DeleteTraitConfirmationPrompt"), _messages.Single());
+            Assert.Equal(new[] { "Yield" }, FrsDatabase.Instance.System.GetMasterTraitRecordsAsList().Select(t => t.Name));
+            Assert.Equal(new[] { "Yield" }, Names(traits));
+        }
+
+        private static void AddTrait(string name)
+        {
+            FrsDatabase.Instance.System.AddTraitRecord(new Trait { Name = name, Type = Trait.TraitType.Integer, Length = 3, DataSource = Trait.TraitDataSource.Keyboard });
+        }
+
         private static List<string> Names(AdvancedList list)
         {
             return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
