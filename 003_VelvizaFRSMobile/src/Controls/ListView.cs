@@ -123,11 +123,11 @@ namespace Velviza.FRS.Mobile.Controls
                 if (NavigationListRequest != null)
                 {
                     //Get the plot further up in the navigation (previous)
-                    var eventArgsPrevious = new NavigationListRequestEventArgs(navPosition,  MaxRowsToLoad, NavigationSequenceDirection.Backward);
+                    var eventArgsPrevious = new NavigationListRequestEventArgs(navPosition,  MaxRowsToLoad, NavigationSequenceDirection.Previous);
                     NavigationListRequest(this, eventArgsPrevious);
 
                     //Get the plot after this plot in the navigation (next)
-                    var eventArgsNext = new NavigationListRequestEventArgs(navPosition, MaxRowsToLoad, NavigationSequenceDirection.Forward);
+                    var eventArgsNext = new NavigationListRequestEventArgs(navPosition, MaxRowsToLoad, NavigationSequenceDirection.Next);
                     NavigationListRequest(this, eventArgsNext);
 
                     //Begin batch updates to the list
@@ -1201,7 +1201,7 @@ namespace Velviza.FRS.Mobile.Controls
                 // Anchored on the last plot in view, so the request asks for up to MaxRowsToLoad
                 // plots after it.
                 var lastPosition = _plotsInView[_plotsInView.Count - 1];
-                var eventArgs = new NavigationListRequestEventArgs(lastPosition, MaxRowsToLoad, NavigationSequenceDirection.Forward);
+                var eventArgs = new NavigationListRequestEventArgs(lastPosition, MaxRowsToLoad, NavigationSequenceDirection.Next);
                 NavigationListRequest(this, eventArgs);
 
                 // An empty list means there are no more plots in that direction. Returning before
@@ -1271,7 +1271,7 @@ namespace Velviza.FRS.Mobile.Controls
                 var firstPosition = _plotsInView[0];
                 // Anchored on the first plot in view, so the request asks for up to MaxRowsToLoad
                 // plots before it.
-                var eventArgs = new NavigationListRequestEventArgs(firstPosition, MaxRowsToLoad, NavigationSequenceDirection.Backward);
+                var eventArgs = new NavigationListRequestEventArgs(firstPosition, MaxRowsToLoad, NavigationSequenceDirection.Previous);
                 NavigationListRequest(this, eventArgs);
 
                 if (eventArgs.NavigationList.Count == 0)

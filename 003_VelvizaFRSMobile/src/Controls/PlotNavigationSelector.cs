@@ -523,7 +523,7 @@ namespace Velviza.FRS.Mobile.Controls
             ((Resco.Controls.DetailView.ItemNumeric)this.detailView.Items["Range"]).Increment = map.RangeIncrement;
             ((Resco.Controls.DetailView.ItemNumeric)this.detailView.Items["Row"]).Increment = map.RowIncrement;
             //hide circular selection if the order is not circular
-            this.btnCircular.Visible = collectionOrder == Navigator.Order.Harvest;
+            this.btnCircular.Visible = collectionOrder == Navigator.Order.Circular;
         }
 
         /// <summary>
