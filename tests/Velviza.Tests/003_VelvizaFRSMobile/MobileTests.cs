@@ -34,6 +34,7 @@ namespace Velviza.Tests.Mobile
         private readonly List<string> _messages = new List<string>();
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
         private readonly string _maps;
         private readonly string _exports;
 
@@ -243,6 +244,90 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(new[] { "Yield" }, Names(traits));
         }
 
+        [Fact]
+        public void J15_AMapIsCreatedWithItsDimensionsAndAnEmptyNameRefused()
+        {
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            RunWhenShown<AddEditMapScreen>(() => TapCell(list, -1, 3), edit =>
+                {
+                    var page = Find<DetailView>(edit);
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    Assert.Equal(FrsMobile.GetResourceString("NameNotEmpty"), _messages.Single());
+                    Assert.Equal(0, page.CurrentPageIndex);
+
+                    page.Items["MapName"].Text = "Trial";
+                    page.Items["Description"].Text = "wheat 2026";
+                    ((ItemNumeric)page.Items["RangesDeep"]).NumericValue = 4;
+                    ((ItemNumeric)page.Items["RowsWide"]).NumericValue = 3;
+                    ((ItemNumeric)page.Items["RangeIncrement"]).NumericValue = 2;
+                    ((ItemNumeric)page.Items["StartingRow"]).NumericValue = 5;
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.False(edit.Visible);
+                });
+
+            Map map = ReadMap(Path.Combine(_maps, "Trial.sdf"));
+            Assert.Equal("wheat 2026", map.Description);
+            Assert.Equal(4, map.MapSize.RangesDeep);
+            Assert.Equal(3, map.MapSize.RowsWide);
+            Assert.Equal(2, map.RangeIncrement);
+            Assert.Equal(5, map.StartPlotPosition.Row);
+            Assert.Contains("Trial", Names(list));
+        }
+
+        [Fact]
+        public void J16_AMapIsRenamedAndItsSizeLockedOnceItHasData()
+        {
+            string trial = Path.Combine(_maps, "Trial.sdf");
+            FrsDatabase.Instance.Map.Disconnect();
+            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
+            FrsDatabase.Instance.Map.Disconnect();
+            using (var connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + trial))
+            {
+                connection.Open();
+                var insert = new System.Data.SqlServerCe.SqlCeCommand("INSERT INTO TraitData (PlotId, SubPlotId, TraitId, IntValue) VALUES (@plot, 0, 1, @value)", connection);
+                insert.Parameters.AddWithValue("@plot", 1);
+                insert.Parameters.AddWithValue("@value", 7);
+                insert.ExecuteNonQuery();
+            }
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("Trial");
+            TapCell(list, row, 0);
+            RunWhenShown<AddEditMapScreen>(() => TapCell(list, row, 4), edit =>
+                {
+                    var page = Find<DetailView>(edit);
+                    Assert.Equal("Trial", page.Items["MapName"].Text);
+                    Assert.False(page.Items["RangesDeep"].Enabled);
+                    Assert.False(page.Items["RowsWide"].Enabled);
+                    page.Items["MapName"].Text = "Renamed";
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.False(edit.Visible);
+                });
+
+            Assert.Empty(_messages);
+            Assert.False(File.Exists(trial));
+            Assert.Equal("Renamed", ReadMap(Path.Combine(_maps, "Renamed.sdf")).Name);
+            Assert.Equal(new[] { "Renamed", "Test" }, Names(list).OrderBy(n => n));
+        }
+
+        private static Map ReadMap(string path)
+        {
+            var map = FrsDatabase.Instance.Map;
+            if (map.IsConnected)
+            {
+                map.Disconnect();
+            }
+            map.Connect(path);
+            return map.ReadMapRecord();
+        }
+
         private static void AddTrait(string name)
         {
             FrsDatabase.Instance.System.AddTraitRecord(new Trait { Name = name, Type = Trait.TraitType.Integer, Length = 3, DataSource = Trait.TraitDataSource.Keyboard });
@@ -262,7 +347,7 @@ namespace Velviza.Tests.Mobile
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
                 {
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
