@@ -317,6 +317,93 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(new[] { "Renamed", "Test" }, Names(list).OrderBy(n => n));
         }
 
+        [Fact]
+        public void J23_ATemplateIsMadeOfTickedTraitsInTheirOrderWithATraitAddedInline()
+        {
+            AddTrait("Yield");
+            AddTrait("Height");
+            var screen = Show(new TraitsAndTemplatesScreen());
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbar"), 0);
+            RunWhenShown<AddEditTemplateScreen>(() => TapItem(Find<ToolbarControl>(screen, t => t.Name == "listHeader"), 3), edit =>
+                {
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    var traits = Find<AdvancedList>(edit);
+                    Find<DetailView>(edit).Items["_txtTemplateName"].Text = "Spring";
+                    TapItem(toolbar, 2);
+                    RunWhenShown<AddEditTraitScreen>(() => TapCell(traits, -1, 3), trait =>
+                        {
+                            Find<DetailView>(trait).Items["_txtTraitName"].Text = "Protein";
+                            TapItem(Find<ToolbarControl>(trait), 0);
+                        });
+                    Assert.Equal(new[] { "Height", "Protein", "Yield" }, Names(traits));
+                    TapCell(traits, 0, 0);
+                    TapCell(traits, 2, 0);
+                    TapItem(toolbar, 2);
+                    Assert.Equal(new[] { "Height", "Yield" }, Names(traits));
+                    TapCell(traits, 0, 1);
+                    Assert.Equal(new[] { "Yield", "Height" }, Names(traits));
+                    TapItem(toolbar, 4);
+                });
+
+            MasterTemplates spring = FrsDatabase.Instance.System.ReadMasterTemplateByName("Spring");
+            Assert.Equal(new[] { "Yield", "Height" }, FrsDatabase.Instance.System.GetAllTraitsInTemplateAsList(spring.TemplateId).Select(t => t.Name));
+            Assert.Contains("Protein", FrsDatabase.Instance.System.GetMasterTraitRecordsAsList().Select(t => t.Name));
+            Assert.Equal(new[] { "Spring" }, Names(Find<AdvancedList>(screen, l => l.Name == "_templatesList")));
+        }
+
+        [Fact]
+        public void J23_ATemplateIsEditedAndADuplicateNameRefused()
+        {
+            AddTrait("Yield");
+            var spring = new MasterTemplates { Name = "Spring", Description = "spring notes" };
+            FrsDatabase.Instance.System.AddMasterTemplatesRecord(spring);
+            spring = FrsDatabase.Instance.System.ReadMasterTemplateByName("Spring");
+            FrsDatabase.Instance.System.AddTemplateDetailsRecord(new TemplateDetails { TemplateId = spring.TemplateId, TraitId = FrsDatabase.Instance.System.GetMasterTraitRecordsAsList().Single().TraitId, SortOrder = 1 });
+            var screen = Show(new TraitsAndTemplatesScreen());
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbar"), 0);
+            var templates = Find<AdvancedList>(screen, l => l.Name == "_templatesList");
+            TapCell(templates, 0, 0);
+            RunWhenShown<AddEditTemplateScreen>(() => TapCell(templates, 0, 2), edit =>
+                {
+                    Find<DetailView>(edit).Items["_txtDescription"].Text = "late spring";
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                });
+            Assert.Equal("late spring", FrsDatabase.Instance.System.ReadMasterTemplateByName("Spring").Description);
+
+            RunWhenShown<AddEditTemplateScreen>(() => TapItem(Find<ToolbarControl>(screen, t => t.Name == "listHeader"), 3), edit =>
+                {
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    Find<DetailView>(edit).Items["_txtTemplateName"].Text = "Spring";
+                    TapItem(toolbar, 2);
+                    TapCell(Find<AdvancedList>(edit), 0, 0);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.Equal(FrsMobile.GetResourceString("DuplicateTemplateExists"), _messages.Single());
+                    Assert.True(edit.Visible);
+                    TapItem(toolbar, 8);
+                });
+            Assert.Equal(new[] { "Spring" }, FrsBase.GetMasterTemplatesAsList().Select(t => t.Name));
+        }
+
+        [Fact]
+        public void J24_ATemplateIsDeletedOnceConfirmed()
+        {
+            FrsDatabase.Instance.System.AddMasterTemplatesRecord(new MasterTemplates { Name = "Spring", Description = "spring notes" });
+            var screen = Show(new TraitsAndTemplatesScreen());
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbar"), 0);
+            var templates = Find<AdvancedList>(screen, l => l.Name == "_templatesList");
+            TapCell(templates, 0, 0);
+            _answers.Enqueue(DialogResult.Yes);
+            TapCell(templates, 0, 3);
+
+            Assert.Equal(FrsMobile.GetResourceString("DeleteTemplateConfirmationPrompt"), _messages.Single());
+            Assert.Empty(FrsBase.GetMasterTemplatesAsList());
+            Assert.Empty(templates.DataRows);
+        }
+
         private static Map ReadMap(string path)
         {
             var map = FrsDatabase.Instance.Map;
