@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Resco.Controls.AdvancedList;
+using AdvancedTree = Resco.Controls.AdvancedTree.AdvancedTree;
 using Resco.Controls.CommonControls;
 using Resco.Controls.DetailView;
 using Resco.Controls.OutlookControls;
@@ -402,6 +403,69 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(FrsMobile.GetResourceString("DeleteTemplateConfirmationPrompt"), _messages.Single());
             Assert.Empty(FrsBase.GetMasterTemplatesAsList());
             Assert.Empty(templates.DataRows);
+        }
+
+        [Fact]
+        public void J25_PreferencesAreSaved()
+        {
+            var screen = Show(new PreferencesScreen());
+            var details = Find<DetailView>(screen);
+            ((ItemComboBox)details.Items["Units"]).SelectedIndex = 1;
+            ((ItemComboBox)details.Items["DateFormat"]).SelectedIndex = 1;
+            Assert.Equal(FrsMobile.GetResourceString("EnglishLanguageName"), details.Items["Languages"].Text);
+            RunWhenShown<OpenFolderDialog>(() => Click(details.Items["BackupLog"].Control), dialog =>
+                {
+                    Find<AdvancedTree>(dialog).SelectedNode = OpenFolder(Find<AdvancedTree>(dialog), _maps);
+                    TapItem(Find<ToolbarControl>(dialog, t => t.Name == "toolbar"), 0);
+                });
+            Assert.Equal(_maps, details.Items["BackupLog"].Text);
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbar"), 0);
+
+            Assert.False(screen.Visible);
+            SystemData.DisposeInstance();
+            Assert.Equal(SystemData.Unit.Meter, SystemData.Instance.CurrentUnits);
+            Assert.Equal(SystemData.DateFormat.MonthDayYear, SystemData.Instance.CurrentDateFormat);
+            Assert.Equal(_maps, SystemData.Instance.BackupDirectory);
+        }
+
+        [Fact]
+        public void J28_AFolderIsBrowsedToAndCreated()
+        {
+            var dialog = Show(new OpenFolderDialog());
+            var tree = Find<AdvancedTree>(dialog);
+            tree.SelectedNode = OpenFolder(tree, _exports);
+            TapItem(Find<ToolbarControl>(dialog, t => t.Name == "treeHeader"), 2);
+            var name = Find<TextBox>(dialog, t => t.Visible);
+            name.Text = "Backups";
+            typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { new KeyPressEventArgs('\r') });
+            Assert.True(Directory.Exists(Path.Combine(_exports, "Backups")));
+
+            TapItem(Find<ToolbarControl>(dialog, t => t.Name == "toolbar"), 0);
+            Assert.Equal(DialogResult.OK, dialog.DialogResult);
+            Assert.Equal(Path.Combine(_exports, "Backups"), dialog.SelectedDirectoryPath);
+            Assert.Empty(_messages);
+        }
+
+        /// <summary>Opens the tree down to a folder, as a user taps each folder's plus, and gives its node.</summary>
+        private static Resco.Controls.AdvancedTree.Node OpenFolder(AdvancedTree tree, string folder)
+        {
+            Resco.Controls.AdvancedTree.Node node = null;
+            foreach (string part in folder.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var level = node == null ? tree.Nodes : node.Nodes;
+                node = level.Cast<Resco.Controls.AdvancedTree.Node>().Single(n => Path.GetFileName(Convert.ToString(n[1]).Replace('\\', '/')) == part);
+                if (!node.Expanded)
+                {
+                    typeof(AdvancedTree).GetMethod("Toggle", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { node });
+                }
+            }
+            return node;
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
         }
 
         private static Map ReadMap(string path)
