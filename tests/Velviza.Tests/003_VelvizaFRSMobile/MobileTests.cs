@@ -468,6 +468,62 @@ namespace Velviza.Tests.Mobile
             Application.DoEvents();
         }
 
+        [Fact]
+        public void J26_ExportingMapsIsRefusedInDemoAndExportsTheTickedMapsBehindTheCheck()
+        {
+            var setup = Show(new SetupScreen());
+            var options = Find<AdvancedList>(setup);
+            TapCell(options, 2, 0);
+            Assert.Equal(FrsMobile.GetResourceString("NoActivationNoExport"), _messages.Single());
+            Assert.False(Application.OpenForms.OfType<ExportSelectMapsScreen>().Any());
+
+            Velviza.Tests.Database.ImportTests.ImportTrialMap(_maps, ",");
+            var screen = Show(new ExportSelectMapsScreen());
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("trial");
+            TapCell(list, row, 0);
+            var toolbar = Find<ToolbarControl>(screen, t => t.Name == "_toolbar");
+            TapItem(toolbar, 2);
+            TapItem(toolbar, 4);
+
+            Assert.Equal(FrsMobile.GetResourceString("ExportSuccessful"), _messages.Last());
+            Assert.Equal(3, File.ReadAllLines(Path.Combine(_exports, "trial.csv")).Length);
+        }
+
+        [Fact]
+        public void J27_TraitsAreExportedToCsvAndAnExistingFileGetsANumber()
+        {
+            AddTrait("Yield");
+            var screen = Show(new ExportTraitsScreen());
+            Assert.Equal(_exports, Find<DetailView>(screen).Items[0].Text);
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "_toolbar"), 0);
+            string[] exported = Directory.GetFiles(_exports, "*.csv");
+            Assert.Contains("Yield", File.ReadAllText(exported.Single()));
+
+            _answers.Enqueue(DialogResult.Yes);
+            screen = Show(new ExportTraitsScreen());
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "_toolbar"), 0);
+            Assert.Equal(new[] { FrsMobile.GetResourceString("ExportSuccessful"), string.Format(FrsMobile.GetResourceString("FileExistsMessage"), Path.GetFileName(exported[0])), FrsMobile.GetResourceString("ExportSuccessful") }, _messages);
+            Assert.True(File.Exists(Path.Combine(_exports, Path.GetFileNameWithoutExtension(exported[0]) + "(1).csv")));
+        }
+
+        [Fact]
+        public void J29_AboutShowsTheProductRegistrationAndContacts()
+        {
+            SystemData.Instance.NoteTakingSerialNumber = "12345";
+            var screen = Show(new AboutScreen());
+            var details = Find<DetailView>(screen);
+            Assert.Equal(FrsMobile.GetResourceString("ApplicationName"), details.Items["ApplicationName"].Text);
+            Assert.Equal("12345", details.Items["SerialNumber"].Text);
+            Assert.Equal(FrsMobile.GetResourceString("Email"), details.Items["Email"].Text);
+
+            var toolbar = Find<ToolbarControl>(screen, t => t.Name == "toolbar");
+            TapItem(toolbar, 2);
+            Assert.Equal(1, details.CurrentPageIndex);
+            TapItem(toolbar, 4);
+            Assert.False(screen.Visible);
+        }
+
         private static Map ReadMap(string path)
         {
             var map = FrsDatabase.Instance.Map;
