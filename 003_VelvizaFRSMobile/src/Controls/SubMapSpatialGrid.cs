@@ -243,7 +243,7 @@ namespace Velviza.FRS.Mobile.Controls
                 e.Cell.Text = _gridCache[gridrow][gridColumn].Text;
                 // A selected cell always shows CurrentPlot, whatever status is cached.
                 e.Cell.Style = e.Cell.Selected
-                                   ? GetStyle(SpatialLogic.PlotStyle.CurrentPlot)
+                                   ? GetStyle(SpatialLogic.PlotStyle.Selected)
                                    : GetStyle(_gridCache[gridrow][gridColumn].StyleId);
             }
         }
@@ -255,11 +255,11 @@ namespace Velviza.FRS.Mobile.Controls
         {
       switch (style)      
       {
-        case SpatialLogic.PlotStyle.CurrentPlot:
+        case SpatialLogic.PlotStyle.Selected:
           return smartGrid.Styles["CurrentPlot"];
-        case SpatialLogic.PlotStyle.Data:
+        case SpatialLogic.PlotStyle.Traits:
           return smartGrid.Styles["Text"];
-        case SpatialLogic.PlotStyle.Filler:
+        case SpatialLogic.PlotStyle.Inactive:
           return smartGrid.Styles["Filler"];
         case SpatialLogic.PlotStyle.NonActive:
           return smartGrid.Styles["NonActive"];
@@ -277,11 +277,11 @@ namespace Velviza.FRS.Mobile.Controls
         {
           switch (style)      
           {
-            case (int)SpatialLogic.PlotStyle.CurrentPlot:
+            case (int)SpatialLogic.PlotStyle.Selected:
               return smartGrid.Styles["CurrentPlot"];
-            case (int)SpatialLogic.PlotStyle.Data:
+            case (int)SpatialLogic.PlotStyle.Traits:
               return smartGrid.Styles["Text"];
-            case (int)SpatialLogic.PlotStyle.Filler:
+            case (int)SpatialLogic.PlotStyle.Inactive:
               return smartGrid.Styles["Filler"];
             case (int)SpatialLogic.PlotStyle.NonActive:
               return smartGrid.Styles["NonActive"];
@@ -337,7 +337,7 @@ namespace Velviza.FRS.Mobile.Controls
                 // selected style.
                 smartGrid.Cells[e.OldActiveRowIndex, e.OldActiveColumnIndex].Style = GetStyle(_gridCache[e.OldActiveRowIndex][e.OldActiveColumnIndex].StyleId); 
             }
-            smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.CurrentPlot);
+            smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.Selected);
         }
 
         private void SpatialGridSelectionChanged(object sender, EventArgs e)
