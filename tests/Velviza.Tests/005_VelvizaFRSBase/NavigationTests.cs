@@ -31,7 +31,7 @@ namespace Velviza.Tests.Base
 
         private static string Reversed(string path)
         {
-            return string.Join(" ", path.Split(' ').Reverse());
+            return string.Join(" ", Enumerable.Reverse(path.Split(' ')));
         }
 
         [Theory]
