@@ -171,6 +171,28 @@ namespace Velviza.Tests.Mobile
             Assert.Empty(_messages);
         }
 
+        [Fact]
+        public void J13_TheTraitOrderOfTheFormIsChangedAndKept()
+        {
+            AddTemplate("Spring", "Count", "Weight");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 1;
+                    var traits = Find<AdvancedList>(Find<Velviza.FRS.Mobile.Controls.FormView>(screen), l => l.Name == "_traitList");
+                    Row row = traits.DataRows[0];
+                    int arrow = row.Template.CellTemplates.Cast<Cell>().ToList().FindIndex(c => c.Name == "DownArrow");
+                    Rectangle r = traits.GetCellBounds(row, arrow);
+                    Tap(traits, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+
+                    Assert.Equal(new[] { "Weight", "Count" }, Values(traits, 0));
+                    Assert.Equal(new[] { "Weight", "Count" }, FrsDatabase.Instance.Map.GetAllTraitsInTemplateAsList(session.CurrentTemplateTraitList[0].TemplateId).Select(t => t.Name));
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
         private static void Type(Control box, string text)
         {
             foreach (char c in text)
