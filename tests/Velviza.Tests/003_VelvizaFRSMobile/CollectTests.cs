@@ -193,6 +193,55 @@ namespace Velviza.Tests.Mobile
                 });
         }
 
+        [Fact]
+        public void J10_SubMapsAreAddedWithoutDuplicatesAndSelected()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    var details = Find<DetailView>(Find<Velviza.FRS.Mobile.Controls.PlotNavigationSelector>(screen));
+                    RunWhenShown<SubMapListScreen>(() => Click(details.Items["SubMap"].Control), subMaps =>
+                        {
+                            var list = Find<AdvancedList>(subMaps);
+                            foreach (string name in new[] { "North", "North" })
+                            {
+                                RunWhenShown<SubMapEditScreen>(() => TapCell(list, -1, 3), edit =>
+                                    {
+                                        var page = Find<DetailView>(edit);
+                                        page.Items["SubMapName"].Text = name;
+                                        ((ItemNumeric)page.Items["EndRange"]).NumericValue = 2;
+                                        ((ItemNumeric)page.Items["EndRow"]).NumericValue = 3;
+                                        var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                                        TapItem(toolbar, 0);
+                                        if (edit.Visible)
+                                        {
+                                            TapItem(toolbar, 4);
+                                        }
+                                    });
+                            }
+                            Assert.Equal(new[] { FrsMobile.GetResourceString("SubMapDuplicateMessage") }, _messages);
+                            Assert.Equal(new[] { "North" }, Names(list));
+                            TapCell(list, 0, 0);
+                            TapItem(Find<ToolbarControl>(subMaps, t => t.Name == "toolbar"), 0);
+                        });
+                    Assert.Equal("North", details.Items["SubMap"].Text);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
+        private static List<string> Names(AdvancedList list)
+        {
+            return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
         private static void Type(Control box, string text)
         {
             foreach (char c in text)
@@ -348,10 +397,23 @@ namespace Velviza.Tests.Mobile
             Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
-        /// <summary>Taps a cell of a row.</summary>
+        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
         private static void TapCell(AdvancedList list, int row, int cell)
         {
-            Rectangle r = list.GetCellBounds(list.DataRows[row], cell);
+            Rectangle r;
+            if (row < 0)
+            {
+                Cell header = list.Templates[list.HeaderRow.TemplateIndex][cell];
+                r = new Rectangle(header.Location, header.Size);
+                if (r.Width < 0)
+                {
+                    r.Width = list.Width - r.X;
+                }
+            }
+            else
+            {
+                r = list.GetCellBounds(list.DataRows[row], cell);
+            }
             Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
