@@ -55,7 +55,7 @@ namespace Velviza.Tests.Mobile
         public void Dispose()
         {
             _answerer.Stop();
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Assembly == typeof(FrsMobile).Assembly).ToList())
             {
                 form.Dispose();
             }
