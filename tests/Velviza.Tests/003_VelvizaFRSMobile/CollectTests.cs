@@ -242,6 +242,31 @@ namespace Velviza.Tests.Mobile
             Application.DoEvents();
         }
 
+        [Fact]
+        public void J7_ValuesAreEditedInTheListAndOverwritingAsksFirst()
+        {
+            AddTemplate("Spring", "Count", "Weight");
+            Collect(screen =>
+                {
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 2;
+                    var grid = Find<Resco.Controls.SmartGrid.SmartGrid>(screen);
+                    int plot = grid.ActiveRowIndex;
+                    Type(grid.EditingTextBox, "73\r");
+                    Assert.Equal("73", grid.Cells[plot, 2].Data);
+                    Assert.Equal(3, grid.ActiveColumnIndex);
+
+                    grid.ActiveColumnIndex = 2;
+                    _answers.Enqueue(DialogResult.Yes);
+                    Type(grid, "5");
+                    Assert.Equal(FrsBase.GetResourceString("OverwriteDataQuestion"), _messages.Single());
+                    Type(grid.EditingTextBox, "\r");
+                    Assert.Equal("5", grid.Cells[plot, 2].Data);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
         private static void Type(Control box, string text)
         {
             foreach (char c in text)
