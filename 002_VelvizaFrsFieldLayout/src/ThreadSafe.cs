@@ -362,9 +362,7 @@ namespace Velviza.Frs.FieldLayout
         {
             if (detailView.InvokeRequired)
             {
-                // Not waited for: FieldMapper reports the base distance while holding the lock
-                // that the map's paint on the UI thread takes.
-                detailView.BeginInvoke(
+                detailView.Invoke(
                     new UpdateDetailViewTextItemHandler(UpdateDetailViewTextItem)
                     , new object[] { detailView, textBox, text });
                 return;
