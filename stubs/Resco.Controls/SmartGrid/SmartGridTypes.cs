@@ -143,8 +143,7 @@ namespace Resco.Controls.SmartGrid
             set
             {
                 _style = value;
-                // Set from CustomizeCell while the grid paints, it is drawn at once; no new paint is asked.
-                if (Grid != null && !Grid.Painting)
+                if (Grid != null)
                     Grid.Invalidate();
             }
         }
