@@ -11,7 +11,7 @@ namespace Velviza.FRS.Mobile
 {
     public static class FrsMobile
     {
-        public static readonly string RunningDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+        public static readonly string RunningDirectory = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
 
         private const string TemplatesDirectoryName = "Templates";
         public static readonly string TemplatesDirectory = 

@@ -1,5 +1,5 @@
 using System;
-using Velviza.FRS.Base.GuiLogic.SpatialLogic;
+using static Velviza.FRS.Base.GuiLogic.SpatialLogic;
 using Velviza.Frs.Database.Data;
 
 namespace Velviza.FRS.Mobile

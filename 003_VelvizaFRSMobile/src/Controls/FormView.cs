@@ -2014,7 +2014,7 @@ namespace Velviza.FRS.Mobile.Controls
             LoadLabels();
 
             // Set VGA variant widths
-            if (templateOrientation == RescoTemplateOrientation.VGA)
+            if (FrsMobile.IsInVgaMode(CurrentAutoScaleDimensions))
             {
                 // Extra Edit Row is added in VGA to be selected, hence reduce widths
                 _txtData.Width = 135;

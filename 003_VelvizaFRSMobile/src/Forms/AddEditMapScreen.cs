@@ -400,6 +400,8 @@ namespace Velviza.FRS.Mobile.Forms
             // A null mapInfo means a new map is being created. A non-null mapInfo means the
             // existing map database is opened for editing.
             _newFileMode = _mapInfoForEdit == null;
+            // The page view's items come only from its layout template, which LoadPageViews reads.
+            AddEditMap_Resize(this, EventArgs.Empty);
             // If loading fails, the form is closed from inside the constructor.
             if (!LoadPageViews())
             {

@@ -114,6 +114,8 @@ namespace Velviza.FRS.Mobile.Forms {
         /// <param name="masterTemplate">The template is to be edited.</param>
         public AddEditTemplateScreen(MasterTemplates masterTemplate) {
             InitializeComponent();
+            // The items set and hidden below are the layout templates', so they are loaded first.
+            AddEditTemplateScreen_Resize(this, EventArgs.Empty);
             // A null template means a new, empty template is created.
             _addEditTemplateData = masterTemplate != null ? new AddEditTemplateData(masterTemplate) : new AddEditTemplateData();
             _showAllTraits = true;

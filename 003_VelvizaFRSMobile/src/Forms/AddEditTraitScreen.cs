@@ -56,6 +56,8 @@ namespace Velviza.FRS.Mobile.Forms
         public AddEditTraitScreen(Trait trait, List<Trait> existingTraits, bool traitAtMapLevel)
         {
             InitializeComponent();
+            // The items set and subscribed below are the layout template's, so it is loaded first.
+            AddEditTraitScreen_Resize(this, EventArgs.Empty);
             try
             {
                 _ccd = CommonCollectionData.Instance;

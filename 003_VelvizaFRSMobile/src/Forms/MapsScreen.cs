@@ -5,7 +5,6 @@ using Microsoft.WindowsCE.Forms;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
-using Velviza.Frs.Database.Logic;
 using Velviza.FRS.Base.GuiLogic;
 using Velviza.FRS.Logger;
 using Resco.Controls.AdvancedList;
@@ -56,6 +55,7 @@ namespace Velviza.FRS.Mobile.Forms
             // "Delete", "CurrentSortText"), so a loaded template must keep those names. A missing
             // button is skipped, but a missing "HeaderText" cell is not checked.
             advancedListMaps.HeaderRow.Template.CellTemplates["HeaderText"].CellSource.ConstantData = FrsMobile.GetResourceString("MapsLabel");
+            advancedListMaps.HeaderRow.Template.CellTemplates["CurrentSortText"].CellSource.ConstantData = _mapsLogic.SortText;
 
             // The Select row buttons
             Resco.Controls.AdvancedList.ButtonCell editCell = advancedListMaps.Templates["MapRowSelected"].CellTemplates["Edit"] as ButtonCell;

@@ -11,6 +11,7 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Base.GuiLogic;
 using Velviza.FRS.Mobile.Keyboard;
 using Resco.Controls.OutlookControls;
+using ToolTip = Resco.Controls.OutlookControls.ToolTip;
 
 namespace Velviza.FRS.Mobile.Forms
 {
@@ -106,7 +107,7 @@ namespace Velviza.FRS.Mobile.Forms
                 return;
             }
             // Top-level nodes have no parent and list the root directory.
-            var parentPath = "\\";
+            var parentPath = System.IO.Path.DirectorySeparatorChar.ToString();
             if (e.ParentNode != null)
             {
                 // Column 0 holds the display name and column 1 the full path.

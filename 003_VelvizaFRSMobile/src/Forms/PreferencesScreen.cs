@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Velviza.FRS.Mobile.Forms.AbstractKeyboard;
 using Velviza.Frs.Database.Data;
 using Velviza.FRS.Base;
 using Microsoft.WindowsCE.Forms;

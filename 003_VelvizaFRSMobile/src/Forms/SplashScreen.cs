@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Velviza.FRS.Base;
-using Velviza.FRS.Base.CommonForms;
 using Velviza.FRS.Logger;
 
 namespace Velviza.FRS.Mobile.Forms
@@ -75,6 +74,24 @@ namespace Velviza.FRS.Mobile.Forms
         public SplashScreen()
         {
             InitializeComponent();
+            Application.Idle += FillScreen;
+        }
+
+        /// <summary>
+        /// Windows CE shows every form full screen, and the Resize that this raises is where each
+        /// form loads its layout templates. X without a window manager leaves a form at its designed
+        /// size, so each FRS Mobile form is given the screen here once it is shown.
+        /// </summary>
+        private static void FillScreen(object sender, EventArgs e)
+        {
+            foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
+            {
+                if (form.Visible && form.GetType().Assembly == typeof(SplashScreen).Assembly
+                    && form.Bounds != Screen.PrimaryScreen.WorkingArea)
+                {
+                    form.Bounds = Screen.PrimaryScreen.WorkingArea;
+                }
+            }
         }
         
         /// <summary>

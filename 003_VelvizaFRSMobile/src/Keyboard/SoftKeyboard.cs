@@ -4,11 +4,6 @@ using System.Windows.Forms;
 using Keys=System.Windows.Forms.Keys;
 using Resco.Controls.Keyboard;
 using Velviza.FRS.Base;
-using Velviza.FRS.Base.Database;
-using Velviza.FRS.Base.FormField;
-using Velviza.FRS.Base.CommonForms;
-using Velviza.FRS.Mobile.Reports;
-using Velviza.FRS.Database.Client;
 using Velviza.FRS.Logger;
 
 namespace Velviza.FRS.Mobile.Keyboard
