@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 using Resco.Controls.AdvancedList;
 using System.Collections.Generic;
@@ -2003,8 +2004,8 @@ namespace Velviza.FRS.Mobile.Controls
             // reset the header text.
             var identifierLabel = ((_identifierList.HeaderRow.StringData[NameIndex]) ?? String.Empty);
 
-            var currentIdentifiers = _identifierList.DataRows;
-            var currentTraits = _traitList.DataRows;
+            var currentIdentifiers = _identifierList.DataRows.Cast<Row>().ToList();
+            var currentTraits = _traitList.DataRows.Cast<Row>().ToList();
 
             var templatesDirectory = FrsMobile.TemplatesDirectory;
 
@@ -2074,6 +2075,7 @@ namespace Velviza.FRS.Mobile.Controls
             if (_uiLoaded) // Do not copy data from original rows, as this breaks VGA/QVGA mods
             {
                 _identifierList.Templates[NameIndex].CellTemplates[0].CellSource.ConstantData = identifierLabel;
+                _identifierList.DataRows.Clear(); _traitList.DataRows.Clear();
                 foreach(Row row in currentIdentifiers) _identifierList.DataRows.Add(row);
                 foreach(Row row in currentTraits) _traitList.DataRows.Add(row);
             }

@@ -277,8 +277,13 @@ namespace Velviza.FRS.Mobile.Controls
         #region Private methods
         private void SetStatusText(string text)
         {
-            // Always marshalled through Invoke, so the status can be set from non-UI threads.
-            Invoke((Action)(() => detailView.Items["Status"].Text = text));
+            // Marshalled through Invoke from non-UI threads, so the status can be set from them;
+            // on the UI thread (also before the handle exists) it is set directly.
+            Action set = () => detailView.Items["Status"].Text = text;
+            if (InvokeRequired)
+                Invoke(set);
+            else
+                set();
         }
 
         /// <summary>

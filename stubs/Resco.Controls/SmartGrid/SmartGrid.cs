@@ -423,7 +423,23 @@ namespace Resco.Controls.SmartGrid
             Changed();
         }
 
+        /// <summary>True while OnPaint runs.</summary>
+        internal bool Painting { get; private set; }
+
         protected override void OnPaint(PaintEventArgs e)
+        {
+            Painting = true;
+            try
+            {
+                PaintGrid(e);
+            }
+            finally
+            {
+                Painting = false;
+            }
+        }
+
+        private void PaintGrid(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
             using (var grid = new Pen(GridLineColor))

@@ -143,7 +143,8 @@ namespace Resco.Controls.SmartGrid
             set
             {
                 _style = value;
-                if (Grid != null)
+                // Set from CustomizeCell while the grid paints, it is drawn at once; no new paint is asked.
+                if (Grid != null && !Grid.Painting)
                     Grid.Invalidate();
             }
         }

@@ -1,0 +1,456 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Resco.Controls.AdvancedList;
+using Resco.Controls.CommonControls;
+using Resco.Controls.DetailView;
+using Resco.Controls.OutlookControls;
+using Velviza.Frs.Database;
+using Velviza.Frs.Database.Data;
+using Velviza.FRS.Base;
+using Velviza.FRS.Mobile;
+using Velviza.FRS.Mobile.Forms;
+using Xunit;
+
+namespace Velviza.Tests.Mobile
+{
+    /// <summary>
+    /// FRS Mobile's Collect path, driven from the main menu's Collect button through the real
+    /// screens as a user taps them; message boxes are answered as they appear. Each test starts
+    /// FRS Mobile afresh in its own settings and maps folders, with a 4 x 3 map and a template.
+    /// </summary>
+    [Collection("Database")]
+    public class CollectTests : IDisposable
+    {
+        private readonly List<string> _messages = new List<string>();
+        private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
+        private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+        private readonly HashSet<Form> _answered = new HashSet<Form>();
+        private readonly string _maps;
+        private readonly string _backups;
+
+        public CollectTests()
+        {
+            string config = NewFolder();
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            FrsBase.Exit();
+            _maps = NewFolder();
+            _backups = NewFolder();
+            string frs = Path.Combine(Path.Combine(config, "Velviza Systems"), "FRS");
+            Directory.CreateDirectory(frs);
+            File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
+                "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + _backups +
+                "</ExportDirectory><BackupDirectory>" + _backups + "</BackupDirectory></SystemData>");
+            FrsBase.Initialize();
+            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Start();
+        }
+
+        public void Dispose()
+        {
+            _answerer.Stop();
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Assembly == typeof(FrsMobile).Assembly).ToList())
+            {
+                form.Dispose();
+            }
+            FrsBase.Exit();
+        }
+
+        [Fact]
+        public void J3_TheLevelMapAndTemplateAreChosenAndMissingTemplatesAreSaid()
+        {
+            var menu = Show(new MainMenuScreen());
+            Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect"));
+            Assert.Equal(FrsMobile.GetResourceString("NoTemplatesMessage"), _messages.Single());
+
+            AddTemplate("Autumn", "Count");
+            AddTemplate("Spring", "Weight");
+            RunWhenShown<CollectDataSettingsScreen>(() => Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect")), settings =>
+                {
+                    var list = Find<AdvancedList>(settings, l => l.Name == "_settingsList");
+                    var choices = Find<AdvancedList>(settings, l => l.Name == "_selectionList");
+                    Assert.Equal(new[] { "Plot", "Test", "Autumn" }, Values(list, 1));
+                    TapCell(list, 2, 0);
+                    Assert.True(choices.Visible);
+                    Assert.Equal(new[] { "Autumn", "Spring" }, Values(choices, 1));
+                    TapCell(choices, 1, 0);
+                    Assert.True(list.Visible);
+                    Assert.Equal(new[] { "Plot", "Test", "Spring" }, Values(list, 1));
+                    TapItem(Find<ToolbarControl>(settings, t => t.Name == "toolbar"), 2);
+                });
+            Assert.Single(_messages);
+        }
+
+        [Fact]
+        public void J4_CollectingStartsOnTheChosenMapAndTemplateWithTheBackupHeader()
+        {
+            AddTemplate("Spring", "Count", "Weight", "Day", "Note");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    Assert.Equal("Test", session.CurrentSelectedMap.Name);
+                    Assert.Equal(new[] { "Count", "Weight", "Day", "Note" }, session.CurrentTemplateTraitList.Select(t => t.Name));
+                    string header = File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single())[0];
+                    Assert.EndsWith("Count,Weight,Day,Note", header);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                    Assert.False(screen.Visible);
+                });
+            Assert.False(Velviza.FRS.Base.CollectData.CommonCollectionData.IsActive);
+            Assert.Empty(_messages);
+        }
+
+        [Fact]
+        public void J5_ValuesAreRecordedPlotByPlotCheckedAndDeleted()
+        {
+            AddTemplate("Spring", "Count", "Weight", "Day", "Note");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 1;
+                    Assert.Equal(3, tabs.SelectedIndex);
+                    tabs.SelectedIndex = 1;
+                    var form = Find<Velviza.FRS.Mobile.Controls.FormView>(screen);
+                    var traits = Find<AdvancedList>(form, l => l.Name == "_traitList");
+                    var box = Find<TextBox>(form, t => t.Name == "_txtData");
+                    var date = Find<DateTimePicker>(form);
+                    Type(box, "x12\r2.5\r");
+                    date.Value = new DateTime(2026, 5, 4);
+                    Type(date, "\r");
+                    Type(box, "tall\r");
+                    Assert.Equal("2,1", session.CurrentPlotPosition.ToString());
+                    Assert.Equal(new[] { "", "", "", "" }, Values(traits, 1));
+                    Press(screen, Keys.Left);
+                    Assert.Equal("1,1", session.CurrentPlotPosition.ToString());
+                    Assert.Equal(new[] { "12", "2.5", new DateTime(2026, 5, 4).ToString(date.CustomFormat), "tall" }, Values(traits, 1));
+
+                    traits.SelectedRow = traits.DataRows[0];
+                    box.Text = string.Empty;
+                    _answers.Enqueue(DialogResult.Yes);
+                    Type(box, "\r");
+                    Assert.Equal(FrsMobile.GetResourceString("DeleteDataQuestion"), _messages.Single());
+                    Assert.Equal("", Values(traits, 1)[0]);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+            Assert.Equal(6, File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single()).Length);
+        }
+
+        [Fact]
+        public void J9_ApplyingANavigationPathMovesTheCurrentPlot()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    var selector = Find<Velviza.FRS.Mobile.Controls.PlotNavigationSelector>(screen);
+                    var details = Find<DetailView>(selector);
+                    Tap(Find<ImageButton>(selector, b => b.Name == "btnNavigationType"));
+                    Tap(Find<ImageButton>(selector, b => b.Name == "btnSequential"));
+                    ((ItemNumeric)details.Items["Range"]).NumericValue = 3;
+                    ((ItemNumeric)details.Items["Row"]).NumericValue = 2;
+                    ((ItemNumeric)details.Items["Observers"]).NumericValue = 1;
+                    var toolbar = Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar");
+                    Assert.True(toolbar.Items[2].Visible);
+                    TapItem(toolbar, 2);
+
+                    Assert.Equal("3,2", session.CurrentPlotPosition.ToString());
+                    Assert.Equal(NavigationPattern.Sequential, session.CurrentPlotNavigationData.Type);
+                    tabs.SelectedIndex = 1;
+                    Press(screen, Keys.Right);
+                    Assert.Equal("4,2", session.CurrentPlotPosition.ToString());
+                    TapItem(toolbar, 6);
+                });
+            Assert.Empty(_messages);
+        }
+
+        [Fact]
+        public void J13_TheTraitOrderOfTheFormIsChangedAndKept()
+        {
+            AddTemplate("Spring", "Count", "Weight");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 1;
+                    var traits = Find<AdvancedList>(Find<Velviza.FRS.Mobile.Controls.FormView>(screen), l => l.Name == "_traitList");
+                    Row row = traits.DataRows[0];
+                    int arrow = row.Template.CellTemplates.Cast<Cell>().ToList().FindIndex(c => c.Name == "DownArrow");
+                    Rectangle r = traits.GetCellBounds(row, arrow);
+                    Tap(traits, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+
+                    Assert.Equal(new[] { "Weight", "Count" }, Values(traits, 0));
+                    Assert.Equal(new[] { "Weight", "Count" }, FrsDatabase.Instance.Map.GetAllTraitsInTemplateAsList(session.CurrentTemplateTraitList[0].TemplateId).Select(t => t.Name));
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
+        [Fact]
+        public void J10_SubMapsAreAddedWithoutDuplicatesAndSelected()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    var details = Find<DetailView>(Find<Velviza.FRS.Mobile.Controls.PlotNavigationSelector>(screen));
+                    RunWhenShown<SubMapListScreen>(() => Click(details.Items["SubMap"].Control), subMaps =>
+                        {
+                            var list = Find<AdvancedList>(subMaps);
+                            foreach (string name in new[] { "North", "North" })
+                            {
+                                RunWhenShown<SubMapEditScreen>(() => TapCell(list, -1, 3), edit =>
+                                    {
+                                        var page = Find<DetailView>(edit);
+                                        page.Items["SubMapName"].Text = name;
+                                        ((ItemNumeric)page.Items["EndRange"]).NumericValue = 2;
+                                        ((ItemNumeric)page.Items["EndRow"]).NumericValue = 3;
+                                        var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                                        TapItem(toolbar, 0);
+                                        if (edit.Visible)
+                                        {
+                                            TapItem(toolbar, 4);
+                                        }
+                                    });
+                            }
+                            Assert.Equal(new[] { FrsMobile.GetResourceString("SubMapDuplicateMessage") }, _messages);
+                            Assert.Equal(new[] { "North" }, Names(list));
+                            TapCell(list, 0, 0);
+                            TapItem(Find<ToolbarControl>(subMaps, t => t.Name == "toolbar"), 0);
+                        });
+                    Assert.Equal("North", details.Items["SubMap"].Text);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
+        private static List<string> Names(AdvancedList list)
+        {
+            return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
+        }
+
+        private static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void J7_ValuesAreEditedInTheListAndOverwritingAsksFirst()
+        {
+            AddTemplate("Spring", "Count", "Weight");
+            Collect(screen =>
+                {
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 2;
+                    var grid = Find<Resco.Controls.SmartGrid.SmartGrid>(screen);
+                    int plot = grid.ActiveRowIndex;
+                    Type(grid.EditingTextBox, "73\r");
+                    Assert.Equal("73", grid.Cells[plot, 2].Data);
+                    Assert.Equal(3, grid.ActiveColumnIndex);
+
+                    grid.ActiveColumnIndex = 2;
+                    _answers.Enqueue(DialogResult.Yes);
+                    Type(grid, "5");
+                    Assert.Equal(FrsBase.GetResourceString("OverwriteDataQuestion"), _messages.Single());
+                    Type(grid.EditingTextBox, "\r");
+                    Assert.Equal("5", grid.Cells[plot, 2].Data);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
+        private static void Type(Control box, string text)
+        {
+            foreach (char c in text)
+            {
+                var args = new KeyPressEventArgs(c);
+                typeof(Control).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { args });
+                if (!args.Handled && c >= ' ')
+                {
+                    ((TextBox)box).SelectedText = c.ToString();
+                }
+                Application.DoEvents();
+            }
+        }
+
+        private static void Press(Control control, Keys key)
+        {
+            typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
+            Application.DoEvents();
+        }
+
+        /// <summary>Goes from the main menu's Collect through the settings screen's Collect and drives the data screen.</summary>
+        private static void Collect(Action<CollectDataScreen> drive)
+        {
+            var menu = Show(new MainMenuScreen());
+            RunWhenShown<CollectDataSettingsScreen>(() => Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect")), settings =>
+                {
+                    RunWhenShown(() => TapItem(Find<ToolbarControl>(settings, t => t.Name == "toolbar"), 0), drive);
+                    settings.Close();
+                });
+        }
+
+        private static List<string> Values(AdvancedList list, int column)
+        {
+            return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r[column])).ToList();
+        }
+
+        private static void Shot(Control control, string name)
+        {
+            control.Refresh();
+            Application.DoEvents();
+            Process.Start("import", "-window root /tmp/shots/" + name + ".png").WaitForExit();
+        }
+
+        /// <summary>A template of traits of type integer, decimal, date and text, in that order, is made the current one.</summary>
+        private static void AddTemplate(string name, params string[] traits)
+        {
+            var system = FrsDatabase.Instance.System;
+            system.AddMasterTemplatesRecord(new MasterTemplates { Name = name, Description = name });
+            MasterTemplates template = system.ReadMasterTemplateByName(name);
+            var types = new[] { Trait.TraitType.Integer, Trait.TraitType.Float, Trait.TraitType.Date, Trait.TraitType.Text };
+            for (int i = 0; i < traits.Length; i++)
+            {
+                system.AddTraitRecord(new Trait { Name = traits[i], Type = types[i], Length = 5, Precision = 1, DataSource = Trait.TraitDataSource.Keyboard });
+                int id = system.GetMasterTraitRecordsAsList().Single(t => t.Name == traits[i]).TraitId;
+                system.AddTemplateDetailsRecord(new TemplateDetails { TemplateId = template.TemplateId, TraitId = id, SortOrder = i + 1 });
+            }
+        }
+
+        private void AnswerMessageBoxes(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
+                }
+            }
+        }
+
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "velviza-collect-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        private static void FillScreen(Form screen)
+        {
+            screen.Bounds = Screen.PrimaryScreen.WorkingArea;
+            Application.DoEvents();
+        }
+
+        private static T Show<T>(T screen) where T : Form
+        {
+            screen.Show();
+            FillScreen(screen);
+            return screen;
+        }
+
+        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
+        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+                {
+                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (screen != null)
+                    {
+                        timer.Stop();
+                        FillScreen(screen);
+                        drive(screen);
+                    }
+                };
+            timer.Start();
+            call();
+            timer.Dispose();
+        }
+
+        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        {
+            foreach (Control child in parent.Controls)
+            {
+                var found = child as T;
+                if (found != null && (match == null || match(found)))
+                {
+                    return found;
+                }
+                found = Find(child, match);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        private static void Tap(Control control, Point point)
+        {
+            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
+            foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
+            {
+                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
+                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
+                if (name != "OnClick" || control is ImageButton)
+                {
+                    method.Invoke(control, new object[] { args });
+                }
+            }
+            Application.DoEvents();
+        }
+
+        private static void Tap(Control control)
+        {
+            Tap(control, new Point(control.Width / 2, control.Height / 2));
+        }
+
+        private static void TapItem(ToolbarControl toolbar, int index)
+        {
+            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
+            Rectangle r = bounds[index];
+            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
+        private static void TapCell(AdvancedList list, int row, int cell)
+        {
+            Rectangle r;
+            if (row < 0)
+            {
+                Cell header = list.Templates[list.HeaderRow.TemplateIndex][cell];
+                r = new Rectangle(header.Location, header.Size);
+                if (r.Width < 0)
+                {
+                    r.Width = list.Width - r.X;
+                }
+            }
+            else
+            {
+                r = list.GetCellBounds(list.DataRows[row], cell);
+            }
+            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+        }
+
+        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        {
+            var watch = Stopwatch.StartNew();
+            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return condition();
+        }
+    }
+}
