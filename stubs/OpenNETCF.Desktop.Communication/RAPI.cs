@@ -446,7 +446,7 @@ namespace OpenNETCF.Desktop.Communication
     public class ActiveSync
     {
         private readonly RAPI _rapi;
-        private readonly Timer _timer;
+        private readonly ManualResetEvent _stop = new ManualResetEvent(false);
         private readonly object _padlock = new object();
         private bool _present;
 
@@ -454,14 +454,15 @@ namespace OpenNETCF.Desktop.Communication
         {
             _rapi = rapi;
             _present = rapi.DevicePresent;
-            _timer = new Timer(Poll, null, 200, 200);
+            // Its own thread, as the ActiveSync service is: the watch goes on however busy the pool is.
+            new Thread(() => { while (!_stop.WaitOne(200)) Poll(null); }) { IsBackground = true, Name = "ActiveSync" }.Start();
         }
 
         public event DisconnectHandler Disconnect;
 
         internal void Stop()
         {
-            _timer.Dispose();
+            _stop.Set();
         }
 
         private void Poll(object state)
