@@ -17,6 +17,7 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Mobile;
 using Velviza.FRS.Mobile.Forms;
 using Xunit;
+using static Velviza.Tests.Mobile.MobileTests;
 
 namespace Velviza.Tests.Mobile
 {
@@ -336,121 +337,6 @@ namespace Velviza.Tests.Mobile
                     form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
                 }
             }
-        }
-
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "velviza-collect-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        private static void FillScreen(Form screen)
-        {
-            screen.Bounds = Screen.PrimaryScreen.WorkingArea;
-            Application.DoEvents();
-        }
-
-        private static T Show<T>(T screen) where T : Form
-        {
-            screen.Show();
-            FillScreen(screen);
-            return screen;
-        }
-
-        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
-        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-                {
-                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (screen != null)
-                    {
-                        timer.Stop();
-                        FillScreen(screen);
-                        drive(screen);
-                    }
-                };
-            timer.Start();
-            call();
-            timer.Dispose();
-        }
-
-        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                var found = child as T;
-                if (found != null && (match == null || match(found)))
-                {
-                    return found;
-                }
-                found = Find(child, match);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        private static void Tap(Control control, Point point)
-        {
-            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
-            foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
-            {
-                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
-                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
-                if (name != "OnClick" || control is ImageButton)
-                {
-                    method.Invoke(control, new object[] { args });
-                }
-            }
-            Application.DoEvents();
-        }
-
-        private static void Tap(Control control)
-        {
-            Tap(control, new Point(control.Width / 2, control.Height / 2));
-        }
-
-        private static void TapItem(ToolbarControl toolbar, int index)
-        {
-            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
-            Rectangle r = bounds[index];
-            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        private static void TapCell(AdvancedList list, int row, int cell)
-        {
-            Rectangle r;
-            if (row < 0)
-            {
-                Cell header = list.Templates[list.HeaderRow.TemplateIndex][cell];
-                r = new Rectangle(header.Location, header.Size);
-                if (r.Width < 0)
-                {
-                    r.Width = list.Width - r.X;
-                }
-            }
-            else
-            {
-                r = list.GetCellBounds(list.DataRows[row], cell);
-            }
-            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return condition();
         }
     }
 }

@@ -563,20 +563,20 @@ namespace Velviza.Tests.Mobile
             }
         }
 
-        private static string NewFolder()
+        internal static string NewFolder()
         {
             string folder = Path.Combine(Path.GetTempPath(), "velviza-mobile-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             return folder;
         }
 
-        private static void FillScreen(Form screen)
+        internal static void FillScreen(Form screen)
         {
             screen.Bounds = Screen.PrimaryScreen.WorkingArea;
             Application.DoEvents();
         }
 
-        private static T Show<T>(T screen) where T : Form
+        internal static T Show<T>(T screen) where T : Form
         {
             screen.Show();
             FillScreen(screen);
@@ -584,7 +584,7 @@ namespace Velviza.Tests.Mobile
         }
 
         /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
-        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
+        internal static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -602,7 +602,7 @@ namespace Velviza.Tests.Mobile
             timer.Dispose();
         }
 
-        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        internal static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
@@ -620,7 +620,7 @@ namespace Velviza.Tests.Mobile
             return null;
         }
 
-        private static void Tap(Control control, Point point)
+        internal static void Tap(Control control, Point point)
         {
             var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
             foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
@@ -635,12 +635,12 @@ namespace Velviza.Tests.Mobile
             Application.DoEvents();
         }
 
-        private static void Tap(Control control)
+        internal static void Tap(Control control)
         {
             Tap(control, new Point(control.Width / 2, control.Height / 2));
         }
 
-        private static void TapItem(ToolbarControl toolbar, int index)
+        internal static void TapItem(ToolbarControl toolbar, int index)
         {
             var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
             Rectangle r = bounds[index];
@@ -648,7 +648,7 @@ namespace Velviza.Tests.Mobile
         }
 
         /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        private static void TapCell(AdvancedList list, int row, int cell)
+        internal static void TapCell(AdvancedList list, int row, int cell)
         {
             Rectangle r;
             if (row < 0)
@@ -667,7 +667,7 @@ namespace Velviza.Tests.Mobile
             Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        internal static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < milliseconds)
