@@ -42,6 +42,7 @@ namespace Velviza.FRS.Database.Export
         public void ExportTraits()
         {
             string separator = _culture.TextInfo.ListSeparator;
+            Directory.CreateDirectory(_directory);
             using (var writer = new StreamWriter(FullOutputPath))
             {
                 writer.WriteLine(CsvText.Join(TraitCsv.Columns, separator));

@@ -62,12 +62,12 @@ namespace Velviza.Tests.Database
             source.Connect(Path.Combine(folder, "source", "master.sdf"));
             source.AddTraitRecord(new Trait {Name = "Height", Description = "cm; to the tip", Type = Trait.TraitType.Float, Length = 5, Precision = 1});
             source.AddTraitRecord(new Trait {Name = "Notes", Type = Trait.TraitType.Text, Length = 40, Repetitive = true, DataSource = Trait.TraitDataSource.GPS});
-            new TraitExporter(source, "Traits", folder, culture).ExportTraits();
+            new TraitExporter(source, "Traits", Path.Combine(folder, "exports"), culture).ExportTraits();
             source.Disconnect();
 
             var target = new SystemDatabase();
             target.Connect(Path.Combine(folder, "target", "master.sdf"));
-            new TraitImporter(Path.Combine(folder, "Traits.csv"), culture).Import(target);
+            new TraitImporter(Path.Combine(folder, "exports", "Traits.csv"), culture).Import(target);
             var imported = target.GetMasterTraitRecordsAsList().OrderBy(t => t.Name).ToList();
             Assert.Equal(new[] {"Height", "Notes"}, imported.Select(t => t.Name));
             Assert.Equal("cm; to the tip", imported[0].Description);
@@ -77,7 +77,7 @@ namespace Velviza.Tests.Database
             Assert.Equal(Trait.TraitDataSource.GPS, imported[1].DataSource);
 
             string bad = Path.Combine(folder, "bad.csv");
-            File.WriteAllLines(bad, new[] {File.ReadAllLines(Path.Combine(folder, "Traits.csv"))[0], string.Join(culture.TextInfo.ListSeparator, "Width", "", "Number", "5", "1", "", "Keyboard", "False")});
+            File.WriteAllLines(bad, new[] {File.ReadAllLines(Path.Combine(folder, "exports", "Traits.csv"))[0], string.Join(culture.TextInfo.ListSeparator, "Width", "", "Number", "5", "1", "", "Keyboard", "False")});
             Assert.Throws<TraitImportException>(() => new TraitImporter(bad, culture).Import(target));
             Assert.Equal(2, target.GetMasterTraitRecordsAsList().Count);
             target.Disconnect();
