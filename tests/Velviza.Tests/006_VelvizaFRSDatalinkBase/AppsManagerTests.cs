@@ -44,7 +44,7 @@ namespace Velviza.Tests.DatalinkBase
             }
         }
 
-        [Fact(Skip = "Open: after the screen tests the Mono thread pool stalls in this run, so the deploy queued on it never starts (passes alone)")]
+        [Fact]
         public void AnAppIsDeployedWithItsPrerequisites()
         {
             using (var handheld = new Handheld())

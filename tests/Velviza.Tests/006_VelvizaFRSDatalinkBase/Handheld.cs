@@ -15,9 +15,6 @@ namespace Velviza.Tests.DatalinkBase
     {
         public Handheld(bool cradled = true)
         {
-            // The stand-in's cradle watch and the jobs run on pool threads; screens tested before may hold some.
-            ThreadPool.SetMaxThreads(1000, 1000);
-            ThreadPool.SetMinThreads(400, 400);
             Root = Path.Combine(Path.GetTempPath(), "velviza-dl-" + Guid.NewGuid().ToString("N"));
             Device = Path.Combine(Root, "handheld");
             Directory.CreateDirectory(Root);
