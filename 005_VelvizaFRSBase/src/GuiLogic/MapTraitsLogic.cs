@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
@@ -81,9 +83,9 @@ namespace Velviza.FRS.Base.GuiLogic
                
                 AllTraitsInTemplateAndMap[index].InTemplate = true;
                 AllTraitsInTemplateAndMap[index].Visible = true;
-                // With 3 traits in the template, the added trait gets SortOrder 4 and sorts last.
-                // Gaps left by removals are closed in ApplyChanges.
-                AllTraitsInTemplateAndMap[index].SortOrder = ++_traitsInTemplate;
+                // The added trait sorts last: with 3 traits in the template it gets SortOrder 4, and
+                // never a number a trait still ticked has. Gaps are closed in ApplyChanges.
+                AllTraitsInTemplateAndMap[index].SortOrder = Math.Max(++_traitsInTemplate, AllTraitsInTemplateAndMap.Max(t => t.SortOrder) + 1);
             }
         }
 

@@ -29,9 +29,9 @@ namespace Velviza.Tests.Mobile
     [Collection("Database")]
     public class CollectTests : IDisposable
     {
-        private readonly List<string> _messages = new List<string>();
+        internal readonly List<string> _messages = new List<string>();
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
-        private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+        internal readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
         private readonly HashSet<Form> _answered = new HashSet<Form>();
         private readonly string _maps;
         private readonly string _backups;
@@ -268,7 +268,7 @@ namespace Velviza.Tests.Mobile
                 });
         }
 
-        private static void Type(Control box, string text)
+        internal static void Type(Control box, string text)
         {
             foreach (char c in text)
             {
@@ -282,14 +282,14 @@ namespace Velviza.Tests.Mobile
             }
         }
 
-        private static void Press(Control control, Keys key)
+        internal static void Press(Control control, Keys key)
         {
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { new KeyEventArgs(key) });
             Application.DoEvents();
         }
 
         /// <summary>Goes from the main menu's Collect through the settings screen's Collect and drives the data screen.</summary>
-        private static void Collect(Action<CollectDataScreen> drive)
+        internal static void Collect(Action<CollectDataScreen> drive)
         {
             var menu = Show(new MainMenuScreen());
             RunWhenShown<CollectDataSettingsScreen>(() => Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect")), settings =>
@@ -299,12 +299,12 @@ namespace Velviza.Tests.Mobile
                 });
         }
 
-        private static List<string> Values(AdvancedList list, int column)
+        internal static List<string> Values(AdvancedList list, int column)
         {
             return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r[column])).ToList();
         }
 
-        private static void Shot(Control control, string name)
+        internal static void Shot(Control control, string name)
         {
             control.Refresh();
             Application.DoEvents();
@@ -312,7 +312,7 @@ namespace Velviza.Tests.Mobile
         }
 
         /// <summary>A template of traits of type integer, decimal, date and text, in that order, is made the current one.</summary>
-        private static void AddTemplate(string name, params string[] traits)
+        internal static void AddTemplate(string name, params string[] traits)
         {
             var system = FrsDatabase.Instance.System;
             system.AddMasterTemplatesRecord(new MasterTemplates { Name = name, Description = name });
