@@ -55,7 +55,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.dataSelector.Location = new System.Drawing.Point(2, 2);
             this.dataSelector.Name = "dataSelector";
             this.dataSelector.Size = new System.Drawing.Size(194, 22);
-            this.dataSelector.TabIndex = 0;
+            this.dataSelector.TabIndex = 1;
             this.dataSelector.SelectedIndexChanged += new System.EventHandler(this.DataSelectorSelectedIndexChanged);
             // 
             // plotPositionLabel
@@ -75,7 +75,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnZoomIn.Location = new System.Drawing.Point(262, 2);
             this.btnZoomIn.Name = "btnZoomIn";
             this.btnZoomIn.Size = new System.Drawing.Size(27, 22);
-            this.btnZoomIn.TabIndex = 1;
+            this.btnZoomIn.TabIndex = 2;
             this.btnZoomIn.TextDefault = "+";
             this.btnZoomIn.TextAlignment = Resco.Controls.OutlookControls.Alignment.MiddleCenter;
             this.btnZoomIn.Click += new System.EventHandler(this.ZoomInClick);
@@ -87,7 +87,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnZoomOut.Location = new System.Drawing.Point(291, 2);
             this.btnZoomOut.Name = "btnZoomOut";
             this.btnZoomOut.Size = new System.Drawing.Size(27, 22);
-            this.btnZoomOut.TabIndex = 2;
+            this.btnZoomOut.TabIndex = 3;
             this.btnZoomOut.TextDefault = "-";
             this.btnZoomOut.TextAlignment = Resco.Controls.OutlookControls.Alignment.MiddleCenter;
             this.btnZoomOut.Click += new System.EventHandler(this.ZoomOutClick);
@@ -98,7 +98,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.spatialMap.Location = new System.Drawing.Point(0, 26);
             this.spatialMap.Name = "spatialMap";
             this.spatialMap.Size = new System.Drawing.Size(320, 92);
-            this.spatialMap.TabIndex = 3;
+            this.spatialMap.TabIndex = 0;
             this.spatialMap.MouseDown += new System.Windows.Forms.MouseEventHandler(this.MapMouseDown);
             this.spatialMap.MouseMove += new System.Windows.Forms.MouseEventHandler(this.MapMouseMove);
             this.spatialMap.MouseUp += new System.Windows.Forms.MouseEventHandler(this.MapMouseUp);

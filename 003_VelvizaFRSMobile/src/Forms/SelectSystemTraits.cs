@@ -34,7 +34,6 @@ namespace Velviza.FRS.Mobile.Forms
             _logic = new SelectSystemTraitsLogic();
 
             advancedList1.DataSource = _logic.AllSystemTraits;
-            _uiLoaded = true;
             advancedList1.Focus(); //set focus to the advanced list
         }
 

@@ -43,6 +43,7 @@ namespace Velviza.FRS.Mobile.Forms
 		private Resco.Controls.DetailView.ItemTextBox TapToSelectLabel;
 		private Resco.Controls.DetailView.Item spacer1;
 		private Resco.Controls.DetailView.Item Spacer3;
+		private Controls.SubMapSpatialGrid _subMapGrid;
 
 		#region ctor
 
@@ -75,6 +76,12 @@ namespace Velviza.FRS.Mobile.Forms
 
 			this.SetupDetailView();
 			this.LoadSubMap(this._subMap);
+
+			// The grid under the details shows the starting plot; a tap on it picks another.
+			this._subMapGrid.CreateGrid(map.MapSize.RangesDeep, map.MapSize.RowsWide);
+			this._subMapGrid.SetCurrentPlot(this._subMap.StartPlotPosition);
+			this._subMapGrid.RetrievePlotDataEvent += this.OnGridRetrievePlotData;
+			this._subMapGrid.PlotSelected += this.OnGridPlotSelected;
 
 			this.detailView.Focus();
 			this.detailView.Items["SubMapName"].SetFocus();
@@ -207,6 +214,19 @@ namespace Velviza.FRS.Mobile.Forms
 			((Resco.Controls.DetailView.ItemNumeric) this.detailView.Items["StartRow"]).NumericValue = positionsStart.Row;
 			((Resco.Controls.DetailView.ItemNumeric) this.detailView.Items["EndRange"]).NumericValue = positionsEnd.Range;
 			((Resco.Controls.DetailView.ItemNumeric) this.detailView.Items["EndRow"]).NumericValue = positionsEnd.Row;
+		}
+
+		private void OnGridRetrievePlotData(object sender, RetrievePlotDataEventArgs e)
+		{
+			var position = this._ccd.PlotPositionCalculator.GetPlotDisplayPosition(e.PlotPosition);
+			e.PlotText = position.Range + ":" + position.Row;
+		}
+
+		private void OnGridPlotSelected(object sender, PlotSelectedEventArgs e)
+		{
+			var position = this._ccd.PlotPositionCalculator.GetPlotDisplayPosition(e.PlotPosition);
+			((Resco.Controls.DetailView.ItemNumeric) this.detailView.Items["StartRange"]).NumericValue = position.Range;
+			((Resco.Controls.DetailView.ItemNumeric) this.detailView.Items["StartRow"]).NumericValue = position.Row;
 		}
 
 		#endregion
@@ -448,6 +468,7 @@ namespace Velviza.FRS.Mobile.Forms
 			this.toolbar = new Resco.Controls.CommonControls.ToolbarControl();
 			this._toolbarBottom = new Resco.Controls.CommonControls.ToolbarControl();
 			this.detailView = new Resco.Controls.DetailView.DetailView();
+			this._subMapGrid = new Controls.SubMapSpatialGrid();
 			this.SubMapName = new Resco.Controls.DetailView.ItemTextBox();
 			this.spacer1 = new Resco.Controls.DetailView.Item();
 			this.StartingPlot = new Resco.Controls.DetailView.Item();
@@ -558,6 +579,11 @@ namespace Velviza.FRS.Mobile.Forms
 			this._toolbarBottom.TabIndex = 3;
 			this._toolbarBottom.TouchSensitivity = 15;
 			this._toolbarBottom.ItemEntered += new EventHandler(this.toolbarControl1_ItemEntered);
+			//
+			// _subMapGrid
+			//
+			this._subMapGrid.Dock = DockStyle.Bottom;
+			this._subMapGrid.Name = "_subMapGrid";
 			//
 			// detailView
 			//
@@ -689,7 +715,7 @@ namespace Velviza.FRS.Mobile.Forms
 			this.TapToSelectLabel.TextAlign = HorizontalAlignment.Center;
 			this.TapToSelectLabel.TextFont = new Font("Tahoma", 9F, FontStyle.Regular);
 			this.TapToSelectLabel.TextForeColor = Color.Firebrick;
-			this.TapToSelectLabel.Visible = false;
+			this.TapToSelectLabel.Visible = true;
 			this.TapToSelectLabel.WordWrap = true;
 			//
 			// Spacer2
@@ -709,6 +735,7 @@ namespace Velviza.FRS.Mobile.Forms
 			this.ClientSize = new Size(320, 214);
 			this.ControlBox = false;
 			this.Controls.Add(this.detailView);
+			this.Controls.Add(this._subMapGrid);
 			this.Controls.Add(this.toolbar);
 			this.KeyPreview = true;
 			this.MinimizeBox = false;

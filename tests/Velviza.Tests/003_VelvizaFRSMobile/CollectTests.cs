@@ -237,7 +237,7 @@ namespace Velviza.Tests.Mobile
             return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
         }
 
-        private static void Click(Control control)
+        internal static void Click(Control control)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
             Application.DoEvents();

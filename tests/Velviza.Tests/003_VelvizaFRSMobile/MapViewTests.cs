@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.CommonControls;
+using Resco.Controls.DetailView;
 using Resco.Controls.OutlookControls;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
@@ -136,6 +137,32 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal(new[] { FrsMobile.GetResourceString("NoTraitsEnabledMessage") }, _app._messages);
                     Assert.Equal(4, tabs.SelectedIndex);
                     Assert.True(FrsDatabase.Instance.Map.GetAllTraitsInTemplateAsList(CommonCollectionData.Instance.CurrentSelectedPlotLevelTemplate.TemplateId).Single().Visible);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
+        }
+
+        [Fact]
+        public void J10_ASubMapsStartingPlotIsPickedOnTheGrid()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    Find<Resco.Controls.CommonControls.TabControl>(screen).SelectedIndex = 3;
+                    var details = Find<DetailView>(Find<PlotNavigationSelector>(screen));
+                    RunWhenShown<SubMapListScreen>(() => Click(details.Items["SubMap"].Control), subMaps =>
+                        {
+                            RunWhenShown<SubMapEditScreen>(() => TapCell(Find<AdvancedList>(subMaps), -1, 3), edit =>
+                                {
+                                    var grid = Find<Resco.Controls.SmartGrid.SmartGrid>(Find<SubMapSpatialGrid>(edit));
+                                    Press(grid, Keys.Up);
+                                    Press(grid, Keys.Right);
+                                    var page = Find<DetailView>(edit);
+                                    Assert.Equal(2, ((ItemNumeric)page.Items["StartRange"]).NumericValue);
+                                    Assert.Equal(2, ((ItemNumeric)page.Items["StartRow"]).NumericValue);
+                                    TapItem(Find<ToolbarControl>(edit, t => t.Name == "toolbar"), 4);
+                                });
+                            subMaps.Close();
+                        });
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
         }
