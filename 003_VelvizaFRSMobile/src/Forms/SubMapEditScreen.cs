@@ -51,6 +51,8 @@ namespace Velviza.FRS.Mobile.Forms
 			Base.CollectData.CommonCollectionData commonCollectionData, Frs.Database.Data.Map map, bool addingNew)
 		{
 			InitializeComponent();
+			// The items filled below are the layout template's, so it is loaded first.
+			this.SubMapScreen_Resize(this, EventArgs.Empty);
 
 			this._dataController = dataController;
 			this._subMaps = subMaps;

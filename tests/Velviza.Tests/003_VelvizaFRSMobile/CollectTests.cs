@@ -211,6 +211,7 @@ namespace Velviza.Tests.Mobile
                                 RunWhenShown<SubMapEditScreen>(() => TapCell(list, -1, 3), edit =>
                                     {
                                         var page = Find<DetailView>(edit);
+                                        Assert.Equal(FrsMobile.GetResourceString("NewSubMapName"), page.Items["SubMapName"].Text);
                                         page.Items["SubMapName"].Text = name;
                                         ((ItemNumeric)page.Items["EndRange"]).NumericValue = 2;
                                         ((ItemNumeric)page.Items["EndRow"]).NumericValue = 3;
