@@ -1180,6 +1180,8 @@ namespace Velviza.FRS.Mobile.Forms
 
         private void CollectDataScreen_Resize(object sender, EventArgs e)
         {
+            // The tabs take the screen above the bottom toolbar, as the designer's sizes do on a 320x240 screen.
+            tabControl.Height = ClientSize.Height - bottomToolbar.Height;
             // Templates are loaded once on the first resize, and again only when the orientation
             // changes. Plain resizes skip this work.
             if (_uiLoaded == false || _currentScreenOrientation != SystemSettings.ScreenOrientation)
