@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.SqlServerCe;
 using System.Data.SqlTypes;
 using System.Globalization;
+using Velviza.FRS.Database.Cache;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
 using Velviza.Frs.Database.Search;
@@ -647,6 +648,7 @@ namespace Velviza.Frs.Database
         public ICollection<PlotPosition> FindPlotsByIdentifier(SearchParameters parameters)
         {
             var found = new List<PlotPosition>();
+            var stored = new HashSet<PlotPosition>();
             using (SqlCeResultSet rs = _store.Query(
                 "SELECT p.Range, p.Row, d.Value FROM IdentifierData d JOIN Plot p ON p.PlotId = d.PlotId " +
                 "WHERE d.IdentifierId = @p0 ORDER BY p.Range, p.Row", parameters.IdentifierId))
@@ -654,11 +656,34 @@ namespace Velviza.Frs.Database
                 while (rs.Read())
                 {
                     var position = new PlotPosition(rs.GetInt32(0), rs.GetInt32(1));
+                    stored.Add(position);
                     if (!found.Contains(position) && Matches(Text(rs, 2), parameters))
                     {
                         found.Add(position);
                     }
                 }
+            }
+            // Range and Row show the plot's display range and row where the map stores no value
+            // for them (PlotDataManager.GetIdentifierText), so those plots match by their place.
+            Identifier identifier = GetIdentifersAsList(false).Find(i => i.DatabaseId == parameters.IdentifierId);
+            Map map = ReadMapRecord();
+            if (identifier != null && (identifier.Name == "Range" || identifier.Name == "Row") && map != null)
+            {
+                var calculator = new PlotPositionCalculator(map, null);
+                for (int range = 1; range <= map.MapSize.RangesDeep; range++)
+                {
+                    for (int row = 1; row <= map.MapSize.RowsWide; row++)
+                    {
+                        var position = new PlotPosition(range, row);
+                        PlotPosition display = calculator.GetPlotDisplayPosition(position);
+                        int value = identifier.Name == "Range" ? display.Range : display.Row;
+                        if (!stored.Contains(position) && Matches(value.ToString(CultureInfo.InvariantCulture), parameters))
+                        {
+                            found.Add(position);
+                        }
+                    }
+                }
+                found.Sort((a, b) => a.Range != b.Range ? a.Range.CompareTo(b.Range) : a.Row.CompareTo(b.Row));
             }
             return found;
         }

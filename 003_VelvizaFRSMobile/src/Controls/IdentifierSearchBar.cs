@@ -206,6 +206,8 @@ namespace Velviza.FRS.Mobile.Controls
             detailView.Items["SearchIdentifier"].Label = FrsMobile.GetResourceString("SearchIdentifierLabel") + ":";
             detailView.Items["SearchKey"].Label = FrsMobile.GetResourceString("SearchKeyLabel") + ":";
             detailView.Items["Status"].Text = statusText;
+            // The template's combo is empty: the identifiers loaded before it are put back.
+            LoadSearchItems(new List<ISearchable>(_searchableItems), true);
             // Handlers are attached after the template is loaded, so they go on the items the
             // template produced.
             detailView.Items["SearchIdentifier"].Changed += OnSearchIdentifierChanged;

@@ -156,7 +156,7 @@ namespace Velviza.Frs.Database.Data
     /// </summary>
     public class MapSubPlot
     {
-        public MapSubPlot() : this(new Map(), new SubPlotInfo())
+        public MapSubPlot() : this(new Map(), null)
         {
         }
 

@@ -143,6 +143,102 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
+        public void J6_ValuesAreRecordedSubPlotBySubPlotOnAMapMadeWithSubPlots()
+        {
+            AddTemplate("Spring", "Count");
+            var maps = Show(new MapsScreen());
+            RunWhenShown<AddEditMapScreen>(() => TapCell(Find<AdvancedList>(maps), -1, 3), edit =>
+                {
+                    var page = Find<DetailView>(edit);
+                    page.Items["MapName"].Text = "Plots";
+                    ((ItemNumeric)page.Items["RangesDeep"]).NumericValue = 2;
+                    ((ItemNumeric)page.Items["RowsWide"]).NumericValue = 1;
+                    Assert.Equal(false, page.Items["ContainsSubPlots"].Value);
+                    page.Items["ContainsSubPlots"].Value = true;
+                    ((ItemNumeric)page.Items["SubPlotsPerPlot"]).NumericValue = 2;
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                });
+            maps.Close();
+            var menu = Show(new MainMenuScreen());
+            RunWhenShown<CollectDataSettingsScreen>(() => Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect")), settings =>
+                {
+                    var list = Find<AdvancedList>(settings, l => l.Name == "_settingsList");
+                    var choices = Find<AdvancedList>(settings, l => l.Name == "_selectionList");
+                    TapCell(list, 0, 0);
+                    TapCell(choices, 1, 0);
+                    TapCell(list, 1, 0);
+                    TapCell(choices, Values(choices, 0).IndexOf("Plots"), 0);
+                    Assert.Equal(new[] { "Subplot", "Plots", "Spring" }, Values(list, 1));
+                    RunWhenShown<CollectDataScreen>(() => TapItem(Find<ToolbarControl>(settings, t => t.Name == "toolbar"), 0), screen =>
+                        {
+                            var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                            var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                            tabs.SelectedIndex = 1;
+                            tabs.SelectedIndex = 1;
+                            var form = Find<Velviza.FRS.Mobile.Controls.FormView>(screen);
+                            var box = Find<TextBox>(form, t => t.Name == "_txtData");
+                            Type(box, "4\r");
+                            Assert.Equal("1,1/2,1", session.CurrentPlotPosition + "/" + session.CurrentSubPlotPosition);
+                            Type(box, "6\r");
+                            Assert.Equal("2,1/1,1", session.CurrentPlotPosition + "/" + session.CurrentSubPlotPosition);
+                            Press(screen, Keys.Left);
+                            Assert.Equal("1,1/2,1", session.CurrentPlotPosition + "/" + session.CurrentSubPlotPosition);
+                            Assert.Equal("6", Values(Find<AdvancedList>(form, l => l.Name == "_traitList"), 1).Single());
+                            TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                        });
+                    settings.Close();
+                });
+            string[] backup = File.ReadAllLines(Path.Combine(_backups, "Plots_backup.csv"));
+            Assert.EndsWith("Range,Row,Sub ID,Count", backup[0]);
+            Assert.EndsWith(",1,1,2:1,6", backup.Last());
+            Assert.Equal(3, backup.Length);
+        }
+
+        [Fact]
+        public void J12_PlotsFoundByRangeAreListedAndASearchIsStopped()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 5;
+                    var search = Find<DetailView>(Find<Velviza.FRS.Mobile.Controls.IdentifierSearchBar>(screen));
+                    var toolbar = Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar");
+                    Assert.Equal("Range", search.Items["SearchIdentifier"].Text);
+                    search.Items["SearchKey"].Text = "2";
+                    TapItem(toolbar, 2);
+                    Assert.True(WaitFor(() => tabs.SelectedIndex == 2, 30000));
+                    var grid = Find<Resco.Controls.SmartGrid.SmartGrid>(screen);
+                    Assert.Equal(Enumerable.Range(1, 10).Select(row => "2," + row), Enumerable.Range(0, grid.Rows.Count).Select(r => grid.Cells[r, 0].Data + "," + grid.Cells[r, 1].Data));
+                    Assert.Equal("2,1", session.CurrentPlotPosition.ToString());
+
+                    tabs.SelectedIndex = 5;
+                    search.Items["SearchKey"].Text = "3";
+                    using (var other = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + FrsDatabase.Instance.Map.DatabasePath))
+                    {
+                        // The search waits on the map while another connection holds it.
+                        other.Open();
+                        new System.Data.SqlServerCe.SqlCeCommand("BEGIN EXCLUSIVE", other).ExecuteNonQuery();
+                        TapItem(toolbar, 2);
+                        Assert.Equal(FrsMobile.GetResourceString("StopLabel"), toolbar.Items[2].Text);
+                        TapItem(toolbar, 2);
+                        Assert.Equal(FrsMobile.GetResourceString("SearchLabel"), toolbar.Items[2].Text);
+                        new System.Data.SqlServerCe.SqlCeCommand("ROLLBACK", other).ExecuteNonQuery();
+                    }
+                    Assert.True(WaitFor(() => search.Items["Status"].Text == FrsMobile.GetResourceString("NoMatchesFoundMessage"), 30000));
+                    Assert.Equal(5, tabs.SelectedIndex);
+                    Assert.Equal("2,1", session.CurrentPlotPosition.ToString());
+                    TapItem(toolbar, 6);
+                });
+            Assert.Empty(_messages);
+        }
+
+        [Fact]
         public void J9_ApplyingANavigationPathMovesTheCurrentPlot()
         {
             AddTemplate("Spring", "Count");
@@ -266,6 +362,8 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal("5", grid.Cells[plot, 2].Data);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
+            string[] backup = File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single());
+            Assert.Equal(new[] { ",73", ",5" }, backup.Skip(1).Select(line => line.Substring(line.LastIndexOf(','))));
         }
 
         private static void Type(Control box, string text)
