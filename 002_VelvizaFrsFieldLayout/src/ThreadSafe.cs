@@ -362,7 +362,9 @@ namespace Velviza.Frs.FieldLayout
         {
             if (detailView.InvokeRequired)
             {
-                detailView.Invoke(
+                // Not waited for: FieldMapper reports the base distance while holding the lock
+                // that the map's paint on the UI thread takes.
+                detailView.BeginInvoke(
                     new UpdateDetailViewTextItemHandler(UpdateDetailViewTextItem)
                     , new object[] { detailView, textBox, text });
                 return;

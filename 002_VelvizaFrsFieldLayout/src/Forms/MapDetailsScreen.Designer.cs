@@ -1017,6 +1017,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 this.numPlotDepth = this.mapDetailsView.Items["numPlotDepth"] as ItemNumeric;
                 this.numPlotWidth = this.mapDetailsView.Items["numPlotWidth"] as ItemNumeric;
                 this.numAlleyDepth = this.mapDetailsView.Items["numAlleyDepth"] as ItemNumeric;
+                this.SubscribeEvents();
 
                 this.SetLabelsFromResource();
 

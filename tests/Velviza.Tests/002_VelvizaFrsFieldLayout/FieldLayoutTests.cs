@@ -42,9 +42,11 @@ namespace Velviza.Tests.FieldLayout
         public FieldLayoutTests()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Config);
+            // Field Layout keeps the folder it was first given in the run (the map screens' tests may come first).
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", FrsFieldLayout.ApplicationDataDirectory);
             FrsFieldLayout.Exit();
             _maps = NewFolder();
-            string frs = Path.Combine(Path.Combine(Config, "Velviza Systems"), "FRS");
+            string frs = Path.Combine(Path.Combine(FrsFieldLayout.ApplicationDataDirectory, "Velviza Systems"), "FRS");
             Directory.CreateDirectory(frs);
             // The master database and the settings go; the error log stays open for the whole run.
             foreach (string file in Directory.GetFiles(frs, "*.*", SearchOption.AllDirectories).Where(f => f.EndsWith(".sdf") || f.EndsWith(".xml")))
