@@ -347,7 +347,7 @@ namespace Velviza.Tests.FieldLayout
             return folder;
         }
 
-        private static T Show<T>(T screen) where T : Form
+        internal static T Show<T>(T screen) where T : Form
         {
             screen.Show();
             screen.Bounds = new Rectangle(0, 0, 240, 320);
@@ -356,7 +356,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
-        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
+        internal static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -375,7 +375,7 @@ namespace Velviza.Tests.FieldLayout
             timer.Dispose();
         }
 
-        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
+        internal static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
@@ -393,7 +393,7 @@ namespace Velviza.Tests.FieldLayout
             return null;
         }
 
-        private static void Tap(Control control, Point point)
+        internal static void Tap(Control control, Point point)
         {
             var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
             // As a tap on the screen: button down, button up, and for a plain button its click.
@@ -406,7 +406,7 @@ namespace Velviza.Tests.FieldLayout
             Application.DoEvents();
         }
 
-        private static void TapItem(ToolbarControl toolbar, int index)
+        internal static void TapItem(ToolbarControl toolbar, int index)
         {
             var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
             Rectangle r = bounds[index];
@@ -414,7 +414,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        private static void TapCell(AdvancedList list, int row, int cell)
+        internal static void TapCell(AdvancedList list, int row, int cell)
         {
             Rectangle r = row < 0
                 ? new Rectangle(list.Templates[list.HeaderRow.TemplateIndex][cell].Location, list.Templates[list.HeaderRow.TemplateIndex][cell].Size)
@@ -422,7 +422,7 @@ namespace Velviza.Tests.FieldLayout
             Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
         }
 
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
+        internal static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
         {
             var watch = Stopwatch.StartNew();
             while (!condition() && watch.ElapsedMilliseconds < milliseconds)

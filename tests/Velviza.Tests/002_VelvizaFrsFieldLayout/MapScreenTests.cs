@@ -19,26 +19,32 @@ using Velviza.FRS.Base;
 using Velviza.Gps;
 using Velviza.Gps.Markers;
 using Xunit;
+using static Velviza.Tests.FieldLayout.FieldLayoutTests;
 
 namespace Velviza.Tests.FieldLayout
 {
     /// <summary>
-    /// Field Layout's map screens, driven as a new user in Demo drives them at 240x320, with the GPS
-    /// receiver stand-in walking around the field in field-walk.txt (2 m a fix, a fix every 250 ms:
-    /// east along the base line, then north, west and south back to the start).
+    /// Field Layout's map screens, driven as a new user in Demo drives them at 240x320. A laid-out map
+    /// has its base points from an earlier logging (the start of field-walk.txt and 8 m east of it),
+    /// which the screen restores as it opens; the jobs that read the receiver have the GPS receiver
+    /// stand-in, shared by the class, walking round the field in field-walk.txt (2 m a fix, a fix every
+    /// 250 ms: east along the base line, then north, west and south back to the start).
     /// </summary>
     [Collection("Database")]
-    public class MapScreenTests : IDisposable
+    public class MapScreenTests : IDisposable, IClassFixture<MapScreenTests.Receiver>
     {
+        private static readonly GpsCoordinate Left = new GpsCoordinate(45.5017, -73.5673);
+        private static readonly GpsCoordinate Right = new GpsCoordinate(45.5017, -73.5671975);
         private readonly List<string> _messages = new List<string>();
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
         private readonly string _maps = Path.Combine(Path.GetTempPath(), "velviza-fl-" + Guid.NewGuid().ToString("N"));
         private readonly string _frs;
+        private readonly Receiver _receiver;
         private DialogResult _answer = DialogResult.OK;
-        private Process _receiver;
 
-        public MapScreenTests()
+        public MapScreenTests(Receiver receiver)
         {
+            _receiver = receiver;
             // Field Layout fixes its folders when first used, so these tests use the folder the
             // first Field Layout test of the run gave it, and leave it clean.
             if (Environment.GetEnvironmentVariable("XDG_CONFIG_HOME") == null)
@@ -71,12 +77,10 @@ namespace Velviza.Tests.FieldLayout
                 form.Close();
                 form.Dispose();
             }
-            FrsFieldLayout.Exit();
-            if (_receiver != null && !_receiver.HasExited)
-            {
-                _receiver.Kill();
-                _receiver.WaitForExit();
-            }
+            // Field Layout stops reading the receiver while the screens' last updates still get through.
+            var exit = new Thread(FrsFieldLayout.Exit);
+            exit.Start();
+            WaitFor(() => !exit.IsAlive);
             DeleteDatabaseAndSettings();
             Directory.Delete(_maps, true);
         }
@@ -155,13 +159,15 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(FrsFieldLayout.GetResourceString("SetRightPoint"), Find<ImageButton>(screen, b => b.Name == "btnSetPoint").TextDefault);
 
             ((ItemNumeric)Find<DetailView>(screen, v => v.Name == "detailViewBasePoint").Items["numOffset"]).NumericValue = 1;
-            WaitFor(() => GreatCircle.GetDistance(left, GpsData.Instance.CurrentPosition) >= 7.9);
+            Assert.True(WaitFor(() => GreatCircle.GetDistance(left, GpsData.Instance.CurrentPosition) >= 5));
             GpsCoordinate right = LogBasePoint(screen);
 
             Assert.True(mapper.HasGrid);
             Assert.Equal("12", Item(screen, "txtTotalPlots").Text);
-            Assert.Equal(8, GreatCircle.GetDistance(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 1);
-            Assert.Equal(UnitHelper.GetValueForDatabase(1, SystemData.Instance.CurrentUnits), GreatCircle.GetDistance(left, mapper.LeftBaseCoordinate), 1);
+            // The base line runs the field's width (4 rows of 2 m) the way it was logged, moved by the offset.
+            Assert.Equal(8, GreatCircle.GetDistance(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 0.05);
+            Assert.Equal(GreatCircle.GetBearing(left, right), GreatCircle.GetBearing(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 0.5);
+            Assert.Equal(UnitHelper.GetValueForDatabase(1, SystemData.Instance.CurrentUnits), GreatCircle.GetDistance(left, mapper.LeftBaseCoordinate), 0.05);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
             // Demo keeps the base points in memory only.
             Assert.True(FrsDatabase.Instance.Map.ReadMapRecord().BaseLeftLatitude.IsNull);
@@ -170,10 +176,11 @@ namespace Velviza.Tests.FieldLayout
         [Fact]
         public void J13_APointIsAveragedOverTheFixes()
         {
-            StartReceiver();
+            Connect();
             double latitude = 0;
             List<double> logged = null;
-            RunWhenShown<PointLogGpsForm>(() => new PointLogGpsForm().ShowDialog(), form =>
+            var dialog = new PointLogGpsForm();
+            RunWhenShown<PointLogGpsForm>(() => dialog.ShowDialog(), form =>
                 {
                     var view = Find<DetailView>(form);
                     ((ItemCheckBox)view.Items["cbPointAverage"]).Checked = true;
@@ -186,6 +193,7 @@ namespace Velviza.Tests.FieldLayout
                     latitude = form.Latitude;
                 });
 
+            dialog.Dispose();
             Assert.Equal(3, logged.Count);
             Assert.Equal(logged.Average(), latitude, 9);
         }
@@ -207,16 +215,16 @@ namespace Velviza.Tests.FieldLayout
         [Fact]
         public void J15_MovingTheLeftBasePointMovesTheGrid()
         {
-            var screen = OpenLaidOutLayout();
+            var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
             GpsCoordinate oldRight = mapper.RightBaseCoordinate;
-            WaitFor(() => GreatCircle.GetDistance(mapper.LeftBaseCoordinate, GpsData.Instance.CurrentPosition) >= 4);
+            Assert.True(WaitFor(() => GreatCircle.GetDistance(Left, GpsData.Instance.CurrentPosition) >= 4));
             TapMarker(screen, "_baseLeft");
             GpsCoordinate moved = null;
             RunWhenShown<PointLogGpsForm>(() => TapButton(screen, "btnMovePoint"), form => moved = LogAndSave(form));
 
-            Assert.Equal(moved.LatitudeDecimal, mapper.LeftBaseCoordinate.LatitudeDecimal, 7);
-            Assert.NotEqual(oldRight.LongitudeDecimal, mapper.RightBaseCoordinate.LongitudeDecimal);
+            Assert.Equal(0, GreatCircle.GetDistance(moved, mapper.LeftBaseCoordinate), 0.05);
+            Assert.Equal(GreatCircle.GetDistance(Left, moved), GreatCircle.GetDistance(oldRight, mapper.RightBaseCoordinate), 0.05);
             Assert.Null(mapper.SelectedFeature);
         }
 
@@ -250,7 +258,7 @@ namespace Velviza.Tests.FieldLayout
         [Fact]
         public void J18_NavigationShowsTheDistanceToTheSelectedPoint()
         {
-            var screen = OpenLaidOutLayout();
+            var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
             TapMarker(screen, "_baseRight");
             TapMenu(screen, 0);
@@ -260,13 +268,13 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(FrsFieldLayout.GetResourceString("BaseRightLabel"), Item(screen, "txtNavTo").Text);
             // The receiver walks on: the distance shown follows it.
             Func<double> distance = () => UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.RightBaseCoordinate), SystemData.Instance.CurrentUnits);
-            Assert.True(WaitFor(() => Math.Abs(double.Parse(Item(screen, "txtNavDistance").Text) - distance()) < 0.5, 3000), Item(screen, "txtNavDistance").Text + " " + distance());
+            Assert.True(WaitFor(() => Math.Abs(Number(screen, "txtNavDistance") - distance()) < 0.5, 3000), Item(screen, "txtNavDistance").Text + " " + distance());
         }
 
         [Fact]
         public void J19_MeasureBetweenTwoPointsAndToTheReceiver()
         {
-            var screen = OpenLaidOutLayout();
+            var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
             TapMenu(screen, 1);
             TapMarker(screen, "_baseLeft");
@@ -275,7 +283,8 @@ namespace Velviza.Tests.FieldLayout
 
             TapMarker(screen, "_baseRight");
             Func<double> distance = () => UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.LeftBaseCoordinate), SystemData.Instance.CurrentUnits);
-            Assert.True(WaitFor(() => Math.Abs(double.Parse(Item(screen, "txtMeasureDistance").Text) - distance()) < 0.5, 3000), Item(screen, "txtMeasureDistance").Text + " " + distance());
+            // The distance shows from the receiver's next fix on, and follows it.
+            Assert.True(WaitFor(() => Math.Abs(Number(screen, "txtMeasureDistance") - distance()) < 0.5, 3000), Item(screen, "txtMeasureDistance").Text + " " + distance());
         }
 
         [Fact]
@@ -364,22 +373,27 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(WaitFor(() => lat.Text.StartsWith("45", StringComparison.Ordinal)));
         }
 
-        /// <summary>Opens the layout of a new 3 x 4 Demo map (plots 2 m wide) with the receiver walking.</summary>
+        /// <summary>Opens the layout of a new 3 x 4 Demo map (plots 2 m wide), Field Layout reading the receiver.</summary>
         private MapSpatialScreen OpenLayout()
         {
-            StartReceiver();
+            Connect();
             CreateMap(Demo, 3, 4);
             return Show(new MapSpatialScreen());
         }
 
-        /// <summary>Opens the layout with both base points logged 8 m apart, the grid built.</summary>
-        private MapSpatialScreen OpenLaidOutLayout()
+        /// <summary>
+        /// Opens the layout of a laid-out 3 x 4 Demo map, with or without the receiver. Zooming in from
+        /// the extent centres the map on the receiver's position when there is one, and otherwise puts
+        /// the base left at the bottom left, where the taps on plots find it.
+        /// </summary>
+        private MapSpatialScreen OpenLaidOutLayout(bool walking = false)
         {
-            var screen = OpenLayout();
-            GpsCoordinate left = LogBasePoint(screen);
-            WaitFor(() => GreatCircle.GetDistance(left, GpsData.Instance.CurrentPosition) >= 7.9);
-            LogBasePoint(screen);
-            return screen;
+            if (walking)
+            {
+                Connect();
+            }
+            CreateMap(Demo, 3, 4, true);
+            return Show(new MapSpatialScreen());
         }
 
         private GpsCoordinate LogBasePoint(MapSpatialScreen screen)
@@ -412,6 +426,13 @@ namespace Velviza.Tests.FieldLayout
         private static Item Item(MapSpatialScreen screen, string name)
         {
             return AllDetailViews(screen).Select(v => v.Items[name]).First(i => i != null);
+        }
+
+        /// <summary>The number an item shows, NaN while it shows none.</summary>
+        private static double Number(MapSpatialScreen screen, string name)
+        {
+            double value;
+            return double.TryParse(Item(screen, name).Text, out value) ? value : double.NaN;
         }
 
         private static IEnumerable<DetailView> AllDetailViews(Control parent)
@@ -484,118 +505,63 @@ namespace Velviza.Tests.FieldLayout
             }
         }
 
-        private static T Show<T>(T screen) where T : Form
-        {
-            screen.Show();
-            screen.Bounds = new Rectangle(0, 0, 240, 320);
-            Application.DoEvents();
-            return screen;
-        }
-
-        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
-        private static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-                {
-                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (screen != null)
-                    {
-                        timer.Stop();
-                        screen.Bounds = new Rectangle(0, 0, 240, 320);
-                        Application.DoEvents();
-                        drive(screen);
-                    }
-                };
-            timer.Start();
-            call();
-            timer.Dispose();
-        }
-
-        private static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                var found = child as T;
-                if (found != null && (match == null || match(found)))
-                {
-                    return found;
-                }
-                found = Find(child, match);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        private static void Tap(Control control, Point point)
-        {
-            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
-            Invoke(control, "OnMouseDown", args);
-            Invoke(control, "OnMouseUp", args);
-            if (control is ImageButton)
-            {
-                control.GetType().GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(EventArgs) }, null).Invoke(control, new object[] { args });
-            }
-            Application.DoEvents();
-        }
-
-        private static void TapItem(ToolbarControl toolbar, int index)
-        {
-            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
-            Rectangle r = bounds[index];
-            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        private static void TapCell(AdvancedList list, int row, int cell)
-        {
-            Rectangle r = row < 0
-                ? new Rectangle(list.Templates[list.HeaderRow.TemplateIndex][cell].Location, list.Templates[list.HeaderRow.TemplateIndex][cell].Size)
-                : list.GetCellBounds(row, cell);
-            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        private static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return condition();
-        }
-
-        private static void CreateMap(string name, int ranges, int rows)
+        /// <summary>Creates a map, laid out with the base points Left and Right.</summary>
+        private static void CreateMap(string name, int ranges, int rows, bool laidOut = false)
         {
             var map = new Map { Name = name, Description = name + " trial", PlotDepth = 6, PlotWidth = 2, AlleyDepth = 1 };
             map.MapSize = new MapSize(ranges, rows);
+            if (laidOut)
+            {
+                map.BaseLeftLatitude = Left.LatitudeDecimal;
+                map.BaseLeftLongitude = Left.LongitudeDecimal;
+                map.BaseRightLatitude = Right.LatitudeDecimal;
+                map.BaseRightLongitude = Right.LongitudeDecimal;
+            }
             MapDatabaseHelper.CreateNewMap(map);
         }
 
-        /// <summary>
-        /// Starts the receiver stand-in on field-walk.txt, and Field Layout connects to it as at its
-        /// start; returns once the first fix is in.
-        /// </summary>
-        private void StartReceiver()
+        /// <summary>Field Layout connects to the receiver as at its start; returns once a fix is in.</summary>
+        private void Connect()
         {
-            string folder = Path.GetDirectoryName(new Uri(typeof(MapScreenTests).Assembly.CodeBase).LocalPath);
-            var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "GpsReceiver.exe") + "\" \"" + Path.Combine(folder, "field-walk.txt") + "\" --interval 250")
-                                {
-                                    UseShellExecute = false,
-                                    RedirectStandardOutput = true,
-                                    RedirectStandardError = true
-                                };
-            startInfo.EnvironmentVariables.Remove("LD_PRELOAD");
-            _receiver = Process.Start(startInfo);
-            SerialPortSettings.Serialize(FrsFieldLayout.SerialPortSettingsPath, new SerialPortSettings { PortName = _receiver.StandardOutput.ReadLine(), BaudRate = 4800 });
+            SerialPortSettings.Serialize(FrsFieldLayout.SerialPortSettingsPath, new SerialPortSettings { PortName = _receiver.Port, BaudRate = 4800 });
             FrsFieldLayout.LoadSerialPortSettings();
             FrsFieldLayout.ConnectToGpsReceiver();
             GpsData.Instance.DisableNmeaParsing = false;
             Assert.True(WaitFor(() => GpsData.Instance.FixAvailable && GpsData.Instance.CurrentPosition != null));
+        }
+
+        /// <summary>
+        /// The GPS receiver stand-in, started once for the class, walking round the field in
+        /// field-walk.txt again and again (it walks on while a test reads it).
+        /// </summary>
+        public class Receiver : IDisposable
+        {
+            private readonly string _track = Path.GetTempFileName();
+            private readonly Process _process;
+
+            public Receiver()
+            {
+                string folder = Path.GetDirectoryName(new Uri(typeof(Receiver).Assembly.CodeBase).LocalPath);
+                File.WriteAllLines(_track, Enumerable.Repeat(File.ReadAllLines(Path.Combine(folder, "field-walk.txt")), 100).SelectMany(l => l));
+                var startInfo = new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "GpsReceiver.exe") + "\" \"" + _track + "\" --interval 250")
+                                    {
+                                        UseShellExecute = false,
+                                        RedirectStandardOutput = true
+                                    };
+                startInfo.EnvironmentVariables.Remove("LD_PRELOAD");
+                _process = Process.Start(startInfo);
+                Port = _process.StandardOutput.ReadLine();
+            }
+
+            public string Port { get; private set; }
+
+            public void Dispose()
+            {
+                _process.Kill();
+                _process.WaitForExit();
+                _process.Dispose();
+                File.Delete(_track);
+            }
         }
     }
 }
