@@ -165,8 +165,8 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(mapper.HasGrid);
             Assert.Equal("12", Item(screen, "txtTotalPlots").Text);
             // The base line runs the field's width (4 rows of 2 m) the way it was logged, moved by the offset.
-            Assert.Equal(8, GreatCircle.GetDistance(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 0.05);
-            Assert.Equal(GreatCircle.GetBearing(left, right), GreatCircle.GetBearing(mapper.LeftBaseCoordinate, mapper.RightBaseCoordinate), 0.5);
+            GpsCoordinate expectedRight = GreatCircle.GetDestinationCoordinate(mapper.LeftBaseCoordinate, GreatCircle.GetBearing(left, right), 8);
+            Assert.Equal(0, GreatCircle.GetDistance(expectedRight, mapper.RightBaseCoordinate), 0.05);
             Assert.Equal(UnitHelper.GetValueForDatabase(1, SystemData.Instance.CurrentUnits), GreatCircle.GetDistance(left, mapper.LeftBaseCoordinate), 0.05);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlMapInfo").Enabled);
             // Demo keeps the base points in memory only.
