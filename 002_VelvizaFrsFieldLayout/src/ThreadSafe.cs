@@ -303,7 +303,9 @@ namespace Velviza.Frs.FieldLayout
             {
                 try
                 {
-                    control.Invoke(new InvalidateControlWithClipHandler(InvalidateControl), new object[] { control, clip });
+                    // Not waited for: FieldMapper reports a moved map while holding the lock that
+                    // the map's paint on the UI thread takes.
+                    control.BeginInvoke(new InvalidateControlWithClipHandler(InvalidateControl), new object[] { control, clip });
                 }
                 catch (System.ObjectDisposedException)
                 {

@@ -373,6 +373,39 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(WaitFor(() => lat.Text.StartsWith("45", StringComparison.Ordinal)));
         }
 
+        [Fact]
+        public void TheMapPaintsWhileAFixPansIt()
+        {
+            // Navigating zoomed in, each fix pans the map while FieldMapper holds the lock that the map's paint takes.
+            var screen = OpenLaidOutLayout();
+            FieldMapper mapper = Mapper(screen);
+            TapButton(screen, "btnZoomIn");
+            mapper.TrackCurrentPosition = true;
+            var panning = new ManualResetEvent(false);
+            mapper.MapInvalidated = (s, e) => { panning.Set(); Thread.Sleep(200); } + mapper.MapInvalidated;
+            bool stuck = false;
+            var gps = new Thread(() =>
+                {
+                    try
+                    {
+                        mapper.SetCurrentPosition(Right);
+                    }
+                    catch (ThreadAbortException)
+                    {
+                        stuck = true;
+                        Thread.ResetAbort();
+                    }
+                });
+            gps.Start();
+            panning.WaitOne();
+            var watchdog = new Thread(() => { if (!gps.Join(5000)) gps.Abort(); });
+            watchdog.Start();
+            Find<Control>(screen, c => c.Name == "spatialMap").Refresh();
+            watchdog.Join();
+
+            Assert.False(stuck);
+        }
+
         /// <summary>Opens the layout of a new 3 x 4 Demo map (plots 2 m wide), Field Layout reading the receiver.</summary>
         private MapSpatialScreen OpenLayout()
         {
