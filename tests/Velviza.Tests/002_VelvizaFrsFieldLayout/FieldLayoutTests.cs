@@ -255,6 +255,8 @@ namespace Velviza.Tests.FieldLayout
             Assert.True(WaitFor(() => nmea.Items.Count > 0));
             var filter = (ComboBox)screen.Controls.Find("cboFilter", true)[0];
             filter.SelectedItem = filter.Items.Cast<object>().First(i => i.ToString().Contains("GGA"));
+            // A sentence passed by the old filter may still be on its way in: the next one is the new filter's.
+            Assert.True(WaitFor(() => nmea.Items.Count > 0));
             ((Button)screen.Controls.Find("button_Clear", true)[0]).PerformClick();
             Assert.True(WaitFor(() => nmea.Items.Count > 0));
             Assert.All(nmea.Items.Cast<ListViewItem>(), i => Assert.StartsWith("$GPGGA", i.Text));
