@@ -2293,8 +2293,8 @@ namespace Velviza.Frs.FieldLayout.Forms
             this.pnlNavigation.Size = new Size(240, 81);
             this.picCompassPlot.Location = new Point(160, 2);
             this.picCompassPlot.Size = new Size(78, 78);
-            this.detailViewNavigation.Location = new Point(44, 65);
-            this.detailViewNavigation.Size = new Size(46, 15);
+            this.detailViewNavigation.Location = new Point(0, 0);
+            this.detailViewNavigation.Size = new Size(157, 64);
             this.detailViewNavigation.LoadXml(Path.Combine(FrsFieldLayout.TemplatesDirectory, NavigationTemplate240X320PFile));
             this.txtNavTo = detailViewNavigation.Items["txtNavTo"] as ItemTextBox;
             this.txtNavDistance = detailViewNavigation.Items["txtNavDistance"] as ItemTextBox;
