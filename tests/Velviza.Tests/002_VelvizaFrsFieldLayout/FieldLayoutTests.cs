@@ -19,6 +19,7 @@ using Velviza.Frs.FieldLayout.Forms;
 using Velviza.FRS.Base;
 using Velviza.Gps;
 using Xunit;
+using static Velviza.Tests.Screens;
 
 namespace Velviza.Tests.FieldLayout
 {
@@ -375,64 +376,6 @@ namespace Velviza.Tests.FieldLayout
             timer.Start();
             call();
             timer.Dispose();
-        }
-
-        internal static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                var found = child as T;
-                if (found != null && (match == null || match(found)))
-                {
-                    return found;
-                }
-                found = Find(child, match);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        internal static void Tap(Control control, Point point)
-        {
-            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
-            // As a tap on the screen: button down, button up, and for a plain button its click.
-            foreach (string name in control is ImageButton ? new[] { "OnMouseDown", "OnMouseUp", "OnClick" } : new[] { "OnMouseDown", "OnMouseUp" })
-            {
-                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
-                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
-                method.Invoke(control, new object[] { args });
-            }
-            Application.DoEvents();
-        }
-
-        internal static void TapItem(ToolbarControl toolbar, int index)
-        {
-            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
-            Rectangle r = bounds[index];
-            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        internal static void TapCell(AdvancedList list, int row, int cell)
-        {
-            Rectangle r = row < 0
-                ? new Rectangle(list.Templates[list.HeaderRow.TemplateIndex][cell].Location, list.Templates[list.HeaderRow.TemplateIndex][cell].Size)
-                : list.GetCellBounds(row, cell);
-            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        internal static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return condition();
         }
 
         private void CreateMap(string name, int ranges, int rows)

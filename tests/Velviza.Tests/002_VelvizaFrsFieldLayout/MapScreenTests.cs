@@ -19,6 +19,7 @@ using Velviza.FRS.Base;
 using Velviza.Gps;
 using Velviza.Gps.Markers;
 using Xunit;
+using static Velviza.Tests.Screens;
 using static Velviza.Tests.FieldLayout.FieldLayoutTests;
 
 namespace Velviza.Tests.FieldLayout

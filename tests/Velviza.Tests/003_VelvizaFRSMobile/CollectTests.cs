@@ -17,6 +17,7 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Mobile;
 using Velviza.FRS.Mobile.Forms;
 using Xunit;
+using static Velviza.Tests.Screens;
 using static Velviza.Tests.Mobile.MobileTests;
 
 namespace Velviza.Tests.Mobile
@@ -327,17 +328,6 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal("North", details.Items["SubMap"].Text);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
-        }
-
-        private static List<string> Names(AdvancedList list)
-        {
-            return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
-        }
-
-        internal static void Click(Control control)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
-            Application.DoEvents();
         }
 
         [Fact]

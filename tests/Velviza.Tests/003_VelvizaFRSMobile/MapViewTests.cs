@@ -13,6 +13,7 @@ using Velviza.FRS.Mobile;
 using Velviza.FRS.Mobile.Controls;
 using Velviza.FRS.Mobile.Forms;
 using Xunit;
+using static Velviza.Tests.Screens;
 using static Velviza.Tests.Mobile.CollectTests;
 using static Velviza.Tests.Mobile.MobileTests;
 

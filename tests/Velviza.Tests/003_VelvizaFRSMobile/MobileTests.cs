@@ -20,6 +20,7 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Mobile;
 using Velviza.FRS.Mobile.Forms;
 using Xunit;
+using static Velviza.Tests.Screens;
 
 namespace Velviza.Tests.Mobile
 {
@@ -462,12 +463,6 @@ namespace Velviza.Tests.Mobile
             return node;
         }
 
-        private static void Click(Control control)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
         [Fact]
         public void J26_ExportingMapsIsRefusedInDemoAndExportsTheTickedMapsBehindTheCheck()
         {
@@ -540,7 +535,7 @@ namespace Velviza.Tests.Mobile
             FrsDatabase.Instance.System.AddTraitRecord(new Trait { Name = name, Type = Trait.TraitType.Integer, Length = 3, DataSource = Trait.TraitDataSource.Keyboard });
         }
 
-        private static List<string> Names(AdvancedList list)
+        internal static List<string> Names(AdvancedList list)
         {
             return list.DataRows.Cast<Row>().Select(r => Convert.ToString(r["Name"])).ToList();
         }
@@ -600,82 +595,6 @@ namespace Velviza.Tests.Mobile
             timer.Start();
             call();
             timer.Dispose();
-        }
-
-        internal static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                var found = child as T;
-                if (found != null && (match == null || match(found)))
-                {
-                    return found;
-                }
-                found = Find(child, match);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
-        }
-
-        internal static void Tap(Control control, Point point)
-        {
-            var args = new MouseEventArgs(MouseButtons.Left, 1, point.X, point.Y, 0);
-            foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnClick" })
-            {
-                MethodInfo method = control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null,
-                    new[] { name == "OnClick" ? typeof(EventArgs) : typeof(MouseEventArgs) }, null);
-                if (name != "OnClick" || control is ImageButton)
-                {
-                    method.Invoke(control, new object[] { args });
-                }
-            }
-            Application.DoEvents();
-        }
-
-        internal static void Tap(Control control)
-        {
-            Tap(control, new Point(control.Width / 2, control.Height / 2));
-        }
-
-        internal static void TapItem(ToolbarControl toolbar, int index)
-        {
-            var bounds = (List<Rectangle>)typeof(ToolbarControl).GetField("_bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(toolbar);
-            Rectangle r = bounds[index];
-            Tap(toolbar, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        /// <summary>Taps a cell of a row, or of the header when row is -1.</summary>
-        internal static void TapCell(AdvancedList list, int row, int cell)
-        {
-            Rectangle r;
-            if (row < 0)
-            {
-                Cell header = list.Templates[list.HeaderRow.TemplateIndex][cell];
-                r = new Rectangle(header.Location, header.Size);
-                if (r.Width < 0)
-                {
-                    r.Width = list.Width - r.X;
-                }
-            }
-            else
-            {
-                r = list.GetCellBounds(list.DataRows[row], cell);
-            }
-            Tap(list, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
-        }
-
-        internal static bool WaitFor(Func<bool> condition, int milliseconds = 10000)
-        {
-            var watch = Stopwatch.StartNew();
-            while (!condition() && watch.ElapsedMilliseconds < milliseconds)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            return condition();
         }
     }
 }
