@@ -130,6 +130,9 @@ namespace Velviza.Tests.Mobile
                     Press(screen, Keys.Left);
                     Assert.Equal("1,1", session.CurrentPlotPosition.ToString());
                     Assert.Equal(new[] { "12", "2.5", new DateTime(2026, 5, 4).ToString(date.CustomFormat), "tall" }, Values(traits, 1));
+                    // What the rows draw: the selected first row and the one below it show the trait and its value.
+                    Func<int, IEnumerable<string>> shown = i => traits.DataRows[i].Template.CellTemplates.OfType<TextCell>().Select(c => (string)typeof(TextCell).GetMethod("GetText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { traits.DataRows[i] }));
+                    Assert.Equal(new[] { "Count", "12  ", "Weight", "2.5  " }, shown(0).Concat(shown(1)));
 
                     traits.SelectedRow = traits.DataRows[0];
                     box.Text = string.Empty;
