@@ -536,7 +536,7 @@ namespace Resco.Controls.AdvancedList
         protected override bool IsInputKey(Keys keyData)
         {
             Keys key = keyData & Keys.KeyCode;
-            return key == Keys.Up || key == Keys.Down || key == Keys.Enter || base.IsInputKey(keyData);
+            return key == Keys.Up || key == Keys.Down || key == Keys.Left || key == Keys.Right || key == Keys.Enter || base.IsInputKey(keyData);
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
