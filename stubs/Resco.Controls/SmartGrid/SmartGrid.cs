@@ -417,6 +417,14 @@ namespace Resco.Controls.SmartGrid
             return style;
         }
 
+        protected override void OnLostFocus(EventArgs e)
+        {
+            // Mono raises this before the editor taking the focus counts as Focused (on the device it
+            // already does), so focus passing to the grid's own editor is not raised as a loss.
+            if (!ContainsFocus)
+                base.OnLostFocus(e);
+        }
+
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);

@@ -351,15 +351,17 @@ namespace Velviza.Tests.Mobile
                     tabs.SelectedIndex = 2;
                     var grid = Find<Resco.Controls.SmartGrid.SmartGrid>(screen);
                     int plot = grid.ActiveRowIndex;
-                    Type(grid.EditingTextBox, "73\r");
-                    Assert.Equal("73", grid.Cells[plot, 2].Data);
+                    Type(grid.EditingTextBox, "73");
+                    TabHelper.PressEnterKey();
+                    Assert.True(WaitFor(() => "73".Equals(grid.Cells[plot, 2].Data)));
                     Assert.Equal(3, grid.ActiveColumnIndex);
 
                     grid.ActiveColumnIndex = 2;
                     _answers.Enqueue(DialogResult.Yes);
                     Type(grid, "5");
                     Assert.Equal(FrsBase.GetResourceString("OverwriteDataQuestion"), _messages.Single());
-                    Type(grid.EditingTextBox, "\r");
+                    TabHelper.PressEnterKey();
+                    Assert.True(WaitFor(() => grid.ActiveColumnIndex == 3));
                     Assert.Equal("5", grid.Cells[plot, 2].Data);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
