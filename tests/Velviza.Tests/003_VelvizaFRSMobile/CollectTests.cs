@@ -28,42 +28,8 @@ namespace Velviza.Tests.Mobile
     /// FRS Mobile afresh in its own settings and maps folders, with a 4 x 3 map and a template.
     /// </summary>
     [Collection("Database")]
-    public class CollectTests : IDisposable
+    public class CollectTests : MobileScreens
     {
-        internal readonly List<string> _messages = new List<string>();
-        private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
-        internal readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
-        private readonly HashSet<Form> _answered = new HashSet<Form>();
-        private readonly string _maps;
-        private readonly string _backups;
-
-        public CollectTests()
-        {
-            string config = NewFolder();
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
-            FrsBase.Exit();
-            _maps = NewFolder();
-            _backups = NewFolder();
-            string frs = Path.Combine(Path.Combine(config, "Velviza Systems"), "FRS");
-            Directory.CreateDirectory(frs);
-            File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
-                "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + _backups +
-                "</ExportDirectory><BackupDirectory>" + _backups + "</BackupDirectory></SystemData>");
-            FrsBase.Initialize();
-            _answerer.Tick += AnswerMessageBoxes;
-            _answerer.Start();
-        }
-
-        public void Dispose()
-        {
-            _answerer.Stop();
-            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Assembly == typeof(FrsMobile).Assembly).ToList())
-            {
-                form.Dispose();
-            }
-            FrsBase.Exit();
-        }
-
         [Fact]
         public void J3_TheLevelMapAndTemplateAreChosenAndMissingTemplatesAreSaid()
         {
@@ -98,7 +64,7 @@ namespace Velviza.Tests.Mobile
                     var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
                     Assert.Equal("Test", session.CurrentSelectedMap.Name);
                     Assert.Equal(new[] { "Count", "Weight", "Day", "Note" }, session.CurrentTemplateTraitList.Select(t => t.Name));
-                    string header = File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single())[0];
+                    string header = File.ReadAllLines(Directory.GetFiles(_exports, "*.csv").Single())[0];
                     Assert.EndsWith("Count,Weight,Day,Note", header);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                     Assert.False(screen.Visible);
@@ -143,7 +109,7 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal("", Values(traits, 1)[0]);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
-            Assert.Equal(6, File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single()).Length);
+            Assert.Equal(6, File.ReadAllLines(Directory.GetFiles(_exports, "*.csv").Single()).Length);
         }
 
         [Fact]
@@ -195,7 +161,7 @@ namespace Velviza.Tests.Mobile
                         });
                     settings.Close();
                 });
-            string[] backup = File.ReadAllLines(Path.Combine(_backups, "Plots_backup.csv"));
+            string[] backup = File.ReadAllLines(Path.Combine(_exports, "Plots_backup.csv"));
             Assert.EndsWith("Range,Row,Sub ID,Count", backup[0]);
             Assert.EndsWith(",1,1,2:1,6", backup.Last());
             Assert.Equal(3, backup.Length);
@@ -358,7 +324,7 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal("5", grid.Cells[plot, 2].Data);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
-            string[] backup = File.ReadAllLines(Directory.GetFiles(_backups, "*.csv").Single());
+            string[] backup = File.ReadAllLines(Directory.GetFiles(_exports, "*.csv").Single());
             Assert.Equal(new[] { ",73", ",5" }, backup.Skip(1).Select(line => line.Substring(line.LastIndexOf(','))));
         }
 
@@ -417,19 +383,6 @@ namespace Velviza.Tests.Mobile
                 system.AddTraitRecord(new Trait { Name = traits[i], Type = types[i], Length = 5, Precision = 1, DataSource = Trait.TraitDataSource.Keyboard });
                 int id = system.GetMasterTraitRecordsAsList().Single(t => t.Name == traits[i]).TraitId;
                 system.AddTemplateDetailsRecord(new TemplateDetails { TemplateId = template.TemplateId, TraitId = id, SortOrder = i + 1 });
-            }
-        }
-
-        private void AnswerMessageBoxes(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
-                }
             }
         }
     }

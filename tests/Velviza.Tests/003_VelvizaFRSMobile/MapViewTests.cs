@@ -21,19 +21,12 @@ namespace Velviza.Tests.Mobile
 {
     /// <summary>
     /// FRS Mobile's field map (Collect › Spatial, Maps › View) and Traits tab, driven through the
-    /// real screens in a fresh FRS Mobile set up as CollectTests sets it up. The map is looked at
+    /// real screens in a fresh FRS Mobile (MobileScreens). The map is looked at
     /// through what it paints: the selected plot green, plots with data orange.
     /// </summary>
     [Collection("Database")]
-    public class MapViewTests : IDisposable
+    public class MapViewTests : MobileScreens
     {
-        private readonly CollectTests _app = new CollectTests();
-
-        public void Dispose()
-        {
-            _app.Dispose();
-        }
-
         [Fact]
         public void J8_TheFieldIsSeenAsAMapWhileCollectingAndAPlotIsPickedZoomedAndMoved()
         {
@@ -64,7 +57,7 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal("2,1", CommonCollectionData.Instance.CurrentPlotPosition.ToString());
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
-            Assert.Empty(_app._messages);
+            Assert.Empty(_messages);
         }
 
         [Fact]
@@ -120,7 +113,7 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal(1, tabs.SelectedIndex);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
-            Assert.Empty(_app._messages);
+            Assert.Empty(_messages);
         }
 
         [Fact]
@@ -135,7 +128,7 @@ namespace Velviza.Tests.Mobile
                     TapCell(Find<AdvancedList>(Find<MapTraits>(screen)), 0, 0);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 2);
 
-                    Assert.Equal(new[] { FrsMobile.GetResourceString("NoTraitsEnabledMessage") }, _app._messages);
+                    Assert.Equal(new[] { FrsMobile.GetResourceString("NoTraitsEnabledMessage") }, _messages);
                     Assert.Equal(4, tabs.SelectedIndex);
                     Assert.True(FrsDatabase.Instance.Map.GetAllTraitsInTemplateAsList(CommonCollectionData.Instance.CurrentSelectedPlotLevelTemplate.TemplateId).Single().Visible);
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);

@@ -25,28 +25,26 @@ using static Velviza.Tests.Screens;
 namespace Velviza.Tests.Mobile
 {
     /// <summary>
-    /// FRS Mobile's jobs, each driven through its real screen: the screen is shown full screen as on
-    /// Windows CE (its Resize loads the layout templates) and tapped; message boxes are answered as
-    /// they appear. SystemData, FrsDatabase and the log are process-wide, so every test starts FRS
-    /// Mobile afresh (FrsBase.Initialize) in its own settings and maps folders.
+    /// FRS Mobile started afresh (FrsBase.Initialize) for each test in its own settings, maps and exports
+    /// folders, as SystemData, FrsDatabase and the log are process-wide; its message boxes are answered as
+    /// they appear (with the queued answers, else OK) and their texts kept.
     /// </summary>
-    [Collection("Database")]
-    public class MobileTests : IDisposable
+    public abstract class MobileScreens : IDisposable
     {
-        private readonly List<string> _messages = new List<string>();
+        internal readonly List<string> _messages = new List<string>();
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
-        private readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
+        internal readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
         private readonly HashSet<Form> _answered = new HashSet<Form>();
-        private readonly string _maps;
-        private readonly string _exports;
+        protected readonly string _maps;
+        protected readonly string _exports;
 
-        public MobileTests()
+        protected MobileScreens()
         {
-            string config = NewFolder();
+            string config = MobileTests.NewFolder();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
             FrsBase.Exit();
-            _maps = NewFolder();
-            _exports = NewFolder();
+            _maps = MobileTests.NewFolder();
+            _exports = MobileTests.NewFolder();
             string frs = Path.Combine(Path.Combine(config, "Velviza Systems"), "FRS");
             Directory.CreateDirectory(frs);
             File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
@@ -67,6 +65,29 @@ namespace Velviza.Tests.Mobile
             FrsBase.Exit();
         }
 
+        private void AnswerMessageBoxes(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// FRS Mobile's jobs, each driven through its real screen: the screen is shown full screen as on
+    /// Windows CE (its Resize loads the layout templates) and tapped; message boxes are answered as
+    /// they appear. SystemData, FrsDatabase and the log are process-wide, so every test starts FRS
+    /// Mobile afresh (MobileScreens).
+    /// </summary>
+    [Collection("Database")]
+    public class MobileTests : MobileScreens
+    {
         [Fact]
         public void J0_StartOpensTheLogsAndTheDefaultTestMap()
         {
@@ -543,19 +564,6 @@ namespace Velviza.Tests.Mobile
         private static string SortText(AdvancedList list)
         {
             return Convert.ToString(list.HeaderRow.Template.CellTemplates["CurrentSortText"].CellSource.ConstantData);
-        }
-
-        private void AnswerMessageBoxes(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
-                }
-            }
         }
 
         internal static string NewFolder()
