@@ -26,6 +26,7 @@ namespace Resco.Controls.CommonControls
         private bool _scrolling;
         private Alignment _itemsAlignment = Alignment.MiddleLeft;
         private Image _backgroundImageVga;
+        private int _heightAsked = -1;
 
         public ToolbarControl()
         {
@@ -146,8 +147,21 @@ namespace Resco.Controls.CommonControls
             }
         }
 
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            _heightAsked = height;
+            base.SetBoundsCore(x, y, width, height, specified);
+        }
+
         protected override void OnResize(EventArgs e)
         {
+            // Mono makes a new window at least 1 high and the control takes that height; a toolbar sized to 0
+            // (the map screen's folded menu, which its callers test by a height of 0) keeps 0, as on Windows.
+            if (Height == 1 && _heightAsked == 0)
+            {
+                Height = 0;
+                return;
+            }
             base.OnResize(e);
             LayoutItems();
         }

@@ -509,8 +509,10 @@ namespace Velviza.Tests.FieldLayout
         /// <summary>Opens the menu and taps item index of the map toolbar.</summary>
         private static void TapMenu(MapSpatialScreen screen, int index)
         {
+            var menu = Find<ToolbarControl>(screen, t => t.Name == "toolbarMap");
             TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbarMain"), 0);
-            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbarMap"), index);
+            Assert.True(menu.Visible && menu.Height > 0, "one tap on Menu shows the menu");
+            TapItem(menu, index);
         }
 
         private static void Drag(Control control, Point from, Point to)
