@@ -215,7 +215,6 @@ namespace Resco.Controls.SmartGrid
             if (cell == null)
                 return;
             Column column = _columns[_activeColumn];
-            Rectangle r = CellBounds(_activeRow, _activeColumn);
             if (column.CellEdit == CellEditType.EditCustom && column.CellEditCustomControl != null)
             {
                 var e = new CustomEditEventArgs(cell, column.CellEditCustomControl);
@@ -226,7 +225,7 @@ namespace Resco.Controls.SmartGrid
                 _customEditor = column.CellEditCustomControl;
                 if (_customEditor.Parent != this)
                     Controls.Add(_customEditor);
-                _customEditor.SetBounds(r.X, r.Y, Math.Max(r.Width, 60), r.Height);
+                PlaceEditor();
                 _customEditor.Visible = true;
                 _customEditor.BringToFront();
                 _customEditor.Focus();
@@ -239,8 +238,8 @@ namespace Resco.Controls.SmartGrid
                 if (e.Cancel)
                     return;
                 _editingTextBox.Text = cell.Text;
-                _editingTextBox.SetBounds(r.X + 1, r.Y + 1, r.Width - 1, Math.Max(r.Height - 1, _editingTextBox.Height));
                 _editingTextBox.Visible = true;
+                PlaceEditor();
                 _editingTextBox.BringToFront();
                 _editingTextBox.Focus();
                 _editingTextBox.SelectionStart = _editingTextBox.Text.Length;
@@ -297,7 +296,21 @@ namespace Resco.Controls.SmartGrid
                 return;
             _scrollVPos = Math.Max(0, Math.Min(_scrollVPos, MaxScrollVPos));
             SyncScrollBars();
+            PlaceEditor();
             Invalidate();
+        }
+
+        /// <summary>Keeps the open editor over the active cell as rows scroll or the grid is laid out.</summary>
+        private void PlaceEditor()
+        {
+            Control editor = _customEditor ?? (_editingTextBox.Visible ? _editingTextBox : null);
+            if (editor == null || SelectedCell == null)
+                return;
+            Rectangle r = CellBounds(_activeRow, _activeColumn);
+            if (editor == _customEditor)
+                editor.SetBounds(r.X, r.Y, Math.Max(r.Width, 60), r.Height);
+            else
+                editor.SetBounds(r.X + 1, r.Y + 1, r.Width - 1, Math.Max(r.Height - 1, editor.Height));
         }
 
         internal void RowsShifted(int index, int delta)
@@ -465,9 +478,12 @@ namespace Resco.Controls.SmartGrid
                         if (bounds.Right < 0 || bounds.Left > ClientSize.Width)
                             continue;
                         Cell cell = _cells[r, c];
+                        Style own = cell.Style;
                         if (column.CustomizeCells && CustomizeCell != null)
                             CustomizeCell(this, new CustomizeCellEventArgs(cell));
                         DrawCell(g, bounds, cell.Text, StyleFor(cell, column, r), cell.Selected && cell.Style == null && column.SelectionStyle == null);
+                        // A style set in CustomizeCell is for this drawing only.
+                        cell.Style = own;
                         g.DrawRectangle(grid, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
                     }
                     y += h;

@@ -316,6 +316,7 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal(3, grid.ActiveColumnIndex);
 
                     grid.ActiveColumnIndex = 2;
+                    Assert.Null(grid.Cells[plot, 3].Style);
                     _answers.Enqueue(DialogResult.Yes);
                     Type(grid, "5");
                     Assert.Equal(FrsBase.GetResourceString("OverwriteDataQuestion"), _messages.Single());
