@@ -5,6 +5,8 @@ using Velviza.FRS.Mobile.Forms;
 using Velviza.Frs.Database.Data;
 using Velviza.Frs.Database.Exceptions;
 using Resco.Controls.AdvancedList;
+// The row templates of TraitsListExpandable, which SelectSystemTraits shares.
+using AdvListTemplates = Velviza.FRS.Mobile.Forms.SelectSystemTraits.AdvListTemplates;
 
 namespace Velviza.FRS.Mobile.Controls
 {
@@ -16,20 +18,6 @@ namespace Velviza.FRS.Mobile.Controls
     /// </summary>
     public partial class MapTraits : UserControl
     {
-        /// <summary>
-        /// The row templates of TraitsListExpandable, shared with SelectSystemTraits.
-        /// </summary>
-        enum AdvListTemplates
-        {
-            Header = 0,
-            CheckedCollapsed = 1,
-            UnCheckedCollapsed = 2,
-            ActiveCheckedExpanded = 3,
-            ActiveUnCheckedExpanded = 4,
-            ActiveCheckedCollapsed = 5,
-            ActiveUnCheckedCollapsed = 6
-        }
-
         private readonly MapTraitsLogic _logic;
 
         public MapTraits()

@@ -16,7 +16,7 @@ namespace Velviza.FRS.Mobile.Forms
         ///<remarks>
         /// If you change these constant you must change there respective templates within the RowTemplates.Xml
         ///</remarks>
-        enum AdvListTemplates
+        internal enum AdvListTemplates
         {
             Header = 0,
             CheckedCollapsed = 1,
