@@ -2116,9 +2116,9 @@ namespace Velviza.Frs.FieldLayout.Forms
             if (this.toolbarMap.Height == 0)
             {
                 // 52 is the height of the menu toolbar items, and the toolbar sits directly above
-                // the main toolbar. For example, a form height of 294 and a main toolbar height of
+                // the main toolbar. For example, a client height of 294 and a main toolbar height of
                 // 29 put its top at 213.
-                this.toolbarMap.Location = new Point(0, (this.Height - this.toolbarMain.Height) - 52);
+                this.toolbarMap.Location = new Point(0, (this.ClientSize.Height - this.toolbarMain.Height) - 52);
                 this.toolbarMap.Height = 52;
                 this.toolbarMap.BringToFront();
                 this.toolbarMap.Visible = true;
@@ -2126,7 +2126,7 @@ namespace Velviza.Frs.FieldLayout.Forms
             else
             {
                 this.toolbarMap.Height = 0;
-                this.toolbarMap.Location = new Point(0, this.Height - this.toolbarMain.Height);
+                this.toolbarMap.Location = new Point(0, this.ClientSize.Height - this.toolbarMain.Height);
                 this.toolbarMap.Visible = false;
             }
 

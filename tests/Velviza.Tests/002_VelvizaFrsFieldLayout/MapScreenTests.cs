@@ -510,8 +510,10 @@ namespace Velviza.Tests.FieldLayout
         private static void TapMenu(MapSpatialScreen screen, int index)
         {
             var menu = Find<ToolbarControl>(screen, t => t.Name == "toolbarMap");
-            TapItem(Find<ToolbarControl>(screen, t => t.Name == "toolbarMain"), 0);
+            var main = Find<ToolbarControl>(screen, t => t.Name == "toolbarMain");
+            TapItem(main, 0);
             Assert.True(menu.Visible && menu.Height > 0, "one tap on Menu shows the menu");
+            Assert.Equal(main.Top, menu.Bottom);
             TapItem(menu, index);
         }
 
