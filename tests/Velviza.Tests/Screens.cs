@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -17,6 +18,25 @@ namespace Velviza.Tests
     /// </summary>
     internal static class Screens
     {
+        /// <summary>Runs the call and, once a screen of type T opens from it, places it and drives it.</summary>
+        internal static void RunWhenShown<T>(Action call, Action<T> drive, Action<Form> place) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+                {
+                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                    if (screen != null)
+                    {
+                        timer.Stop();
+                        place(screen);
+                        drive(screen);
+                    }
+                };
+            timer.Start();
+            call();
+            timer.Dispose();
+        }
+
         internal static T Find<T>(Control parent, Func<T, bool> match = null) where T : Control
         {
             foreach (Control child in parent.Controls)

@@ -364,88 +364,18 @@ namespace Resco.Controls.AdvancedList
     }
 
     /// <summary>The cells of a template, by index or by name.</summary>
-    public class CellCollection : IEnumerable
+    public class CellCollection : NamedList<Cell>
     {
-        private readonly List<Cell> _list = new List<Cell>();
-
-        public int Count
+        public CellCollection() : base(cell => cell.Name)
         {
-            get { return _list.Count; }
-        }
-
-        public Cell this[int index]
-        {
-            get { return _list[index]; }
-        }
-
-        /// <summary>The cell of that name, or null.</summary>
-        public Cell this[string name]
-        {
-            get { return _list.Find(c => c.Name == name); }
-        }
-
-        public int Add(Cell cell)
-        {
-            _list.Add(cell);
-            return _list.Count - 1;
-        }
-
-        public void Clear()
-        {
-            _list.Clear();
-        }
-
-        public int IndexOf(Cell cell)
-        {
-            return _list.IndexOf(cell);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 
     /// <summary>The row templates of a list, by index or by name.</summary>
-    public class TemplateCollection : IEnumerable
+    public class TemplateCollection : NamedList<RowTemplate>
     {
-        private readonly List<RowTemplate> _list = new List<RowTemplate>();
-
-        public int Count
+        public TemplateCollection() : base(template => template.Name)
         {
-            get { return _list.Count; }
-        }
-
-        public RowTemplate this[int index]
-        {
-            get { return _list[index]; }
-        }
-
-        /// <summary>The template of that name, or null.</summary>
-        public RowTemplate this[string name]
-        {
-            get { return _list.Find(t => t.Name == name); }
-        }
-
-        public int Add(RowTemplate template)
-        {
-            _list.Add(template);
-            return _list.Count - 1;
-        }
-
-        public void Clear()
-        {
-            _list.Clear();
-        }
-
-        internal RowTemplate Get(int index)
-        {
-            return index >= 0 && index < _list.Count ? _list[index] : null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 

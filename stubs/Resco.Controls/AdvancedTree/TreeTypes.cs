@@ -195,76 +195,18 @@ namespace Resco.Controls.AdvancedTree
     }
 
     /// <summary>The cells of a node template.</summary>
-    public class CellCollection : IEnumerable
+    public class CellCollection : NamedList<Cell>
     {
-        private readonly List<Cell> _list = new List<Cell>();
-
-        public int Count
+        public CellCollection() : base(cell => cell.Name)
         {
-            get { return _list.Count; }
-        }
-
-        public Cell this[int index]
-        {
-            get { return _list[index]; }
-        }
-
-        public Cell this[string name]
-        {
-            get { return _list.Find(c => c.Name == name); }
-        }
-
-        public int Add(Cell cell)
-        {
-            _list.Add(cell);
-            return _list.Count - 1;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 
     /// <summary>The node templates of a tree.</summary>
-    public class NodeTemplateCollection : IEnumerable
+    public class NodeTemplateCollection : NamedList<NodeTemplate>
     {
-        private readonly List<NodeTemplate> _list = new List<NodeTemplate>();
-
-        public int Count
+        public NodeTemplateCollection() : base(template => template.Name)
         {
-            get { return _list.Count; }
-        }
-
-        public NodeTemplate this[int index]
-        {
-            get { return _list[index]; }
-        }
-
-        public NodeTemplate this[string name]
-        {
-            get { return _list.Find(t => t.Name == name); }
-        }
-
-        public int Add(NodeTemplate template)
-        {
-            _list.Add(template);
-            return _list.Count - 1;
-        }
-
-        public void Clear()
-        {
-            _list.Clear();
-        }
-
-        internal NodeTemplate Get(int index)
-        {
-            return index >= 0 && index < _list.Count ? _list[index] : null;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 

@@ -40,35 +40,10 @@ namespace Resco.Controls.SmartGrid
     }
 
     /// <summary>The styles of a grid, by index or by name.</summary>
-    public class StyleCollection : IEnumerable
+    public class StyleCollection : NamedList<Style>
     {
-        private readonly List<Style> _list = new List<Style>();
-
-        public int Count
+        public StyleCollection() : base(style => style.Name)
         {
-            get { return _list.Count; }
-        }
-
-        public Style this[int index]
-        {
-            get { return _list[index]; }
-        }
-
-        /// <summary>The style of that name, or null.</summary>
-        public Style this[string name]
-        {
-            get { return name == null ? null : _list.Find(s => s.Name == name); }
-        }
-
-        public int Add(Style style)
-        {
-            _list.Add(style);
-            return _list.Count - 1;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return _list.GetEnumerator();
         }
     }
 

@@ -350,32 +350,24 @@ namespace Velviza.Tests.FieldLayout
             return folder;
         }
 
+        /// <summary>Gives a screen the 240x320 screen of Windows CE.</summary>
+        internal static void PlaceOnScreen(Form screen)
+        {
+            screen.Bounds = new Rectangle(0, 0, 240, 320);
+            Application.DoEvents();
+        }
+
         internal static T Show<T>(T screen) where T : Form
         {
             screen.Show();
-            screen.Bounds = new Rectangle(0, 0, 240, 320);
-            Application.DoEvents();
+            PlaceOnScreen(screen);
             return screen;
         }
 
-        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
+        /// <summary>Runs the call and, once a screen of type T opens from it, gives it the screen and drives it.</summary>
         internal static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-                {
-                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (screen != null)
-                    {
-                        timer.Stop();
-                        screen.Bounds = new Rectangle(0, 0, 240, 320);
-                        Application.DoEvents();
-                        drive(screen);
-                    }
-                };
-            timer.Start();
-            call();
-            timer.Dispose();
+            Screens.RunWhenShown(call, drive, PlaceOnScreen);
         }
 
         private void CreateMap(string name, int ranges, int rows)

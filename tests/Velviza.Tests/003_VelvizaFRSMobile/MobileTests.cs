@@ -586,23 +586,10 @@ namespace Velviza.Tests.Mobile
             return screen;
         }
 
-        /// <summary>Runs the call and, once a screen of type T opens from it, drives that screen.</summary>
+        /// <summary>Runs the call and, once a screen of type T opens from it, gives it the screen and drives it.</summary>
         internal static void RunWhenShown<T>(Action call, Action<T> drive) where T : Form
         {
-            var timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
-                {
-                    var screen = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                    if (screen != null)
-                    {
-                        timer.Stop();
-                        FillScreen(screen);
-                        drive(screen);
-                    }
-                };
-            timer.Start();
-            call();
-            timer.Dispose();
+            Screens.RunWhenShown(call, drive, FillScreen);
         }
     }
 }
