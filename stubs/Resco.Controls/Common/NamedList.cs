@@ -1,5 +1,5 @@
 // Stands in for the item collections of Resco's Windows CE controls (the cells and row or node templates of
-// AdvancedList and AdvancedTree, SmartGrid's styles): a list read by index or by name.
+// AdvancedList and AdvancedTree, SmartGrid's styles, DetailView's items): a list read by index or by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -34,13 +34,13 @@ namespace Resco.Controls
             get { return name == null ? null : _list.Find(item => _nameOf(item) == name); }
         }
 
-        public int Add(T item)
+        public virtual int Add(T item)
         {
             _list.Add(item);
             return _list.Count - 1;
         }
 
-        public void Clear()
+        public virtual void Clear()
         {
             _list.Clear();
         }

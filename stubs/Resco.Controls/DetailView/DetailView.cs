@@ -623,60 +623,33 @@ namespace Resco.Controls.DetailView
         }
 
         /// <summary>The items of a DetailView, by index or by name.</summary>
-        public class ItemCollection : IEnumerable
+        public class ItemCollection : NamedList<Item>
         {
             private readonly DetailView _owner;
-            private readonly List<Item> _list = new List<Item>();
 
-            internal ItemCollection(DetailView owner)
+            internal ItemCollection(DetailView owner) : base(item => item.Name)
             {
                 _owner = owner;
             }
 
-            public int Count
-            {
-                get { return _list.Count; }
-            }
-
-            public Item this[int index]
-            {
-                get { return _list[index]; }
-            }
-
-            /// <summary>The item of that name, or null.</summary>
-            public Item this[string name]
-            {
-                get { return _list.Find(i => i.Name == name); }
-            }
-
-            public int Add(Item item)
+            public override int Add(Item item)
             {
                 item.Owner = _owner;
-                _list.Add(item);
+                int index = base.Add(item);
                 _owner.RelayoutItems();
-                return _list.Count - 1;
+                return index;
             }
 
-            public void Clear()
+            public override void Clear()
             {
-                foreach (Item item in _list)
+                foreach (Item item in this)
                 {
                     if (item.HasControl)
                         _owner.Controls.Remove(item.Control);
                     item.Owner = null;
                 }
-                _list.Clear();
+                base.Clear();
                 _owner.RelayoutItems();
-            }
-
-            public int IndexOf(Item item)
-            {
-                return _list.IndexOf(item);
-            }
-
-            public IEnumerator GetEnumerator()
-            {
-                return _list.GetEnumerator();
             }
         }
     }
