@@ -123,7 +123,7 @@ namespace Velviza.Frs.Database
         {
             get
             {
-                object table = Scalar("SELECT name FROM sqlite_master WHERE type = 'table' AND name = 'DatabaseVersion'");
+                object table = Scalar("SELECT TABLE_NAME FROM INFORMATION_SCHEMA.TABLES WHERE TABLE_NAME = 'DatabaseVersion'");
                 if (table == null)
                 {
                     return true;
@@ -171,7 +171,7 @@ namespace Velviza.Frs.Database
         internal int Insert(string sql, params object[] values)
         {
             Execute(sql, values);
-            return Convert.ToInt32(Scalar("SELECT last_insert_rowid()"));
+            return Convert.ToInt32(Scalar("SELECT @@IDENTITY"));
         }
 
         internal object Scalar(string sql, params object[] values)

@@ -1,10 +1,12 @@
 // Stand-in for SQL Server Compact 3.5 (System.Data.SqlServerCe): the engine, connection, command,
 // parameters, data reader, result set and exception that the Velviza database layer and 005 use.
-// The work is handed on to SQLite through Mono.Data.Sqlite; a ".sdf" file here is a SQLite file.
+// The work is handed on to SQLite through Mono.Data.Sqlite; a ".sdf" file here is a SQLite file. Each command's
+// SQL Server Compact SQL is first brought into SQLite's form where SQLite lacks it (SqlCeCommand.ToSqlite).
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.SqlTypes;
 using System.IO;
+using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
@@ -245,8 +247,25 @@ namespace System.Data.SqlServerCe
 
         public SqlCeCommand(string commandText, SqlCeConnection connection)
         {
-            _command = new SqliteCommand(commandText, connection.Inner);
+            _command = new SqliteCommand(ToSqlite(commandText), connection.Inner);
             Parameters = new SqlCeParameterCollection(_command.Parameters);
+        }
+
+        /// <summary>
+        /// Identity columns become SQLite's autoincrement keys, text columns of a new table compare without case
+        /// (as SQL Server Compact's do), and the catalog and the last identity are read from SQLite's own.
+        /// </summary>
+        private static string ToSqlite(string sql)
+        {
+            sql = Regex.Replace(sql, @"IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s*PRIMARY\s+KEY", "PRIMARY KEY AUTOINCREMENT",
+                RegexOptions.IgnoreCase);
+            if (sql.TrimStart().StartsWith("CREATE TABLE", StringComparison.OrdinalIgnoreCase))
+            {
+                sql = Regex.Replace(sql, @"\bNVARCHAR\s*\(\s*\d+\s*\)", "$0 COLLATE NOCASE", RegexOptions.IgnoreCase);
+            }
+            sql = Regex.Replace(sql, @"\bINFORMATION_SCHEMA\.TABLES\b",
+                "(SELECT name AS TABLE_NAME FROM sqlite_master WHERE type = 'table')", RegexOptions.IgnoreCase);
+            return Regex.Replace(sql, "@@IDENTITY", "last_insert_rowid()", RegexOptions.IgnoreCase);
         }
 
         public SqlCeParameterCollection Parameters { get; private set; }

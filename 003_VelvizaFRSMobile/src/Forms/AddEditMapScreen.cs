@@ -942,7 +942,9 @@ namespace Velviza.FRS.Mobile.Forms
                     // In new-file mode an existing file of the same name is an error; the catch
                     // below reports it as a duplicate map name. In edit mode an existing path only
                     // skips the rename.
-                    if (File.Exists(newMapPath) && _newFileMode)
+                    // File names ignore case, as on Windows.
+                    if (_newFileMode && Directory.Exists(_systemData.MapDirectory) && Array.Exists(Directory.GetFiles(_systemData.MapDirectory),
+                            f => string.Equals(Path.GetFileName(f), Path.GetFileName(newMapPath), StringComparison.OrdinalIgnoreCase)))
                         throw new DatabaseFileAlreadyExistsException("Rename File.");
                     // A Grid map stores twice the rows entered, so 5 rows wide is saved as 10.
                     // This runs before both the create and the update below.

@@ -295,8 +295,12 @@ namespace Velviza.Frs.Database.DataImport
                     {
                         value = date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                     }
-                    map.Store.Execute("INSERT OR REPLACE INTO IdentifierData (PlotId, SubPlotId, IdentifierId, Value) VALUES (@p0, 0, @p1, @p2)",
-                                      plotId, identifiers[i].DatabaseId, value);
+                    if (map.Store.Execute("UPDATE IdentifierData SET Value = @p2 WHERE PlotId = @p0 AND SubPlotId = 0 AND IdentifierId = @p1",
+                                          plotId, identifiers[i].DatabaseId, value) == 0)
+                    {
+                        map.Store.Execute("INSERT INTO IdentifierData (PlotId, SubPlotId, IdentifierId, Value) VALUES (@p0, 0, @p1, @p2)",
+                                          plotId, identifiers[i].DatabaseId, value);
+                    }
                 }
             }
         }

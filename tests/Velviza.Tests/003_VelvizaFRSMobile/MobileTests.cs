@@ -280,12 +280,19 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal(FrsMobile.GetResourceString("NameNotEmpty"), _messages.Single());
                     Assert.Equal(0, page.CurrentPageIndex);
 
-                    page.Items["MapName"].Text = "Trial";
+                    page.Items["MapName"].Text = "TEST";
                     page.Items["Description"].Text = "wheat 2026";
                     ((ItemNumeric)page.Items["RangesDeep"]).NumericValue = 4;
                     ((ItemNumeric)page.Items["RowsWide"]).NumericValue = 3;
                     ((ItemNumeric)page.Items["RangeIncrement"]).NumericValue = 2;
                     ((ItemNumeric)page.Items["StartingRow"]).NumericValue = 5;
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.Equal(FrsMobile.GetResourceString("MapNameAlreadyExistsErrorMessage"), _messages.Last());
+                    Assert.False(File.Exists(Path.Combine(_maps, "TEST.sdf")));
+
+                    page.Items["MapName"].Text = "Trial";
                     TapItem(toolbar, 2);
                     TapItem(toolbar, 2);
                     TapItem(toolbar, 4);

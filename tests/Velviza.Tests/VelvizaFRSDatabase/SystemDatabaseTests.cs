@@ -50,6 +50,7 @@ namespace Velviza.Tests.Database
             system.AddMapInfoRecord(new MapInfo { Name = "Wheat", Path = "/maps/Wheat.sdf", Description = "first" });
             system.AddMapInfoRecord(new MapInfo { Name = "Barley", Path = "/maps/Barley.sdf", CreationDate = new SqlDateTime(2020, 5, 1) });
             Assert.Equal("first", system.ReadMapInfoRecord("Wheat").Description);
+            Assert.Throws<DuplicateRecordException>(() => system.AddMapInfoRecord(new MapInfo { Name = "WHEAT", Path = "/maps/WHEAT.sdf" }));
             Assert.Equal(new DateTime(2020, 5, 1), system.ReadMapInfoRecord("Barley").CreationDate.Value);
 
             MapInfo renamed = system.ReadMapInfoRecord("Wheat");
@@ -73,7 +74,7 @@ namespace Velviza.Tests.Database
             var height = new Trait { Name = "Height", Type = Trait.TraitType.Integer, Length = 4 };
             system.AddTraitRecord(height);
             system.AddTraitRecord(new Trait { Name = "Color", Type = Trait.TraitType.Text, Repetitive = true });
-            Assert.Throws<DuplicateRecordException>(() => system.AddTraitRecord(new Trait { Name = "Height" }));
+            Assert.Throws<DuplicateRecordException>(() => system.AddTraitRecord(new Trait { Name = "HEIGHT" }));
 
             height.Description = "plant height";
             height.Type = Trait.TraitType.Float;
@@ -112,7 +113,7 @@ namespace Velviza.Tests.Database
             system.AddTraitRecord(b);
 
             system.AddMasterTemplatesRecord(new MasterTemplates { Name = "Spring", Description = "d" });
-            Assert.Throws<DuplicateRecordException>(() => system.AddMasterTemplatesRecord(new MasterTemplates { Name = "Spring" }));
+            Assert.Throws<DuplicateRecordException>(() => system.AddMasterTemplatesRecord(new MasterTemplates { Name = "SPRING" }));
             MasterTemplates spring = system.ReadMasterTemplateByName("Spring");
             Assert.Throws<RecordNotFoundException>(() => system.ReadMasterTemplateByName("Autumn"));
 
