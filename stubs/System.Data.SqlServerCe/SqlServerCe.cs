@@ -1,5 +1,5 @@
 // Stand-in for SQL Server Compact 3.5 (System.Data.SqlServerCe): the engine, connection, command,
-// parameters, data reader, result set and exception that the Velviza database layer and 005 use.
+// parameters, data reader, result set and exception that the Velviza database layer and Velviza.FRS.Base use.
 // The work is handed on to SQLite through Mono.Data.Sqlite; a ".sdf" file here is a SQLite file. Each command's
 // SQL Server Compact SQL is first brought into SQLite's form where SQLite lacks it (SqlCeCommand.ToSqlite).
 using System.Collections.Generic;
@@ -15,11 +15,7 @@ namespace System.Data.SqlServerCe
     [Flags]
     public enum ResultSetOptions
     {
-        None = 0,
-        Updatable = 1,
-        Scrollable = 2,
-        Sensitive = 4,
-        Insensitive = 8
+        Scrollable = 2
     }
 
     /// <summary>Error raised by the engine; NativeError carries the SQL Server Compact error number.</summary>
@@ -160,40 +156,9 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        public SqlCeTransaction BeginTransaction()
-        {
-            return new SqlCeTransaction(_connection.BeginTransaction());
-        }
-
         public void Dispose()
         {
             Close();
-        }
-    }
-
-    /// <summary>A transaction on a connection.</summary>
-    public sealed class SqlCeTransaction : IDisposable
-    {
-        internal readonly SqliteTransaction Inner;
-
-        internal SqlCeTransaction(SqliteTransaction inner)
-        {
-            Inner = inner;
-        }
-
-        public void Commit()
-        {
-            Inner.Commit();
-        }
-
-        public void Rollback()
-        {
-            Inner.Rollback();
-        }
-
-        public void Dispose()
-        {
-            Inner.Dispose();
         }
     }
 
@@ -270,11 +235,6 @@ namespace System.Data.SqlServerCe
 
         public SqlCeParameterCollection Parameters { get; private set; }
 
-        public SqlCeTransaction Transaction
-        {
-            set { _command.Transaction = value == null ? null : value.Inner; }
-        }
-
         public int ExecuteNonQuery()
         {
             try
@@ -299,11 +259,6 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        public SqlCeDataReader ExecuteReader()
-        {
-            return ExecuteResultSet(ResultSetOptions.None);
-        }
-
         /// <summary>Runs the query and holds all its rows, so the result set can scroll.</summary>
         public SqlCeResultSet ExecuteResultSet(ResultSetOptions options)
         {
@@ -311,19 +266,14 @@ namespace System.Data.SqlServerCe
             {
                 using (SqliteDataReader reader = _command.ExecuteReader())
                 {
-                    var names = new string[reader.FieldCount];
-                    for (int i = 0; i < names.Length; i++)
-                    {
-                        names[i] = reader.GetName(i);
-                    }
                     var rows = new List<object[]>();
                     while (reader.Read())
                     {
-                        var row = new object[names.Length];
+                        var row = new object[reader.FieldCount];
                         reader.GetValues(row);
                         rows.Add(row);
                     }
-                    return new SqlCeResultSet(names, rows);
+                    return new SqlCeResultSet(rows);
                 }
             }
             catch (SqliteException ex)
@@ -341,24 +291,12 @@ namespace System.Data.SqlServerCe
     /// <summary>Forward reading of the rows of a query.</summary>
     public class SqlCeDataReader : IDisposable
     {
-        private readonly string[] _names;
         protected readonly List<object[]> Rows;
         protected int Position = -1;
 
-        internal SqlCeDataReader(string[] names, List<object[]> rows)
+        internal SqlCeDataReader(List<object[]> rows)
         {
-            _names = names;
             Rows = rows;
-        }
-
-        public int FieldCount
-        {
-            get { return _names.Length; }
-        }
-
-        public bool HasRows
-        {
-            get { return Rows.Count > 0; }
         }
 
         public bool Read()
@@ -368,28 +306,6 @@ namespace System.Data.SqlServerCe
                 Position++;
             }
             return Position < Rows.Count;
-        }
-
-        public object this[int ordinal]
-        {
-            get { return GetValue(ordinal); }
-        }
-
-        public object this[string name]
-        {
-            get { return GetValue(GetOrdinal(name)); }
-        }
-
-        public int GetOrdinal(string name)
-        {
-            for (int i = 0; i < _names.Length; i++)
-            {
-                if (string.Equals(_names[i], name, StringComparison.OrdinalIgnoreCase))
-                {
-                    return i;
-                }
-            }
-            throw new IndexOutOfRangeException(name);
         }
 
         public object GetValue(int ordinal)
@@ -456,8 +372,8 @@ namespace System.Data.SqlServerCe
     /// <summary>A scrollable result set.</summary>
     public class SqlCeResultSet : SqlCeDataReader
     {
-        internal SqlCeResultSet(string[] names, List<object[]> rows)
-            : base(names, rows)
+        internal SqlCeResultSet(List<object[]> rows)
+            : base(rows)
         {
         }
 

@@ -2,7 +2,7 @@
  * Stand-in for coredll.dll, the Windows CE system library, on Linux under Mono.
  * Mono loads this file (libcoredll.so, beside the assemblies) for DllImport("coredll.dll").
  * Only the calls the code reaches are here:
- *   GetDeviceUniqueID  (004 WindowsCEIdGenerator)  an id for this machine: SHA-1 of /etc/machine-id and the salt
+ *   GetDeviceUniqueID  (004 WindowsCEIdGenerator)  an id for this machine: SHA-1 (libcrypto) of /etc/machine-id and the salt
  *   keybd_event        (005 TabHelper)             the key is sent into the X display through XTest
  *   AlphaBlend         (008 AlphaBlender)          a constant-alpha blend done with cairo on libgdiplus' graphics
  */
@@ -13,56 +13,7 @@
 #include <X11/Xlib.h>
 #include <X11/keysym.h>
 #include <X11/extensions/XTest.h>
-
-/* ---- SHA-1 (FIPS 180-1) ---- */
-
-#define ROL(x, n) (((x) << (n)) | ((x) >> (32 - (n))))
-
-typedef struct { uint32_t h[5]; uint64_t len; uint8_t buf[64]; size_t used; } Sha1;
-
-static void sha1_block(Sha1 *s, const uint8_t *p)
-{
-    uint32_t w[80], a = s->h[0], b = s->h[1], c = s->h[2], d = s->h[3], e = s->h[4], f, k, t;
-    int i;
-    for (i = 0; i < 16; i++)
-        w[i] = (uint32_t) p[4 * i] << 24 | (uint32_t) p[4 * i + 1] << 16 | (uint32_t) p[4 * i + 2] << 8 | p[4 * i + 3];
-    for (; i < 80; i++)
-        w[i] = ROL(w[i - 3] ^ w[i - 8] ^ w[i - 14] ^ w[i - 16], 1);
-    for (i = 0; i < 80; i++) {
-        if (i < 20)      { f = (b & c) | (~b & d);          k = 0x5A827999; }
-        else if (i < 40) { f = b ^ c ^ d;                   k = 0x6ED9EBA1; }
-        else if (i < 60) { f = (b & c) | (b & d) | (c & d); k = 0x8F1BBCDC; }
-        else             { f = b ^ c ^ d;                   k = 0xCA62C1D6; }
-        t = ROL(a, 5) + f + e + k + w[i];
-        e = d; d = c; c = ROL(b, 30); b = a; a = t;
-    }
-    s->h[0] += a; s->h[1] += b; s->h[2] += c; s->h[3] += d; s->h[4] += e;
-}
-
-static void sha1_update(Sha1 *s, const uint8_t *p, size_t n)
-{
-    s->len += n;
-    while (n--) {
-        s->buf[s->used++] = *p++;
-        if (s->used == 64) { sha1_block(s, s->buf); s->used = 0; }
-    }
-}
-
-static void sha1_final(Sha1 *s, uint8_t out[20])
-{
-    uint64_t bits = s->len * 8;
-    uint8_t pad = 0x80, len[8];
-    int i;
-    sha1_update(s, &pad, 1);
-    pad = 0;
-    while (s->used != 56)
-        sha1_update(s, &pad, 1);
-    for (i = 0; i < 8; i++)
-        len[i] = (uint8_t) (bits >> (56 - 8 * i));
-    sha1_update(s, len, 8);
-    for (i = 0; i < 20; i++)
-        out[i] = (uint8_t) (s->h[i / 4] >> (24 - 8 * (i % 4)));
-}
+#include <openssl/evp.h>
 
 /* ---- GetDeviceUniqueID ---- */
 
@@ -78,7 +29,7 @@ int GetDeviceUniqueID(const uint8_t *salt, uint32_t saltSize, uint32_t version, 
     char machine[128];
     size_t n = 0;
     uint8_t digest[20];
-    Sha1 s = { { 0x67452301, 0xEFCDAB89, 0x98BADCFE, 0x10325476, 0xC3D2E1F0 }, 0, { 0 }, 0 };
+    EVP_MD_CTX *sha1;
     int i;
 
     for (i = 0; i < 2 && n == 0; i++) {
@@ -93,9 +44,12 @@ int GetDeviceUniqueID(const uint8_t *salt, uint32_t saltSize, uint32_t version, 
     if (n == 0)
         return (int) E_FAIL;
 
-    sha1_update(&s, (const uint8_t *) machine, n);
-    sha1_update(&s, salt, saltSize);
-    sha1_final(&s, digest);
+    sha1 = EVP_MD_CTX_new();
+    EVP_DigestInit_ex(sha1, EVP_sha1(), NULL);
+    EVP_DigestUpdate(sha1, machine, n);
+    EVP_DigestUpdate(sha1, salt, saltSize);
+    EVP_DigestFinal_ex(sha1, digest, NULL);
+    EVP_MD_CTX_free(sha1);
     if (*idSize > sizeof digest)
         *idSize = sizeof digest;
     memcpy(id, digest, *idSize);

@@ -3,9 +3,7 @@
 // (e.g. /dev/pts/3) on the first line of standard output, and writes NMEA 0183 sentences to it:
 // GGA, GSA, GSV, RMC and VTG with correct checksums, one fix every interval (1 s by default).
 // The fixes are the positions of the given file, in order, then the last one for ever; speed and
-// course come from the step between positions, the time is the UTC clock. A file whose first
-// entry starts with '$' is an NMEA log instead, and its sentences are replayed as they are, one
-// fix (starting at each GGA) every interval.
+// course come from the step between positions, the time is the UTC clock.
 // Mono opens a pseudo-terminal as a serial port only with libptymodem.so (built beside this
 // program from ptymodem.c) preloaded into the reading program: LD_PRELOAD=.../libptymodem.so.
 using System;
@@ -49,7 +47,7 @@ namespace Velviza.Stubs.GpsReceiver
         /// <summary>
         /// GpsReceiver.exe POSITIONS-FILE [--interval MS] [--link /dev/ttySn]
         /// POSITIONS-FILE: one "latitude, longitude[, altitude]" per line in decimal degrees
-        /// (south and west negative), '#' starts a comment; or an NMEA log.
+        /// (south and west negative), '#' starts a comment.
         /// --link makes a symbolic link to the serial side, so SerialPort.GetPortNames lists it.
         /// </summary>
         public static int Main(string[] args)
@@ -92,19 +90,8 @@ namespace Velviza.Stubs.GpsReceiver
             Console.WriteLine(port);
             Console.Out.Flush();
 
-            if (lines.Count > 0 && lines[0].StartsWith("$")) ReplayLog(master, lines, interval);
-            else SendPositions(master, lines, interval);
+            SendPositions(master, lines, interval);
             return 0;
-        }
-
-        private static void ReplayLog(int master, List<string> sentences, int interval)
-        {
-            for (int i = 0; i < sentences.Count; i++)
-            {
-                if (i > 0 && sentences[i].StartsWith("$GPGGA")) Thread.Sleep(interval);
-                Send(master, sentences[i] + "\r\n");
-            }
-            Thread.Sleep(Timeout.Infinite);
         }
 
         private static void SendPositions(int master, List<string> lines, int interval)

@@ -2075,7 +2075,8 @@ namespace Velviza.FRS.Mobile.Controls
             if (_uiLoaded) // Do not copy data from original rows, as this breaks VGA/QVGA mods
             {
                 _identifierList.Templates[NameIndex].CellTemplates[0].CellSource.ConstantData = identifierLabel;
-                _identifierList.DataRows.Clear(); _traitList.DataRows.Clear();
+                _identifierList.DataRows.Clear();
+                _traitList.DataRows.Clear();
                 foreach(Row row in currentIdentifiers) _identifierList.DataRows.Add(row);
                 foreach(Row row in currentTraits) _traitList.DataRows.Add(row);
             }

@@ -12,7 +12,7 @@ namespace Velviza.FRS.Mobile.Controls
 {
     /// <summary>
     /// The Traits tab of CollectDataScreen: the map's traits, ticked when the current template
-    /// shows them (005's MapTraitsLogic). A trait ticked is added at the end of the template's
+    /// shows them (Velviza.FRS.Base's MapTraitsLogic). A trait ticked is added at the end of the template's
     /// order; the header's Add puts master traits on the map (SelectSystemTraits); an expanded
     /// row edits or deletes the map trait. Nothing is written until ApplySettings.
     /// </summary>

@@ -9,7 +9,7 @@ using Velviza.Frs.Database.Data;
 namespace Velviza.FRS.Mobile.Controls
 {
     /// <summary>
-    /// The field map of the Spatial tab (CollectDataScreen) and of MapViewScreen: 005's FieldMapper
+    /// The field map of the Spatial tab (CollectDataScreen) and of MapViewScreen: Velviza.FRS.Base's FieldMapper
     /// drawn on a DoubleBufferedPanel, the plots coloured by their status and labelled with the
     /// value of the identifier or trait picked in the data selector. A tap or the arrow keys pick a
     /// plot, a drag moves the field, the + and - buttons zoom.

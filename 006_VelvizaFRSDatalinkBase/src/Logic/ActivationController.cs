@@ -145,7 +145,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
         }
 
         /// <summary>
-        /// Any product id other than Frs or Fl leaves deviceId empty, and the registration code is
+        /// Any product id other than NoteTaking or FieldLayout leaves deviceId empty, and the registration code is
         /// still created from that empty value.
         /// </summary>
         public string GetRegistrationCodeViaJsRapiEx(ProductActivation.ProductId productId, JsRapiEx jsRapiEx)

@@ -1152,7 +1152,11 @@ namespace Velviza.FRS.Datalink.Base.Logic
             // example \Temp\Maps matches, while Temp\Maps, \\Temp and \Temp\a*.map do not.
             // Regex.IsMatch throws ArgumentNullException for a null path, so a null path raises
             // that exception.
-            if (Path.DirectorySeparatorChar == '/') path = path?.Replace('/', '\\'); // on Mono '/' is the separator: read it as a backslash
+            // On Mono '/' is the separator: it is read as a backslash.
+            if (Path.DirectorySeparatorChar == '/')
+            {
+                path = path?.Replace('/', '\\');
+            }
             var rgx = new Regex(
                  "^(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$",
                  RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -1175,7 +1179,11 @@ namespace Velviza.FRS.Datalink.Base.Logic
             // letter and colon or with a backslash. C:\Data\Maps and C:\ match, and so does
             // \\server\share. C: on its own, Data\Maps and C:/Data do not match. File paths match
             // too, which is why the file methods also use this check.
-            if (Path.DirectorySeparatorChar == '/' && path != null) path = "C:" + path.Replace('/', '\\'); // on Mono: one root, no drive, '/' separators
+            // On Mono there is one root, no drive and '/' separators: the path is read as on drive C:.
+            if (Path.DirectorySeparatorChar == '/' && path != null)
+            {
+                path = "C:" + path.Replace('/', '\\');
+            }
             var rgx = new Regex(
                 "^(([a-zA-Z]\\:)|(\\\\))(\\\\{1}|((\\\\{1})[^\\\\]([^/:*?<>\"|]*))+)$",
                 RegexOptions.IgnoreCase | RegexOptions.Compiled);

@@ -202,7 +202,7 @@ namespace Velviza.FRS.Database.Cache
 
         private void WriteBackup(TraitQuery query, List<Identifier> identifiers, List<MapTraitTemplateInfo> templateTraits)
         {
-            // 005 sets the backup file up (path, map name and header) when a template is chosen.
+            // CommonCollectionData (Velviza.FRS.Base) sets the backup file up (path, map name and header) when a template is chosen.
             if (string.IsNullOrEmpty(BackupLogger.LogPath) || string.IsNullOrEmpty(BackupLogger.MapName))
             {
                 return;
