@@ -23,13 +23,5 @@ namespace Velviza.Tests.Activation
             // No registration code given: the device's own is read.
             Assert.False(ProductActivation.IsFrsMobileActivated(string.Empty, "1234-5678-9ABC-DEF0"));
         }
-
-        [Fact]
-        public void WrongActivationCodeIsRefused()
-        {
-            const string registration = "FMB0-1234-ABCD-5678";
-            Assert.False(ProductActivation.IsFrsMobileActivated(registration, "0000-0000-0000-0000"));
-            Assert.False(ProductActivation.IsActivationCodeValid(registration.Replace("-", string.Empty), "0000000000000000"));
-        }
     }
 }

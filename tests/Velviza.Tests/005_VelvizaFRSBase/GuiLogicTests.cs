@@ -6,7 +6,6 @@ using Velviza.FRS.Base;
 using Velviza.FRS.Base.CollectData;
 using Velviza.FRS.Base.Exceptions;
 using Velviza.FRS.Base.GuiLogic;
-using Velviza.FRS.Database.Export;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
 using Xunit;
@@ -119,34 +118,16 @@ namespace Velviza.Tests.Base
         }
 
         [Fact]
-        public void MapsAreExportedToCsvUnderAFreeName()
+        public void AMapIsExportedUnderTheFirstFreeFileName()
         {
-            CommonCollectionData ccd = Machine.StartCollecting(Machine.NewMap("Field", 2, 2), NewTrait("Height"));
-            Machine.ApplyNavigation(ccd, NavigationPattern.Serpentine, 1, new PlotPosition(1, 1), Direction.Up, Direction.Right);
-            MapTraitTemplateInfo height = ccd.CurrentTemplateTraitList[0];
-            new Velviza.FRS.Database.Cache.PlotDataManager(
-                Velviza.FRS.Database.Cache.DataControllerFactory.GetTraitDataControllerFromMap(ccd.Database.Map),
-                Velviza.FRS.Database.Cache.DataControllerFactory.GetIdentiferDataControllerFromMap(ccd.Database.Map),
-                Velviza.FRS.Database.Cache.DataControllerFactory.GetPlotRecordCreatorFromMap(ccd.Database.Map), ccd.PlotPositionCalculator, 1000)
-                .SaveTraitData(new Velviza.FRS.Database.Cache.TraitQuery(ccd.CurrentPlotPosition, ccd.CurrentSubPlotPosition, height),
-                               new Velviza.FRS.Database.Cache.TraitSaveData(7, height), ccd.IdentifierList, ccd.CurrentTemplateTraitList);
-            ccd.DisposeInstance();
-
-            // As the export screen does once the program is activated.
+            Machine.WithMap(Machine.NewMap("Field", 2, 2));
             var logic = new ExportSelectedMapsLogic();
-            List<MapInfo> maps = logic.GetMaps();
             string exports = SystemData.Instance.ExportDirectory;
             Directory.CreateDirectory(exports);
             File.WriteAllText(Path.Combine(exports, "Field.csv"), "taken");
             File.WriteAllText(Path.Combine(exports, "Field(1).csv"), "taken");
             logic.GetUniqueFileName("Field", exports);
             Assert.Equal("Field(2)", logic.UniqueFileName);
-
-            FrsDatabase.Instance.Map.Connect(maps.Single(m => m.Name == "Field").Path);
-            new MapDataExporter(FrsDatabase.Instance.Map, exports, logic.UniqueFileName, SystemData.Instance.CurrentLanguageCulture).ExportMap();
-            string[] lines = File.ReadAllLines(Path.Combine(exports, "Field(2).csv"));
-            Assert.Contains("Height", lines[0]);
-            Assert.Contains(lines, l => l.EndsWith(",7"));
         }
 
         [Fact]

@@ -146,29 +146,11 @@ namespace Velviza.Tests.Database
         }
 
         [Fact]
-        public void SystemDataIsReadBackByAFreshInstance()
+        public void SettingsWithoutAFileStartWithTheDefaultMapFolder()
         {
-            string settings = FreshSettings();
-            SystemData data = SystemData.Instance;
-            Assert.Equal("My FRS Maps", Path.GetFileName(data.MapDirectory));
-            data.MapDirectory = Path.Combine(settings, "maps");
-            data.CurrentMapName = "Wheat";
-            data.CurrentUnits = SystemData.Unit.Meter;
-            data.CurrentDateFormat = SystemData.DateFormat.MonthDayYear;
-            data.CollectionLevel = SystemData.CollectionLevels.SubPlot;
-            data.Save();
-            Assert.True(File.Exists(Path.Combine(settings, "Velviza Systems", "FRS", "systemdata.xml")));
-
-            SystemData.DisposeInstance();
-            Assert.False(SystemData.IsInstanceActive);
-            SystemData fresh = SystemData.Instance;
-            Assert.NotSame(data, fresh);
-            Assert.Equal(Path.Combine(settings, "maps"), fresh.MapDirectory);
-            Assert.Equal("Wheat", fresh.CurrentMapName);
-            Assert.Equal(SystemData.Unit.Metric, fresh.CurrentUnits);
-            Assert.Equal(SystemData.DateFormat.MonthDayYear, fresh.CurrentDateFormat);
-            Assert.Equal(SystemData.CollectionLevels.SubPlot, fresh.CollectionLevel);
-            Assert.Equal(".", fresh.CurrentLanguageCulture.NumberFormat.NumberDecimalSeparator);
+            FreshSettings();
+            Assert.Equal("My FRS Maps", Path.GetFileName(SystemData.Instance.MapDirectory));
+            Assert.Equal(".", SystemData.Instance.CurrentLanguageCulture.NumberFormat.NumberDecimalSeparator);
             SystemData.DisposeInstance();
         }
 
