@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 
 using Velviza.Frs.Database;
@@ -18,6 +19,8 @@ namespace Velviza.Frs.FieldLayout
         static void Main()
         {
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
+            // An exception in a screen's event goes to ThreadException (Mono); thrown on, it reaches the catch below.
+            Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
 
             try
             {

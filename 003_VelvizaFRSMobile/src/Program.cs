@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using Velviza.Activation;
 using Velviza.FRS.Base;
@@ -23,6 +24,8 @@ namespace Velviza.FRS.Mobile
             // Registered first so a failure anywhere, including outside the try below, is still
             // logged, shown to the user and followed by cleanup.
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainUnhandledException;
+            // An exception in a screen's event goes to ThreadException (Mono); thrown on, it reaches the catch below.
+            Application.ThreadException += (sender, e) => ExceptionDispatchInfo.Capture(e.Exception).Throw();
 
             try
             {
