@@ -786,7 +786,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 return;
             }
 
-            if (this.txtName.Text != this._map.Name)
+            if (this._addingNewMap || this.txtName.Text != this._map.Name)
             {
                 // Make sure map name is not used by an existing map.
                 int index = this._mapNames.FindIndex(m => m == this.txtName.Text);
@@ -930,7 +930,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 this.txtName.SetFocus();
             }
 
-            if (this.txtName.Text != this._map.Name)
+            if (this._addingNewMap || this.txtName.Text != this._map.Name)
             {
                 // Make sure map name is not used by an existing map.
                 int index2 = this._mapNames.FindIndex(name => name == this.txtName.Text);
