@@ -1020,6 +1020,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 this.SubscribeEvents();
 
                 this.SetLabelsFromResource();
+                this.SetNumberFormats();
 
                 if (this._map != null)
                 {
