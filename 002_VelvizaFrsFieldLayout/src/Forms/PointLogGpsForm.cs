@@ -558,6 +558,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 {
                     listView_Points.Width = 236;
                     listView_Points.Height = 100;
+                    detailView_AverageLatLong.Top = listView_Points.Bottom + 6;
                     detailView_AverageLatLong.LoadXml(Path.Combine(FrsFieldLayout.TemplatesDirectory, Template240X320PFile));
                     listView_Points.Columns[0].Width = 115;
                     listView_Points.Columns[1].Width = 115;
