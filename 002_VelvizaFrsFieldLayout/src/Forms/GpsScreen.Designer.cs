@@ -360,6 +360,7 @@ namespace Velviza.Frs.FieldLayout.Forms {
             // 
             // button_Clear
             // 
+            this.button_Clear.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
             this.button_Clear.Location = new System.Drawing.Point(236, 99);
             this.button_Clear.Name = "button_Clear";
             this.button_Clear.Size = new System.Drawing.Size(80, 20);
@@ -369,6 +370,7 @@ namespace Velviza.Frs.FieldLayout.Forms {
             // 
             // button_Freeze
             // 
+            this.button_Freeze.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
             this.button_Freeze.Location = new System.Drawing.Point(236, 69);
             this.button_Freeze.Name = "button_Freeze";
             this.button_Freeze.Size = new System.Drawing.Size(80, 20);

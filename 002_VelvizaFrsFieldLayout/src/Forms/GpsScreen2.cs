@@ -557,6 +557,7 @@ namespace Velviza.Frs.FieldLayout.Forms {
         private void MainToolbarClick(object sender, EventArgs e) {
             switch (toolbarMain.SelectedIndex) {
                 case MenuButtonIndex:
+                    toolbarGps.Bounds = new Rectangle(0, pnlMenu.Top - toolbarGps.Height, pnlMenu.Width, toolbarGps.Height);
                     toolbarGps.Visible = !toolbarGps.Visible;
                     break;
                 case CloseButtonIndex:

@@ -599,6 +599,7 @@ namespace Velviza.Frs.FieldLayout.Forms
 			this.btnExtent.Name = "btnExtent";
 			this.btnExtent.Size = new System.Drawing.Size(25, 25);
 			this.btnExtent.TabIndex = 1;
+			this.btnExtent.TextDefault = "All";
 			this.btnExtent.TextLocation = new System.Drawing.Point(-1, -1);
 			this.btnExtent.Click += new System.EventHandler(this.ExtentClick);
 			// 
@@ -616,6 +617,7 @@ namespace Velviza.Frs.FieldLayout.Forms
 			this.btnZoomOut.Name = "btnZoomOut";
 			this.btnZoomOut.Size = new System.Drawing.Size(25, 25);
 			this.btnZoomOut.TabIndex = 3;
+			this.btnZoomOut.TextDefault = "-";
 			this.btnZoomOut.TextLocation = new System.Drawing.Point(-1, -1);
 			this.btnZoomOut.Click += new System.EventHandler(this.ZoomOutClick);
 			// 
@@ -633,6 +635,7 @@ namespace Velviza.Frs.FieldLayout.Forms
 			this.btnZoomIn.Name = "btnZoomIn";
 			this.btnZoomIn.Size = new System.Drawing.Size(25, 25);
 			this.btnZoomIn.TabIndex = 2;
+			this.btnZoomIn.TextDefault = "+";
 			this.btnZoomIn.TextLocation = new System.Drawing.Point(-1, -1);
 			this.btnZoomIn.Click += new System.EventHandler(this.ZoomInClick);
 			// 
@@ -650,6 +653,7 @@ namespace Velviza.Frs.FieldLayout.Forms
 			this.btnCenter.Name = "btnCenter";
 			this.btnCenter.Size = new System.Drawing.Size(25, 25);
 			this.btnCenter.TabIndex = 0;
+			this.btnCenter.TextDefault = "Ctr";
 			this.btnCenter.TextLocation = new System.Drawing.Point(-1, -1);
 			this.btnCenter.Click += new System.EventHandler(this.CenterClick);
 			// 
@@ -2120,6 +2124,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 // 29 put its top at 213.
                 this.toolbarMap.Location = new Point(0, (this.ClientSize.Height - this.toolbarMain.Height) - 52);
                 this.toolbarMap.Height = 52;
+                this.toolbarMap.Width = this.toolbarMain.Width;
                 this.toolbarMap.BringToFront();
                 this.toolbarMap.Visible = true;
             }

@@ -395,6 +395,7 @@ namespace Velviza.Frs.FieldLayout.Forms
             this.closeButton.ImageDefault = ((System.Drawing.Bitmap)(resources.GetObject("closeButton.ImageDefault")));
             this.closeButton.ImagePressed = ((System.Drawing.Bitmap)(resources.GetObject("closeButton.ImagePressed")));
             this.closeButton.Name = "ToolbarItem1";
+            this.closeButton.Text = "Close";
             this.closeButton.ToolbarItemBehavior = Resco.Controls.CommonControls.ToolbarItemBehaviorType.PushButton;
             // 
             // MapsScreen
