@@ -5,6 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Resco.Controls.AdvancedList;
@@ -329,6 +330,65 @@ namespace Velviza.Tests.FieldLayout
             Assert.False(SystemData.IsInstanceActive);
             Assert.False(GpsData.Instance.IsConnected);
         }
+
+        [Fact]
+        public void AnErrorInAScreenIsLoggedShownAndEndsTheProgram()
+        {
+            // Field Layout from its start on a 240x320 screen of its own, with a map file that is no database:
+            // the Maps screen fails as it opens.
+            string home = NewFolder();
+            string settings = Path.Combine(home, ".config", "Velviza Systems", "FRS", "Field Layout");
+            Directory.CreateDirectory(settings);
+            SerialPortSettings.Serialize(Path.Combine(settings, "SerialPortSettings.xml"), new SerialPortSettings { PortName = StartReceiver(), BaudRate = 4800 });
+            Directory.CreateDirectory(Path.Combine(home, "My FRS Maps"));
+            File.WriteAllText(Path.Combine(home, "My FRS Maps", "Broken.sdf"), "no database");
+            Process screen = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 240x320x24") { UseShellExecute = false, RedirectStandardOutput = true });
+            string display = ":" + screen.StandardOutput.ReadLine();
+            var start = new ProcessStartInfo("mono", "\"" + typeof(FrsFieldLayout).Assembly.Location + "\"") { UseShellExecute = false };
+            start.EnvironmentVariables["DISPLAY"] = display;
+            start.EnvironmentVariables["HOME"] = home;
+            start.EnvironmentVariables["XDG_CONFIG_HOME"] = Path.Combine(home, ".config");
+            Process program = Process.Start(start);
+
+            // Demo, the OK of its message, Maps and the OK of the error message, tapped in turn until the program
+            // ends: a tap where its screen is not up falls on nothing.
+            IntPtr x = XOpenDisplay(display);
+            var taps = new[] { new Point(121, 278), new Point(120, 191), new Point(60, 99), new Point(120, 177) };
+            for (int i = 0; i < 300 && !program.WaitForExit(200); i++)
+            {
+                XTestFakeMotionEvent(x, -1, taps[i % taps.Length].X, taps[i % taps.Length].Y, 0);
+                XTestFakeButtonEvent(x, 1, true, 0);
+                XTestFakeButtonEvent(x, 1, false, 0);
+                XFlush(x);
+            }
+            bool ended = program.HasExited;
+            if (!ended)
+            {
+                program.Kill();
+            }
+            XCloseDisplay(x);
+            screen.Kill();
+            screen.WaitForExit();
+
+            Assert.True(ended);
+            Assert.Contains("DatabaseException", File.ReadAllText(Path.Combine(settings, "ErrorLog.txt")));
+            Directory.Delete(home, true);
+        }
+
+        [DllImport("libX11.so.6")]
+        private static extern IntPtr XOpenDisplay(string name);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XFlush(IntPtr display);
+
+        [DllImport("libX11.so.6")]
+        private static extern int XCloseDisplay(IntPtr display);
+
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, ulong delay);
+
+        [DllImport("libXtst.so.6")]
+        private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
 
         private void AnswerMessageBoxes(object sender, EventArgs e)
         {

@@ -131,6 +131,38 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
+        public void ANewMapUnderAnExistingNameIsRefused()
+        {
+            CreateMap(Demo, 3, 4);
+            FrsDatabase.Instance.Map.Disconnect();
+            var maps = Show(new MapsScreen());
+            RunWhenShown<MapDetailsScreen>(() => TapCell(Find<AdvancedList>(maps), -1, 3), details =>
+                {
+                    TapItem(Find<ToolbarControl>(details), 0);
+                    Assert.True(details.Visible);
+                    details.Close();
+                });
+
+            Assert.Equal(FrsFieldLayout.GetResourceString("MapNameAlreadyExists"), _messages.Single());
+            Assert.Single(FrsDatabase.Instance.System.GetMapsAsList());
+        }
+
+        [Fact]
+        public void MetricSizesAreShownInMetres()
+        {
+            SystemData.Instance.CurrentUnits = SystemData.Unit.Metric;
+            var maps = Show(new MapsScreen());
+            string depth = null;
+            RunWhenShown<MapDetailsScreen>(() => TapCell(Find<AdvancedList>(maps), -1, 3), details =>
+                {
+                    depth = Find<DetailView>(details).Items["numPlotDepth"].Text;
+                    details.Close();
+                });
+
+            Assert.EndsWith(" m", depth);
+        }
+
+        [Fact]
         public void J8_EditOpensTheMapsLayout()
         {
             CreateMap(Demo, 3, 4);
