@@ -155,9 +155,10 @@ namespace Resco.Controls.CommonControls
 
         protected override void OnResize(EventArgs e)
         {
-            // Mono makes a new window at least 1 high and the control takes that height; a toolbar sized to 0
-            // (the map screen's folded menu, which its callers test by a height of 0) keeps 0, as on Windows.
-            if (Height == 1 && _heightAsked == 0)
+            // Mono makes a new window at least 1 high, or gives back the window's earlier height, and the control
+            // takes that height; a toolbar sized to 0 (the map screen's folded menu, which its callers test by a
+            // height of 0) keeps 0, as on Windows.
+            if (Height > 0 && _heightAsked == 0)
             {
                 Height = 0;
                 return;

@@ -302,6 +302,9 @@ namespace Velviza.Tests.FieldLayout
             // The receiver walks on: the distance shown follows it.
             Func<double> distance = () => UnitHelper.GetValueForFieldLayout(GreatCircle.GetDistance(GpsData.Instance.CurrentPosition, mapper.RightBaseCoordinate), SystemData.Instance.CurrentUnits);
             Assert.True(WaitFor(() => Math.Abs(Number(screen, "txtNavDistance") - distance()) < 0.5, 3000), Item(screen, "txtNavDistance").Text + " " + distance());
+
+            Click(Find<ImageButton>(screen, b => b.Name == "btnNavigationDone"));
+            TapMenu(screen, 0);
         }
 
         [Fact]
