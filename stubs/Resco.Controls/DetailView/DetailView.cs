@@ -45,7 +45,7 @@ namespace Resco.Controls.DetailView
             get { return _items; }
         }
 
-        /// <summary>The visible pages (a hidden page break hides its page).</summary>
+        /// <summary>All pages, each indexed by its place among them; a hidden page break hides its page.</summary>
         public IList<Page> Pages
         {
             get
@@ -158,12 +158,22 @@ namespace Resco.Controls.DetailView
 
         public void NextPage()
         {
-            ChangePage(CurrentPageIndex + 1);
+            ChangePage(ShownPage(1));
         }
 
         public void PreviousPage()
         {
-            ChangePage(CurrentPageIndex - 1);
+            ChangePage(ShownPage(-1));
+        }
+
+        /// <summary>The index of the next shown page in the direction of step (out of range when none).</summary>
+        private int ShownPage(int step)
+        {
+            BuildPages();
+            int i = _currentPageIndex + step;
+            while (i >= 0 && i < _pages.Count && _pages[i].PageBreak != null && !_pages[i].PageBreak.Visible)
+                i += step;
+            return i;
         }
 
         /// <summary>Replaces the items with those of a layout template file (README.md).</summary>
@@ -354,11 +364,8 @@ namespace Resco.Controls.DetailView
                 var pageBreak = i < _items.Count ? _items[i] as ItemPageBreak : null;
                 if (i < _items.Count && pageBreak == null)
                     continue;
-                if (pageBreak == null || pageBreak.Visible)
-                {
-                    if (pageBreak != null || i > first || _pages.Count == 0)
-                        _pages.Add(new Page(_pages.Count, first, i - first, pageBreak));
-                }
+                if (pageBreak != null || i > first || _pages.Count == 0)
+                    _pages.Add(new Page(_pages.Count, first, i - first, pageBreak));
                 first = i + 1;
             }
             if (_currentPageIndex >= _pages.Count)
@@ -367,7 +374,7 @@ namespace Resco.Controls.DetailView
 
         private bool PagerShown
         {
-            get { return (PagingStyle == RescoPageStyle.BottomNavigation || PagingStyle == RescoPageStyle.OneButton) && _pages.Count > 1; }
+            get { return (PagingStyle == RescoPageStyle.BottomNavigation || PagingStyle == RescoPageStyle.OneButton) && _pages.FindAll(p => p.PageBreak == null || p.PageBreak.Visible).Count > 1; }
         }
 
         /// <summary>Places the editors of the current page and hides the others.</summary>
@@ -571,9 +578,9 @@ namespace Resco.Controls.DetailView
             Page page = _pages[_currentPageIndex];
             TextRenderer.DrawText(g, page.Text, Font, r, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             int mid = r.Y + r.Height / 2;
-            if (_currentPageIndex > 0)
+            if (ShownPage(-1) >= 0)
                 g.FillPolygon(Brushes.Black, new[] { new Point(4, mid), new Point(12, mid - 5), new Point(12, mid + 5) });
-            if (_currentPageIndex < _pages.Count - 1)
+            if (ShownPage(1) < _pages.Count)
                 g.FillPolygon(Brushes.Black, new[] { new Point(r.Right - 4, mid), new Point(r.Right - 12, mid - 5), new Point(r.Right - 12, mid + 5) });
         }
 

@@ -302,6 +302,30 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
+        public void AGridMapIsSavedFromItsPlotIdPage()
+        {
+            var screen = Show(new MapsScreen());
+            RunWhenShown<AddEditMapScreen>(() => TapCell(Find<AdvancedList>(screen), -1, 3), edit =>
+                {
+                    var page = Find<DetailView>(edit);
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    page.Items["MapName"].Text = "Plots";
+                    ((ItemComboBox)page.Items["MapType"]).SelectedIndex = 1;
+                    TapItem(toolbar, 2);
+                    ((ItemNumeric)page.Items["StdRangesDeep"]).NumericValue = 5;
+                    ((ItemNumeric)page.Items["StdRowsWide"]).NumericValue = 4;
+                    ((ItemNumeric)page.Items["StartingPlotId"]).NumericValue = 101;
+                    TapItem(toolbar, 4);
+                    Assert.False(edit.Visible);
+                });
+
+            Map map = ReadMap(Path.Combine(_maps, "Plots.sdf"));
+            Assert.Equal(Map.MapType.Grid, map.Type);
+            Assert.Equal("5x8", map.MapSize.RangesDeep + "x" + map.MapSize.RowsWide);
+            Assert.Equal(101, map.StartingPlotIdentifier);
+        }
+
+        [Fact]
         public void J16_AMapIsRenamedAndItsSizeLockedOnceItHasData()
         {
             string trial = Path.Combine(_maps, "Trial.sdf");
