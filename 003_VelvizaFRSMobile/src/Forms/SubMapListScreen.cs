@@ -361,6 +361,8 @@ namespace Velviza.FRS.Mobile.Forms
 			_dataController = dataController;
 			_ccd = commonCollectionData;
 			_map = map;
+			// The list starts sorted by name, as its header says, so that added sub-maps take their place.
+			_subMaps.Sort(new SortableColumn(NameSortKey, SortType.Ascending));
 			
 			InitializeComponent();
 

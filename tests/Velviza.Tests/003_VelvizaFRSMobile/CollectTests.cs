@@ -272,7 +272,7 @@ namespace Velviza.Tests.Mobile
                     RunWhenShown<SubMapListScreen>(() => Click(details.Items["SubMap"].Control), subMaps =>
                         {
                             var list = Find<AdvancedList>(subMaps);
-                            foreach (string name in new[] { "North", "North" })
+                            foreach (string name in new[] { "South", "North", "North" })
                             {
                                 RunWhenShown<SubMapEditScreen>(() => TapCell(list, -1, 3), edit =>
                                     {
@@ -290,7 +290,9 @@ namespace Velviza.Tests.Mobile
                                     });
                             }
                             Assert.Equal(new[] { FrsMobile.GetResourceString("SubMapDuplicateMessage") }, _messages);
-                            Assert.Equal(new[] { "North" }, Names(list));
+                            Assert.Equal(new[] { "North", "South" }, Names(list));
+                            Assert.Equal(new[] { "North", "South" }, list.DataRows.Cast<Row>().Select(r => (string)typeof(TextCell).GetMethod("GetText", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(r.Template.CellTemplates[0], new object[] { r })));
+                            Assert.Equal(FrsMobile.GetResourceString("SortTextAToZ"), list.Templates[list.HeaderRow.TemplateIndex].CellTemplates["CurrentSortText"].CellSource.ConstantData);
                             TapCell(list, 0, 0);
                             TapItem(Find<ToolbarControl>(subMaps, t => t.Name == "toolbar"), 0);
                         });
