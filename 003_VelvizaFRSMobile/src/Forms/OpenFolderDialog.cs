@@ -153,10 +153,6 @@ namespace Velviza.FRS.Mobile.Forms
                     UnsubscribeKeyboard();
                     if (FrsBase.IsValidFolderPath(SelectedDirectoryPath))
                     {
-                        var sd = SystemData.Instance;
-                        // The backup directory is written only for a path that passes
-                        // IsValidFolderPath.
-                        sd.BackupDirectory = SelectedDirectoryPath;
                         DialogResult = DialogResult.OK;
                         Close();
                     }

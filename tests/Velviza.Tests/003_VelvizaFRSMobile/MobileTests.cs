@@ -548,6 +548,23 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
+        public void TraitsExportedToAnotherFolderLeaveTheBackupFolder()
+        {
+            AddTrait("Yield");
+            var screen = Show(new ExportTraitsScreen());
+            RunWhenShown<OpenFolderDialog>(() => Click(Find<DetailView>(screen).Items[0].Control), dialog =>
+                {
+                    Find<AdvancedTree>(dialog).SelectedNode = OpenFolder(Find<AdvancedTree>(dialog), _maps);
+                    TapItem(Find<ToolbarControl>(dialog, t => t.Name == "toolbar"), 0);
+                });
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "_toolbar"), 0);
+
+            Assert.Single(Directory.GetFiles(_maps, "*.csv"));
+            Assert.Equal(_maps, SystemData.Instance.ExportDirectory);
+            Assert.Equal(_exports, SystemData.Instance.BackupDirectory);
+        }
+
+        [Fact]
         public void J29_AboutShowsTheProductRegistrationAndContacts()
         {
             SystemData.Instance.NoteTakingSerialNumber = "12345";
