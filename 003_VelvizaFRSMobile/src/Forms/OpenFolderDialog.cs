@@ -22,6 +22,8 @@ namespace Velviza.FRS.Mobile.Forms
         public OpenFolderDialog()
         {
             InitializeComponent();
+            // The tree fills the room left by the header and toolbar (the front control is docked last).
+            advancedTree.BringToFront();
             // Closing the dialog any way other than a successful Save reports Cancel.
             this.DialogResult = DialogResult.Cancel;
             ScaleImageList();
