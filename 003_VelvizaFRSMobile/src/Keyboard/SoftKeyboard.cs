@@ -154,6 +154,8 @@ namespace Velviza.FRS.Mobile.Keyboard
                              Font = new Font(FontFamily.GenericSansSerif, 12f, FontStyle.Bold),
                              ForeColor = Color.White
                          };
+            // The keys take the bottom of the panel, below the caption and the edited control.
+            _keyboard.Dock = DockStyle.Bottom;
             _keyboardPanel.Controls.Add(_keyboard);
             _keyboardPanel.Controls.Add(_label);
         }
@@ -424,6 +426,8 @@ namespace Velviza.FRS.Mobile.Keyboard
                 _currentControl.BringToFront();
                 int topPadding = _isInVgaMode ? (TopPadding * 2) : TopPadding;
                 int leftPadding = _isInVgaMode ? (LeftPadding * 2) : LeftPadding;
+                // The panel is as tall as the caption, the control and the keys, so none covers another.
+                _keyboardPanel.Height = 3 * topPadding + _label.Height + control.Height + _keyboard.Height;
                 _currentControl.Location = new Point(leftPadding, _keyboardPanel.Location.Y + topPadding + _label.Height + topPadding);
                 _currentControl.Visible = true;
                 _currentControl.Focus();

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Resco.Controls.Templates;
@@ -11,8 +12,8 @@ namespace Resco.Controls.Keyboard
 {
     /// <summary>
     /// Draws its active layout; releasing a key raises <see cref="KeyboardKeyUp"/>, and a key the handler leaves
-    /// unhandled whose Text is one character is typed into the form's focused control (at the caret of a text
-    /// box). The keyboard never takes the focus itself.
+    /// unhandled whose Text is one character is typed into the form's focused control as a typed key. The keyboard
+    /// never takes the focus itself.
     /// </summary>
     public class CustomKeyboard : Control
     {
@@ -148,7 +149,8 @@ namespace Resco.Controls.Keyboard
         }
 
         /// <summary>
-        /// Types <paramref name="text"/> into the focused control: at the caret of a text box, else as keystrokes.
+        /// Types <paramref name="text"/> into the focused control as a typed key: the control takes it as a character
+        /// message (the form's key preview and the control's KeyPress first, then a text box inserts it).
         /// </summary>
         private void Type(string text)
         {
@@ -158,17 +160,10 @@ namespace Resco.Controls.Keyboard
             {
                 focused = ((ContainerControl)focused).ActiveControl;
             }
-            TextBoxBase textBox = focused as TextBoxBase;
-            if (textBox != null)
+            if (focused != null)
             {
-                if (!textBox.ReadOnly)
-                {
-                    textBox.SelectedText = text;
-                }
-            }
-            else if (focused != null)
-            {
-                SendKeys.Send("+^%~(){}[]".IndexOf(text[0]) >= 0 ? "{" + text + "}" : text);
+                Message message = Message.Create(focused.Handle, 0x0102, (IntPtr)text[0], IntPtr.Zero);
+                typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(focused, new object[] { message });
             }
         }
 

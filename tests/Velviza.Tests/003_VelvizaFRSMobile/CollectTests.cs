@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using Resco.Controls.AdvancedList;
 using Resco.Controls.CommonControls;
 using Resco.Controls.DetailView;
+using Resco.Controls.Keyboard;
 using Resco.Controls.OutlookControls;
 using Velviza.Frs.Database;
 using Velviza.Frs.Database.Data;
@@ -110,6 +111,32 @@ namespace Velviza.Tests.Mobile
                     TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
                 });
             Assert.Equal(6, File.ReadAllLines(Directory.GetFiles(_exports, "*.csv").Single()).Length);
+        }
+
+        [Fact]
+        public void KeyboardKeysAreTypedIntoAFormValueAsTypedKeys()
+        {
+            AddTemplate("Spring", "Count");
+            Collect(screen =>
+                {
+                    var tabs = Find<Resco.Controls.CommonControls.TabControl>(screen);
+                    tabs.SelectedIndex = 3;
+                    tabs.SelectedIndex = 1;
+                    var form = Find<Velviza.FRS.Mobile.Controls.FormView>(screen);
+                    var box = Find<TextBox>(form, t => t.Name == "_txtData");
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 4);
+                    var keyboard = Find<CustomKeyboard>(form);
+                    foreach (string text in new[] { "h", "toNum", "4", "2" })
+                    {
+                        var rows = (List<List<Key>>)typeof(KeyboardLayout).GetProperty("Rows", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(keyboard.KeyboardLayouts[keyboard.ActiveLayoutIndex], null);
+                        var r = (Rectangle)typeof(Key).GetProperty("Bounds", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(rows.SelectMany(row => row).First(k => k.Text == text), null);
+                        Tap(keyboard, new Point(r.X + r.Width / 2, r.Y + r.Height / 2));
+                    }
+
+                    Assert.Equal("42", box.Text);
+                    Assert.True(box.Bottom <= keyboard.Parent.Top + keyboard.Top);
+                    TapItem(Find<ToolbarControl>(screen, t => t.Name == "bottomToolbar"), 6);
+                });
         }
 
         [Fact]
