@@ -366,6 +366,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnCircular.GradientColorsPressed = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.LightGray, Resco.Controls.OutlookControls.FillDirection.UpToDown);
             this.btnCircular.Location = new System.Drawing.Point(100, 101);
             this.btnCircular.Name = "btnCircular";
+            this.btnCircular.TextDefault = "Circular";
             this.btnCircular.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnCircular.PressedBorderColor = System.Drawing.Color.Black;
             this.btnCircular.Size = new System.Drawing.Size(48, 48);
@@ -386,6 +387,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnSequential.GradientColorsPressed = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.LightGray, Resco.Controls.OutlookControls.FillDirection.UpToDown);
             this.btnSequential.Location = new System.Drawing.Point(173, 35);
             this.btnSequential.Name = "btnSequential";
+            this.btnSequential.TextDefault = "Sequential";
             this.btnSequential.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnSequential.PressedBorderColor = System.Drawing.Color.Black;
             this.btnSequential.Size = new System.Drawing.Size(48, 48);
@@ -406,6 +408,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnRandom.GradientColorsPressed = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.LightGray, Resco.Controls.OutlookControls.FillDirection.UpToDown);
             this.btnRandom.Location = new System.Drawing.Point(173, 101);
             this.btnRandom.Name = "btnRandom";
+            this.btnRandom.TextDefault = "Random";
             this.btnRandom.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnRandom.PressedBorderColor = System.Drawing.Color.Black;
             this.btnRandom.Size = new System.Drawing.Size(48, 48);
@@ -426,6 +429,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnSerpentine.GradientColorsPressed = new Resco.Controls.OutlookControls.GradientColor(System.Drawing.Color.Black, System.Drawing.Color.LightGray, Resco.Controls.OutlookControls.FillDirection.UpToDown);
             this.btnSerpentine.Location = new System.Drawing.Point(100, 35);
             this.btnSerpentine.Name = "btnSerpentine";
+            this.btnSerpentine.TextDefault = "Serpentine";
             this.btnSerpentine.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnSerpentine.PressedBorderColor = System.Drawing.Color.Black;
             this.btnSerpentine.Size = new System.Drawing.Size(48, 48);
@@ -485,6 +489,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnRight.ImageVgaPressed = ((System.Drawing.Image)(resources.GetObject("btnRight.ImageVgaPressed")));
             this.btnRight.Location = new System.Drawing.Point(177, 75);
             this.btnRight.Name = "btnRight";
+            this.btnRight.TextDefault = ">";
             this.btnRight.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnRight.PressedBorderColor = System.Drawing.Color.Black;
             this.btnRight.Size = new System.Drawing.Size(34, 34);
@@ -511,6 +516,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnDown.ImageVgaPressed = ((System.Drawing.Image)(resources.GetObject("btnDown.ImageVgaPressed")));
             this.btnDown.Location = new System.Drawing.Point(143, 109);
             this.btnDown.Name = "btnDown";
+            this.btnDown.TextDefault = "v";
             this.btnDown.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnDown.PressedBorderColor = System.Drawing.Color.Black;
             this.btnDown.Size = new System.Drawing.Size(34, 34);
@@ -537,6 +543,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnUp.ImageVgaPressed = ((System.Drawing.Image)(resources.GetObject("btnUp.ImageVgaPressed")));
             this.btnUp.Location = new System.Drawing.Point(143, 41);
             this.btnUp.Name = "btnUp";
+            this.btnUp.TextDefault = "^";
             this.btnUp.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnUp.PressedBorderColor = System.Drawing.Color.Black;
             this.btnUp.Size = new System.Drawing.Size(34, 34);
@@ -563,6 +570,7 @@ namespace Velviza.FRS.Mobile.Controls
             this.btnLeft.ImageVgaPressed = ((System.Drawing.Image)(resources.GetObject("btnLeft.ImageVgaPressed")));
             this.btnLeft.Location = new System.Drawing.Point(109, 75);
             this.btnLeft.Name = "btnLeft";
+            this.btnLeft.TextDefault = "<";
             this.btnLeft.PressedBackColor = System.Drawing.Color.Transparent;
             this.btnLeft.PressedBorderColor = System.Drawing.Color.Black;
             this.btnLeft.Size = new System.Drawing.Size(34, 34);

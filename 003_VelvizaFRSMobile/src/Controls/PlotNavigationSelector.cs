@@ -679,6 +679,7 @@ namespace Velviza.FRS.Mobile.Controls
                     this.btnNavigationType.ImageDefault = this._randomImages.Images[0];
                     break;
             }
+            this.btnNavigationType.TextDefault = this._selectedPattern.ToString();
         }
 
         /// <summary>
@@ -686,25 +687,29 @@ namespace Velviza.FRS.Mobile.Controls
         /// </summary>
         private void UpdateNavigationDirectionImages()
         {
-            // Both buttons always show the selected variant of their arrow. The arrow image lists
-            // hold eight images in ArrowImages order.
+            // Both buttons always show the selected variant of their arrow, and the text of its chooser button.
+            // The arrow image lists hold eight images in ArrowImages order.
             switch (this._selectedPrimaryDirection)
             {
                 case Direction.Down:
                     this.btnPrimaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.DownSelected];
+                    this.btnPrimaryDirection.TextDefault = this.btnDown.TextDefault;
                     break;
                 case Direction.Left:
                     this.btnPrimaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.LeftSelected];
+                    this.btnPrimaryDirection.TextDefault = this.btnLeft.TextDefault;
                     break;
                 case Direction.Right:
                     this.btnPrimaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.RightSelected];
+                    this.btnPrimaryDirection.TextDefault = this.btnRight.TextDefault;
                     break;
                 case Direction.Up:
                     this.btnPrimaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.UpSelected];
+                    this.btnPrimaryDirection.TextDefault = this.btnUp.TextDefault;
                     break;
             }
 
@@ -713,18 +718,22 @@ namespace Velviza.FRS.Mobile.Controls
                 case Direction.Down:
                     this.btnSecondaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.DownSelected];
+                    this.btnSecondaryDirection.TextDefault = this.btnDown.TextDefault;
                     break;
                 case Direction.Left:
                     this.btnSecondaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.LeftSelected];
+                    this.btnSecondaryDirection.TextDefault = this.btnLeft.TextDefault;
                     break;
                 case Direction.Right:
                     this.btnSecondaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.RightSelected];
+                    this.btnSecondaryDirection.TextDefault = this.btnRight.TextDefault;
                     break;
                 case Direction.Up:
                     this.btnSecondaryDirection.ImageDefault =
                         this._arrows.Images[(int)ArrowImages.UpSelected];
+                    this.btnSecondaryDirection.TextDefault = this.btnUp.TextDefault;
                     break;
             }
         }

@@ -284,7 +284,7 @@ namespace Resco.Controls.AdvancedList
         }
     }
 
-    /// <summary>An image from an ImageList, chosen by the cell's data (or ImageIndex).</summary>
+    /// <summary>An image from an ImageList, chosen by the cell's data (or ImageIndex), and a Text drawn over it.</summary>
     public class ImageCell : Cell
     {
         public ImageCell()
@@ -297,9 +297,12 @@ namespace Resco.Controls.AdvancedList
         public int ImageIndex { get; set; }
         public int ImageListIndex { get; set; }
         public Color TransparentColor { get; set; }
+        public string Text { get; set; }
 
         internal override void Draw(Graphics g, Rectangle r, Row row, Color foreColor, bool selected, bool pressed)
         {
+            if (!string.IsNullOrEmpty(Text))
+                TextRenderer.DrawText(g, Text, Control.DefaultFont, r, ForeColor.A != 0 ? ForeColor : foreColor, Flags(Alignment));
             if (ImageList == null)
                 return;
             int index = ImageIndex;
