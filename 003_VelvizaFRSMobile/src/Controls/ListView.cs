@@ -985,9 +985,11 @@ namespace Velviza.FRS.Mobile.Controls
         {
             //The date picker in the smart grid causes the text in the editting or validating textbox switch
             //will workaround: keep the textbox text the same as what the cell text is when we start editting
+            // An edit left unsaved (Escape after an overwrite) shows the stored value again.
             if (e.Control == smartGridListView.EditingTextBox && smartGridListView.EditingTextBox.Text != _currentCellData)
             {
                 smartGridListView.EditingTextBox.Text = _currentCellData;
+                e.Cell.Data = _currentCellData;
             }
         }
         private void OnSmartGridKeyPress(object sender, KeyPressEventArgs e)
