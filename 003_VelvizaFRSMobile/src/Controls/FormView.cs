@@ -587,8 +587,9 @@ namespace Velviza.FRS.Mobile.Controls
             int rowHeight = GetCurrentRowHeight();
 
 			// The control is hidden when nothing is selected (top is -1), when the row top is not
-			// below the list's top edge, or when the row is shorter than the control.
-			if (rowTop > 0 && rowHeight >= _txtData.Height)
+			// below the list's top edge, when the row ends below the list (a collapsed list), or
+			// when the row is shorter than the control.
+			if (rowTop > 0 && rowTop + rowHeight <= _traitList.Height && rowHeight >= _txtData.Height)
 			{
 				if (!_txtData.Visible)
 				{
@@ -622,7 +623,7 @@ namespace Velviza.FRS.Mobile.Controls
 			int rowTop = GetCurrentRowTop();
             int rowHeight = GetCurrentRowHeight();
 
-			if (rowTop > 0 && rowHeight >= _datePicker.Height)
+			if (rowTop > 0 && rowTop + rowHeight <= _traitList.Height && rowHeight >= _datePicker.Height)
 			{
 				if (!_datePicker.Visible)
 				{
