@@ -309,6 +309,30 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
+        public void AGridMapIsSavedFromItsPlotIdPage()
+        {
+            var screen = Show(new MapsScreen());
+            RunWhenShown<AddEditMapScreen>(() => TapCell(Find<AdvancedList>(screen), -1, 3), edit =>
+                {
+                    var page = Find<DetailView>(edit);
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    page.Items["MapName"].Text = "Plots";
+                    ((ItemComboBox)page.Items["MapType"]).SelectedIndex = 1;
+                    TapItem(toolbar, 2);
+                    ((ItemNumeric)page.Items["StdRangesDeep"]).NumericValue = 5;
+                    ((ItemNumeric)page.Items["StdRowsWide"]).NumericValue = 4;
+                    ((ItemNumeric)page.Items["StartingPlotId"]).NumericValue = 101;
+                    TapItem(toolbar, 4);
+                    Assert.False(edit.Visible);
+                });
+
+            Map map = ReadMap(Path.Combine(_maps, "Plots.sdf"));
+            Assert.Equal(Map.MapType.Grid, map.Type);
+            Assert.Equal("5x8", map.MapSize.RangesDeep + "x" + map.MapSize.RowsWide);
+            Assert.Equal(101, map.StartingPlotIdentifier);
+        }
+
+        [Fact]
         public void J16_AMapIsRenamedAndItsSizeLockedOnceItHasData()
         {
             string trial = Path.Combine(_maps, "Trial.sdf");
@@ -528,6 +552,23 @@ namespace Velviza.Tests.Mobile
             TapItem(Find<ToolbarControl>(screen, t => t.Name == "_toolbar"), 0);
             Assert.Equal(new[] { FrsMobile.GetResourceString("ExportSuccessful"), string.Format(FrsMobile.GetResourceString("FileExistsMessage"), Path.GetFileName(exported[0])), FrsMobile.GetResourceString("ExportSuccessful") }, _messages);
             Assert.True(File.Exists(Path.Combine(_exports, Path.GetFileNameWithoutExtension(exported[0]) + "(1).csv")));
+        }
+
+        [Fact]
+        public void TraitsExportedToAnotherFolderLeaveTheBackupFolder()
+        {
+            AddTrait("Yield");
+            var screen = Show(new ExportTraitsScreen());
+            RunWhenShown<OpenFolderDialog>(() => Click(Find<DetailView>(screen).Items[0].Control), dialog =>
+                {
+                    Find<AdvancedTree>(dialog).SelectedNode = OpenFolder(Find<AdvancedTree>(dialog), _maps);
+                    TapItem(Find<ToolbarControl>(dialog, t => t.Name == "toolbar"), 0);
+                });
+            TapItem(Find<ToolbarControl>(screen, t => t.Name == "_toolbar"), 0);
+
+            Assert.Single(Directory.GetFiles(_maps, "*.csv"));
+            Assert.Equal(_maps, SystemData.Instance.ExportDirectory);
+            Assert.Equal(_exports, SystemData.Instance.BackupDirectory);
         }
 
         [Fact]
