@@ -79,7 +79,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J1_AWrongUnlockCodeIsRefused()
+        public void AWrongUnlockCodeIsRefused()
         {
             var screen = Show(new ActivationScreen());
             var details = Find<DetailView>(screen);
@@ -110,7 +110,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J2_DemoLeadsOnWithoutActivating()
+        public void DemoLeadsOnWithoutActivating()
         {
             var screen = Show(new ActivationScreen());
             TapItem(Find<ToolbarControl>(screen), 2);
@@ -122,7 +122,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J3_TheReceiversPortIsPickedAndSaved()
+        public void TheReceiversPortIsPickedAndSaved()
         {
             string port = StartReceiver(true);
             _answer = DialogResult.Yes;
@@ -141,7 +141,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J4_TheReceiverIsConnectedAtStart()
+        public void TheReceiverIsConnectedAtStart()
         {
             string port = StartReceiver();
             WriteSerialPortSettings(port);
@@ -165,7 +165,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J5_MapsInTheFolderAreListedAndCatalogued()
+        public void MapsInTheFolderAreListedAndCatalogued()
         {
             CreateMap("Wheat", 2, 3);
             CreateMap("Barley", 2, 3);
@@ -180,7 +180,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J6_TheSortButtonTurnsTheOrder()
+        public void TheSortButtonTurnsTheOrder()
         {
             CreateMap("Barley", 2, 3);
             CreateMap("Wheat", 2, 3);
@@ -196,7 +196,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J9_DeleteRemovesTheMapFileAndItsEntry()
+        public void DeleteRemovesTheMapFileAndItsEntry()
         {
             CreateMap("Barley", 2, 3);
             CreateMap("Wheat", 2, 3);
@@ -214,7 +214,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J10_ExportWritesEveryPlotInSerpentineOrder()
+        public void ExportWritesEveryPlotInSerpentineOrder()
         {
             CreateMap("Wheat", 2, 3);
             Map map = FrsDatabase.Instance.Map.ReadMapRecord();
@@ -238,7 +238,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J24_GpsPagesShowTheReceiversOutput()
+        public void GpsPagesShowTheReceiversOutput()
         {
             WriteSerialPortSettings(StartReceiver());
             FrsFieldLayout.LoadSerialPortSettings();
@@ -275,7 +275,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J25_UnitsAndLanguageAreSaved()
+        public void UnitsAndLanguageAreSaved()
         {
             var screen = Show(new SettingsScreen());
             var details = Find<DetailView>(screen);
@@ -291,7 +291,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J26_AboutShowsTheRegistration()
+        public void AboutShowsTheRegistration()
         {
             SystemData.Instance.FieldLayoutSerialNumber = "SN-77";
             var screen = Show(new AboutScreen());
@@ -304,7 +304,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J27_TheOnScreenKeyboardTypesIntoTheField()
+        public void TheOnScreenKeyboardTypesIntoTheField()
         {
             var screen = Show(new ActivationScreen());
             screen.Activate();
@@ -319,7 +319,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J28_ExitClosesTheMainMenuAndReleasesTheDatabase()
+        public void ExitClosesTheMainMenuAndReleasesTheDatabase()
         {
             var menu = Show(new MainMenuScreen());
             var exit = Find<ImageButton>(menu, b => b.Name == "btnExit");

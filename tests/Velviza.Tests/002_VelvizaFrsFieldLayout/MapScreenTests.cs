@@ -96,7 +96,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J7_ANewMapIsCreatedAndItsLayoutOpens()
+        public void ANewMapIsCreatedAndItsLayoutOpens()
         {
             var maps = Show(new MapsScreen());
             MapSpatialScreen layout = null;
@@ -163,7 +163,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J8_EditOpensTheMapsLayout()
+        public void EditOpensTheMapsLayout()
         {
             CreateMap(Demo, 3, 4);
             FrsDatabase.Instance.Map.Disconnect();
@@ -182,7 +182,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J11_J12_TheBasePointsAreLoggedAndTheGridIsBuiltWithTheOffset()
+        public void TheBasePointsAreLoggedAndTheGridIsBuiltWithTheOffset()
         {
             var screen = OpenLayout();
             FieldMapper mapper = Mapper(screen);
@@ -207,7 +207,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J13_APointIsAveragedOverTheFixes()
+        public void APointIsAveragedOverTheFixes()
         {
             Connect();
             double latitude = 0;
@@ -232,7 +232,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J14_TheLeftBasePointIsDeleted()
+        public void TheLeftBasePointIsDeleted()
         {
             var screen = OpenLaidOutLayout();
             FieldMapper mapper = Mapper(screen);
@@ -246,7 +246,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J15_MovingTheLeftBasePointMovesTheGrid()
+        public void MovingTheLeftBasePointMovesTheGrid()
         {
             var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
@@ -262,7 +262,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J16_APlotIsMarkedAsFillerAndBack()
+        public void APlotIsMarkedAsFillerAndBack()
         {
             var screen = OpenLaidOutLayout();
             FieldMapper mapper = Mapper(screen);
@@ -280,7 +280,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J17_MapInfoShowsTheSizeAndPlots()
+        public void MapInfoShowsTheSizeAndPlots()
         {
             var screen = OpenLaidOutLayout();
 
@@ -289,7 +289,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J18_NavigationShowsTheDistanceToTheSelectedPoint()
+        public void NavigationShowsTheDistanceToTheSelectedPoint()
         {
             var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
@@ -308,7 +308,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J19_MeasureBetweenTwoPointsAndToTheReceiver()
+        public void MeasureBetweenTwoPointsAndToTheReceiver()
         {
             var screen = OpenLaidOutLayout(true);
             FieldMapper mapper = Mapper(screen);
@@ -324,7 +324,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J20_PanZoomCentreAndExtent()
+        public void PanZoomCentreAndExtent()
         {
             var screen = OpenLaidOutLayout();
             FieldMapper mapper = Mapper(screen);
@@ -347,7 +347,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J21_PointsAndPlotsAreSelectedAndDeselected()
+        public void PointsAndPlotsAreSelectedAndDeselected()
         {
             var screen = OpenLaidOutLayout();
             FieldMapper mapper = Mapper(screen);
@@ -367,7 +367,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J22_EditChangesTheDetailsAndRenamesTheMap()
+        public void EditChangesTheDetailsAndRenamesTheMap()
         {
             var screen = OpenLaidOutLayout();
             RunWhenShown<MapDetailsScreen>(() => TapMenu(screen, 2), details =>
@@ -390,7 +390,7 @@ namespace Velviza.Tests.FieldLayout
         }
 
         [Fact]
-        public void J23_GpsDiagnosticsOpenFromTheMapAndHandBackTheReceiver()
+        public void GpsDiagnosticsOpenFromTheMapAndHandBackTheReceiver()
         {
             var screen = OpenLayout();
             string latitude = null;

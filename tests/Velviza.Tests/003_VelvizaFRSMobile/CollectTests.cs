@@ -32,7 +32,7 @@ namespace Velviza.Tests.Mobile
     public class CollectTests : MobileScreens
     {
         [Fact]
-        public void J3_TheLevelMapAndTemplateAreChosenAndMissingTemplatesAreSaid()
+        public void TheLevelMapAndTemplateAreChosenAndMissingTemplatesAreSaid()
         {
             var menu = Show(new MainMenuScreen());
             Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonCollect"));
@@ -57,7 +57,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J4_CollectingStartsOnTheChosenMapAndTemplateWithTheBackupHeader()
+        public void CollectingStartsOnTheChosenMapAndTemplateWithTheBackupHeader()
         {
             AddTemplate("Spring", "Count", "Weight", "Day", "Note");
             Collect(screen =>
@@ -75,7 +75,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J5_ValuesAreRecordedPlotByPlotCheckedAndDeleted()
+        public void ValuesAreRecordedPlotByPlotCheckedAndDeleted()
         {
             AddTemplate("Spring", "Count", "Weight", "Day", "Note");
             Collect(screen =>
@@ -140,7 +140,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J6_ValuesAreRecordedSubPlotBySubPlotOnAMapMadeWithSubPlots()
+        public void ValuesAreRecordedSubPlotBySubPlotOnAMapMadeWithSubPlots()
         {
             AddTemplate("Spring", "Count");
             var maps = Show(new MapsScreen());
@@ -195,7 +195,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J12_PlotsFoundByRangeAreListedAndASearchIsStopped()
+        public void PlotsFoundByRangeAreListedAndASearchIsStopped()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>
@@ -236,7 +236,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J9_ApplyingANavigationPathMovesTheCurrentPlot()
+        public void ApplyingANavigationPathMovesTheCurrentPlot()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>
@@ -266,7 +266,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J13_TheTraitOrderOfTheFormIsChangedAndKept()
+        public void TheTraitOrderOfTheFormIsChangedAndKept()
         {
             AddTemplate("Spring", "Count", "Weight");
             Collect(screen =>
@@ -288,7 +288,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J10_SubMapsAreAddedWithoutDuplicatesAndSelected()
+        public void SubMapsAreAddedWithoutDuplicatesAndSelected()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>
@@ -329,7 +329,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J7_ValuesAreEditedInTheListAndOverwritingAsksFirst()
+        public void ValuesAreEditedInTheListAndOverwritingAsksFirst()
         {
             AddTemplate("Spring", "Count", "Weight");
             Collect(screen =>

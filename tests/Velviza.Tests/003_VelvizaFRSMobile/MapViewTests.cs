@@ -28,7 +28,7 @@ namespace Velviza.Tests.Mobile
     public class MapViewTests : MobileScreens
     {
         [Fact]
-        public void J8_TheFieldIsSeenAsAMapWhileCollectingAndAPlotIsPickedZoomedAndMoved()
+        public void TheFieldIsSeenAsAMapWhileCollectingAndAPlotIsPickedZoomedAndMoved()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>
@@ -61,7 +61,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J17_MapsViewShowsTheMapReadOnlyAsAFieldMap()
+        public void MapsViewShowsTheMapReadOnlyAsAFieldMap()
         {
             var maps = Show(new MapsScreen());
             var list = Find<AdvancedList>(maps);
@@ -84,7 +84,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J11_TheTemplatesTraitsAreTickedOrderedAndAddedFromTheMasterTraits()
+        public void TheTemplatesTraitsAreTickedOrderedAndAddedFromTheMasterTraits()
         {
             AddTemplate("Spring", "Count", "Weight");
             FrsDatabase.Instance.System.AddTraitRecord(new Trait { Name = "Height", Type = Trait.TraitType.Integer, Length = 5, DataSource = Trait.TraitDataSource.Keyboard });
@@ -117,7 +117,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J11_ATemplateWithNoTraitTickedIsNotApplied()
+        public void ATemplateWithNoTraitTickedIsNotApplied()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>
@@ -136,7 +136,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J10_ASubMapsStartingPlotIsPickedOnTheGrid()
+        public void ASubMapsStartingPlotIsPickedOnTheGrid()
         {
             AddTemplate("Spring", "Count");
             Collect(screen =>

@@ -89,7 +89,7 @@ namespace Velviza.Tests.Mobile
     public class MobileTests : MobileScreens
     {
         [Fact]
-        public void J0_StartOpensTheLogsAndTheDefaultTestMap()
+        public void StartOpensTheLogsAndTheDefaultTestMap()
         {
             var splash = Show(new SplashScreen());
 
@@ -101,7 +101,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J2_DemoLeadsOnWithoutActivating()
+        public void DemoLeadsOnWithoutActivating()
         {
             SystemData.Instance.NoteTakingRegistrationNumber = "FMB0-0000-0000-0000";
             var screen = Show(new ActivationScreen());
@@ -115,7 +115,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J30_ExitClosesTheMainMenuAndTheDatabases()
+        public void ExitClosesTheMainMenuAndTheDatabases()
         {
             var menu = Show(new MainMenuScreen());
             Tap(Find<ImageButton>(menu, b => b.Name == "imageButtonExit"));
@@ -127,7 +127,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J1_AWrongUnlockCodeIsRefused()
+        public void AWrongUnlockCodeIsRefused()
         {
             var screen = Show(new ActivationScreen());
             var details = Find<DetailView>(screen);
@@ -145,7 +145,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J14_MapsAreListedFromTheMapsFolderAndSortedFourWays()
+        public void MapsAreListedFromTheMapsFolderAndSortedFourWays()
         {
             File.Copy(Path.Combine(_maps, "Test.sdf"), Path.Combine(_maps, "Alpha.sdf"));
             var screen = Show(new MapsScreen());
@@ -171,7 +171,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J18_AMapIsDeletedOnlyOnceConfirmed()
+        public void AMapIsDeletedOnlyOnceConfirmed()
         {
             File.Copy(Path.Combine(_maps, "Test.sdf"), Path.Combine(_maps, "Alpha.sdf"));
             var screen = Show(new MapsScreen());
@@ -191,7 +191,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J19_TraitsAndTemplatesAreListedAndSorted()
+        public void TraitsAndTemplatesAreListedAndSorted()
         {
             AddTrait("Yield");
             AddTrait("Height");
@@ -211,7 +211,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J20_ATraitIsAddedAndADuplicateNameRefused()
+        public void ATraitIsAddedAndADuplicateNameRefused()
         {
             AddTrait("Yield");
             var screen = Show(new TraitsAndTemplatesScreen());
@@ -235,7 +235,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J21_ATraitIsEdited()
+        public void ATraitIsEdited()
         {
             AddTrait("Yield");
             var screen = Show(new TraitsAndTemplatesScreen());
@@ -252,7 +252,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J22_ATraitIsDeletedOnceConfirmed()
+        public void ATraitIsDeletedOnceConfirmed()
         {
             AddTrait("Yield");
             AddTrait("Height");
@@ -268,7 +268,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J15_AMapIsCreatedWithItsDimensionsAndAnEmptyNameRefused()
+        public void AMapIsCreatedWithItsDimensionsAndAnEmptyNameRefused()
         {
             var screen = Show(new MapsScreen());
             var list = Find<AdvancedList>(screen);
@@ -333,7 +333,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J16_AMapIsRenamedAndItsSizeLockedOnceItHasData()
+        public void AMapIsRenamedAndItsSizeLockedOnceItHasData()
         {
             string trial = Path.Combine(_maps, "Trial.sdf");
             FrsDatabase.Instance.Map.Disconnect();
@@ -372,7 +372,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J23_ATemplateIsMadeOfTickedTraitsInTheirOrderWithATraitAddedInline()
+        public void ATemplateIsMadeOfTickedTraitsInTheirOrderWithATraitAddedInline()
         {
             AddTrait("Yield");
             AddTrait("Height");
@@ -406,7 +406,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J23_ATemplateIsEditedAndADuplicateNameRefused()
+        public void ATemplateIsEditedAndADuplicateNameRefused()
         {
             AddTrait("Yield");
             var spring = new MasterTemplates { Name = "Spring", Description = "spring notes" };
@@ -443,7 +443,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J24_ATemplateIsDeletedOnceConfirmed()
+        public void ATemplateIsDeletedOnceConfirmed()
         {
             FrsDatabase.Instance.System.AddMasterTemplatesRecord(new MasterTemplates { Name = "Spring", Description = "spring notes" });
             var screen = Show(new TraitsAndTemplatesScreen());
@@ -459,7 +459,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J25_PreferencesAreSaved()
+        public void PreferencesAreSaved()
         {
             var screen = Show(new PreferencesScreen());
             var details = Find<DetailView>(screen);
@@ -482,7 +482,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J28_AFolderIsBrowsedToAndCreated()
+        public void AFolderIsBrowsedToAndCreated()
         {
             var dialog = Show(new OpenFolderDialog());
             var tree = Find<AdvancedTree>(dialog);
@@ -516,7 +516,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J26_ExportingMapsIsRefusedInDemoAndExportsTheTickedMapsBehindTheCheck()
+        public void ExportingMapsIsRefusedInDemoAndExportsTheTickedMapsBehindTheCheck()
         {
             var setup = Show(new SetupScreen());
             var options = Find<AdvancedList>(setup);
@@ -538,7 +538,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J27_TraitsAreExportedToCsvAndAnExistingFileGetsANumber()
+        public void TraitsAreExportedToCsvAndAnExistingFileGetsANumber()
         {
             AddTrait("Yield");
             var screen = Show(new ExportTraitsScreen());
@@ -572,7 +572,7 @@ namespace Velviza.Tests.Mobile
         }
 
         [Fact]
-        public void J29_AboutShowsTheProductRegistrationAndContacts()
+        public void AboutShowsTheProductRegistrationAndContacts()
         {
             SystemData.Instance.NoteTakingSerialNumber = "12345";
             var screen = Show(new AboutScreen());

@@ -109,7 +109,7 @@ namespace Velviza.Tests.Database
         }
 
         [Fact]
-        public void CopiedMasterTemplateIsReadAndReorderedAs005Does()
+        public void CopiedMasterTemplateIsReadAndReorderedAsTheCollectionDoes()
         {
             SystemDatabaseTests.FreshSettings();
             string folder = SystemDatabaseTests.NewFolder();
