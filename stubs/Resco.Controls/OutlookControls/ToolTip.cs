@@ -24,6 +24,8 @@ namespace Resco.Controls.OutlookControls
         {
             SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer | ControlStyles.UserPaint
                      | ControlStyles.ResizeRedraw, true);
+            // A tap that hides the box leaves the focus where it was (e.g. in the field being edited).
+            SetStyle(ControlStyles.Selectable, false);
             BackColor = SystemColors.Info;
             ForeColor = SystemColors.InfoText;
             Visible = false;

@@ -321,6 +321,17 @@ namespace Velviza.Tests.Mobile
                     TapItem(toolbar, 2);
                     ((ItemNumeric)page.Items["StdRangesDeep"]).NumericValue = 5;
                     ((ItemNumeric)page.Items["StdRowsWide"]).NumericValue = 4;
+                    // The Grid rows note covers the next field: a tap that hides it leaves the focus in the field.
+                    Click(page.Items["StdRowsWide"].Control);
+                    page.Items["StartingPlotId"].SetFocus();
+                    var note = Find<Resco.Controls.OutlookControls.ToolTip>(edit);
+                    foreach (int message in new[] { 0x201, 0x202 })
+                    {
+                        // The tap as the window gets it: left button down, then up.
+                        typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(note, new object[] { Message.Create(note.Handle, message, (IntPtr)1, IntPtr.Zero) });
+                    }
+                    Assert.False(note.Visible);
+                    Assert.True(page.Items["StartingPlotId"].Control.ContainsFocus);
                     ((ItemNumeric)page.Items["StartingPlotId"]).NumericValue = 101;
                     TapItem(toolbar, 4);
                     Assert.False(edit.Visible);

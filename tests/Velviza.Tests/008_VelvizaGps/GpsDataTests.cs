@@ -32,6 +32,9 @@ namespace Velviza.Tests.Gps
             startInfo.EnvironmentVariables.Remove("LD_PRELOAD");
 
             var gpsData = GpsData.Instance;
+            // The reader is process-wide: Field Layout's tests leave its parsing switched off in part.
+            gpsData.DisableNmeaParsing = gpsData.DisableGgaParsing = gpsData.DisableGsaParsing = gpsData.DisableGsvParsing =
+                gpsData.DisableRmcParsing = gpsData.DisableVtgParsing = gpsData.DisableSatelliteOutput = false;
             GpsCoordinate coordinate = null;
             StringGga gga = null;
             StringGsa gsa = null;
