@@ -18,6 +18,23 @@ namespace Velviza.Tests
     /// </summary>
     internal static class Screens
     {
+        /// <summary>
+        /// Answers each message box that shows, once, with the answer asked for then, and keeps its text (Mono's
+        /// message box keeps it in msgbox_text); the tests' timers call it.
+        /// </summary>
+        internal static void AnswerMessageBoxes(List<string> messages, Func<DialogResult> answer)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.DialogResult == DialogResult.None)
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    form.DialogResult = answer();
+                }
+            }
+        }
+
         /// <summary>Runs the call and, once a screen of type T opens from it, places it and drives it.</summary>
         internal static void RunWhenShown<T>(Action call, Action<T> drive, Action<Form> place) where T : Form
         {

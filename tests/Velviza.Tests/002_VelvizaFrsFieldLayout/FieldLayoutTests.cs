@@ -58,7 +58,7 @@ namespace Velviza.Tests.FieldLayout
             File.WriteAllText(Path.Combine(frs, "systemdata.xml"),
                 "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + Path.Combine(_maps, "exports") + "</ExportDirectory></SystemData>");
             FrsFieldLayout.Initialize();
-            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Tick += (s, e) => AnswerMessageBoxes(_messages, () => _answer);
             _answerer.Start();
         }
 
@@ -389,19 +389,6 @@ namespace Velviza.Tests.FieldLayout
 
         [DllImport("libXtst.so.6")]
         private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, ulong delay);
-
-        private void AnswerMessageBoxes(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.DialogResult = _answer;
-                }
-            }
-        }
 
         private static string NewFolder()
         {

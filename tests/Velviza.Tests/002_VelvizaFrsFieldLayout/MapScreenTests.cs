@@ -60,7 +60,7 @@ namespace Velviza.Tests.FieldLayout
             DeleteDatabaseAndSettings();
             File.WriteAllText(Path.Combine(_frs, "systemdata.xml"), "<SystemData><MapDirectory>" + _maps + "</MapDirectory></SystemData>");
             FrsFieldLayout.Initialize();
-            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Tick += (s, e) => AnswerMessageBoxes(_messages, () => _answer);
             _answerer.Start();
         }
 
@@ -563,19 +563,6 @@ namespace Velviza.Tests.FieldLayout
         private static void Invoke(Control control, string name, object args)
         {
             control.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { args.GetType() }, null).Invoke(control, new[] { args });
-        }
-
-        private void AnswerMessageBoxes(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.DialogResult = _answer;
-                }
-            }
         }
 
         /// <summary>Creates a map, laid out with the base points Left and Right.</summary>

@@ -34,7 +34,6 @@ namespace Velviza.Tests.Mobile
         internal readonly List<string> _messages = new List<string>();
         private readonly System.Windows.Forms.Timer _answerer = new System.Windows.Forms.Timer { Interval = 50 };
         internal readonly Queue<DialogResult> _answers = new Queue<DialogResult>();
-        private readonly HashSet<Form> _answered = new HashSet<Form>();
         protected readonly string _maps;
         protected readonly string _exports;
 
@@ -51,7 +50,7 @@ namespace Velviza.Tests.Mobile
                 "<SystemData><MapDirectory>" + _maps + "</MapDirectory><ExportDirectory>" + _exports +
                 "</ExportDirectory><BackupDirectory>" + _exports + "</BackupDirectory></SystemData>");
             FrsBase.Initialize();
-            _answerer.Tick += AnswerMessageBoxes;
+            _answerer.Tick += (s, e) => AnswerMessageBoxes(_messages, () => _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK);
             _answerer.Start();
         }
 
@@ -65,18 +64,6 @@ namespace Velviza.Tests.Mobile
             FrsBase.Exit();
         }
 
-        private void AnswerMessageBoxes(object sender, EventArgs e)
-        {
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
-            {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible && _answered.Add(form))
-                {
-                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                    _messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                    form.DialogResult = _answers.Count > 0 ? _answers.Dequeue() : DialogResult.OK;
-                }
-            }
-        }
     }
 
     /// <summary>
