@@ -210,6 +210,7 @@ namespace Velviza.FRS.Datalink
                         {
                             this.frsMobileInfoLabel.Content = "Update Available!";
                             this.frsMobileDeployButton.Content = "Update";
+                            this.frsMobileDeployButton.Visibility = Visibility.Visible;
                         }
                         else
                         {
@@ -250,6 +251,7 @@ namespace Velviza.FRS.Datalink
                         {
                             this.fieldLayoutInfoLabel.Content = "Update Available!";
                             this.fieldLayoutDeployButton.Content = "Update";
+                            this.fieldLayoutDeployButton.Visibility = Visibility.Visible;
                         }
                         else
                         {
@@ -321,6 +323,10 @@ namespace Velviza.FRS.Datalink
             {
                 MessageBox.Show(jsRapiExFileNotFoundException.Message);
             }
+            catch (JsRapiExCreateRemoteFileException jsRapiExCreateRemoteFileException)
+            {
+                MessageBox.Show(jsRapiExCreateRemoteFileException.Message);
+            }
         }
 
         private void OnDeployNoteTaking(object sender, RoutedEventArgs e)
@@ -336,6 +342,10 @@ namespace Velviza.FRS.Datalink
             {
                 MessageBox.Show(jsRapiExFileNotFoundException.Message);
             }
+            catch (JsRapiExCreateRemoteFileException jsRapiExCreateRemoteFileException)
+            {
+                MessageBox.Show(jsRapiExCreateRemoteFileException.Message);
+            }
         }
 
         /// <summary>
@@ -347,6 +357,15 @@ namespace Velviza.FRS.Datalink
         private bool CheckForSecureDevice(string action)
         {
             bool success = true;
+
+            if (this._jsRapiEx == null)
+            {
+                this.CreateJsRapiEx();
+                if (this._jsRapiEx == null)
+                {
+                    return false;
+                }
+            }
 
             //Check if device is unsecured and attempting deploy or activation
             if (!this._jsRapiEx.UnSecureDevice)
@@ -507,6 +526,10 @@ namespace Velviza.FRS.Datalink
             {
                 MessageBox.Show(jsRapiExFileNotFoundException.Message);
             }
+            catch (JsRapiExCreateRemoteFileException jsRapiExCreateRemoteFileException)
+            {
+                MessageBox.Show(jsRapiExCreateRemoteFileException.Message);
+            }
             
         }
 
@@ -531,6 +554,10 @@ namespace Velviza.FRS.Datalink
             catch (JsRapiExFileNotFoundException jsRapiExFileNotFoundException)
             {
                 MessageBox.Show(jsRapiExFileNotFoundException.Message);
+            }
+            catch (JsRapiExCreateRemoteFileException jsRapiExCreateRemoteFileException)
+            {
+                MessageBox.Show(jsRapiExCreateRemoteFileException.Message);
             }
         }
 
