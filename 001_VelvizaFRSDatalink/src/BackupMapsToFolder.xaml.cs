@@ -68,7 +68,7 @@ namespace Velviza.FRS.Datalink
         /// </summary>
         private void OnDeviceConnected(object sender, EventArgs e)
         {
-            this.Dispatcher.Invoke(LoadList);
+            this.Dispatcher.Invoke(new Action(() => { ClearList(); LoadList(); }));
         }
 
         /// <summary>
