@@ -73,12 +73,20 @@ namespace Velviza.FRS.Datalink
                         return;
                     }
 
-                    // File.Move throws if the .bak file already exists, and only
-                    // TraitExportException is caught below.
+                    // File.Move throws if the .bak file already exists, so any stale
+                    // .bak is removed first; only TraitExportException is caught below.
+                    if (File.Exists(backupFile))
+                    {
+                        File.Delete(backupFile);
+                    }
                     File.Move(outputFile.Text, backupFile);
                 }
                 else if (File.Exists(outputFile.Text))
                 {
+                    if (File.Exists(backupFile))
+                    {
+                        File.Delete(backupFile);
+                    }
                     File.Move(outputFile.Text, backupFile);
                 }
 
