@@ -248,7 +248,7 @@ namespace Velviza.Frs.FieldLayout
                     SetScreenCoordinateForCurrentPosition();
 
                     // At extent the map is not moved to follow the position.
-                    if (TrackCurrentPosition && !AtExtent)
+                    if (TrackCurrentPosition && !AtExtent && _baseLeft != null)
                     {
                         PanMapToNewCenter(_currentPosition.ScreenCoordinate);
                     }
