@@ -460,9 +460,12 @@ namespace Velviza.Frs.FieldLayout.Forms {
 
         private void SkyPlotPaint(object sender, PaintEventArgs e) {
             if (_plotter != null) {
-                // The off-screen bitmap is created on first paint at the sky plot's size at that
-                // moment. It is released in Dispose.
-                if (_plotBuffer == null) { _plotBuffer = new Bitmap(picSkyPlot.Width, picSkyPlot.Height); }
+                // The off-screen bitmap is created on first paint and recreated whenever the sky
+                // plot's size changes. It is released in Dispose.
+                if (_plotBuffer == null || _plotBuffer.Width != picSkyPlot.Width || _plotBuffer.Height != picSkyPlot.Height) {
+                    if (_plotBuffer != null) { _plotBuffer.Dispose(); }
+                    _plotBuffer = new Bitmap(picSkyPlot.Width, picSkyPlot.Height);
+                }
                 using (Graphics g = Graphics.FromImage(_plotBuffer)) {
                     _plotter.DrawPlot(g);
                     if (_satelliteData != null && _satelliteData.Satellites != null) {
