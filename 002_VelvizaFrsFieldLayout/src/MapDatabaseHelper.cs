@@ -445,7 +445,7 @@ namespace Velviza.Frs.FieldLayout
                     {
                         mapInfo.Name = oldMapName;
                         mapInfo.Path = oldPath;
-                        systemDatabase.UpdateMapInfoRecord(mapInfo.Name, mapInfo);
+                        systemDatabase.UpdateMapInfoRecord(newMapName, mapInfo);
                     }
                 }
 
