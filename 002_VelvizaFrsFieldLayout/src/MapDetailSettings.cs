@@ -47,7 +47,7 @@ namespace Velviza.Frs.FieldLayout
             {
                 XmlSerializer serializer = new XmlSerializer(mapDetailSettings.GetType());
                 XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
-                ns.Add("", "urn:velviza:frs:mapDetailSettings");
+                ns.Add("", "urn:velviza:frs:mapdetailsettings");
                 serializer.Serialize(textWriter, mapDetailSettings, ns);
                 textWriter.Close();
             }
