@@ -90,7 +90,7 @@ namespace Velviza.Frs.FieldLayout
 
                 // A step past MaximumZoom lands exactly on it and drops the index, so the next
                 // ZoomIn returns early.
-                if (_zoomValues[_zoomIndex] > MaximumZoom)
+                if (_zoomIndex == -1 || _zoomValues[_zoomIndex] > MaximumZoom)
                 {
                     CurrentZoom = MaximumZoom;
                     _zoomIndex = -1;
@@ -154,7 +154,7 @@ namespace Velviza.Frs.FieldLayout
             }
 
             // if new zoom is below minimum zoom, then use minimum zoom.
-            if (_zoomValues[_zoomIndex] < MinimumZoom)
+            if (_zoomIndex == -1 || _zoomValues[_zoomIndex] < MinimumZoom)
             {
                 CurrentZoom = MinimumZoom;
                 _zoomIndex = -1;
@@ -202,6 +202,7 @@ namespace Velviza.Frs.FieldLayout
                                        PreviousZoom = CurrentZoom
                                    };
                 XAxisZoom = YAxisZoom = CurrentZoom = MaximumZoom;
+                _zoomIndex = -1;
                 AtExtent = false;
                 //Throw event for subscribers for any display modifications
                 if (ZoomChanged != null)
@@ -219,6 +220,7 @@ namespace Velviza.Frs.FieldLayout
         public void SetZoom(double zoom)
         {
             CurrentZoom = zoom;
+            _zoomIndex = _zoomValues.FindIndex(z => z == zoom);
             XAxisZoom = zoom;
             YAxisZoom = zoom;
             AtExtent = false;

@@ -233,6 +233,7 @@ namespace Velviza.FRS.Base.Spatial
                 };
 
                 XAxisZoom = YAxisZoom = CurrentZoom = MaximumZoom;
+                _zoomIndex = -1;
                 AtExtent = false;
                 if (ZoomChanged != null)
                 {
