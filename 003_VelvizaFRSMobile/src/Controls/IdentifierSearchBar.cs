@@ -157,8 +157,8 @@ namespace Velviza.FRS.Mobile.Controls
                 {
                     return -1;
                 }
-                // Returns -1 when the selected combo entry is not an Identifier.
-                var identifier = ((object[])((ItemComboBox)detailView.Items["SearchIdentifier"]).Items)[selectedIndex] as Identifier;
+                // Returns -1 when the searchable item for the selected row is not an Identifier.
+                var identifier = _searchableItems[selectedIndex] as Identifier;
                 if (identifier != null)
                 {
                     return (int)(identifier.Type);
