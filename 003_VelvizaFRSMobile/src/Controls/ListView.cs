@@ -419,6 +419,8 @@ namespace Velviza.FRS.Mobile.Controls
                 {
                     var index = _plotsInView.FindIndex(p => p == _currentPosition);
                     smartGridListView.ActivateCell(index, _totalIdentifiers + _currentTraitIndex);
+                    _currentRow = smartGridListView.ActiveRowIndex;
+                    _currentSelectedTrait = _traits[_currentTraitIndex];
 
                     var data = smartGridListView.Cells[smartGridListView.ActiveRowIndex,
                                                    smartGridListView.ActiveColumnIndex].Data;
@@ -1021,7 +1023,7 @@ namespace Velviza.FRS.Mobile.Controls
 
 
                 //If the cell being edited already has information, ask the user if they want to overwrite
-                if ((string) smartGridListView.SelectedCell.Data != string.Empty)
+                if (!string.IsNullOrEmpty(smartGridListView.SelectedCell.Data as string))
                 {
                     // Backspace on a filled cell asks to delete. Any other key valid for the trait
                     // asks to overwrite.
@@ -1339,6 +1341,7 @@ namespace Velviza.FRS.Mobile.Controls
                 smartGridListView.ActiveRowIndex = activeRowIndex;
                 smartGridListView.ActiveColumnIndex = _totalIdentifiers + _currentTraitIndex;
             }
+            _currentRow = activeRowIndex;
             // All three flags must be cleared again, or later selection changes would be ignored.
             _suppressNegativeActiveRowIndex = false;
             _suppressSelectionChanged = false;
