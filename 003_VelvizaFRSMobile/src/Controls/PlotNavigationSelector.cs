@@ -460,6 +460,10 @@ namespace Velviza.FRS.Mobile.Controls
                             {
                                 //do nothing
                             }
+                            catch(OverflowException)
+                            {
+                                //do nothing
+                            }
                         }
                     }
                     // convert plot based on map
