@@ -101,7 +101,10 @@ namespace Velviza.FRS.Mobile.Controls
 
         public void ScrollToSelectedPlot()
         {
-            smartGrid.EnsureVisible(smartGrid.SelectedCell.RowIndex, smartGrid.SelectedCell.ColumnIndex);
+            if (smartGrid.SelectedCell != null)
+            {
+                smartGrid.EnsureVisible(smartGrid.SelectedCell.RowIndex, smartGrid.SelectedCell.ColumnIndex);
+            }
         }
 
         public void ScrollToTop()
@@ -158,7 +161,7 @@ namespace Velviza.FRS.Mobile.Controls
                 int currentIndex = _zoomValues.IndexOf(_currentZoom);
                 // Steps up one size only when the current size is in the list; if IndexOf gives
                 // -1, the size stays unchanged.
-                if (currentIndex < (_zoomValues.Count - 2) && currentIndex >= 0)
+                if (currentIndex < (_zoomValues.Count - 1) && currentIndex >= 0)
                 {
                     _currentZoom = _zoomValues[currentIndex + 1];
                     ResizeCells(_currentZoom);
@@ -337,7 +340,10 @@ namespace Velviza.FRS.Mobile.Controls
                 // selected style.
                 smartGrid.Cells[e.OldActiveRowIndex, e.OldActiveColumnIndex].Style = GetStyle(_gridCache[e.OldActiveRowIndex][e.OldActiveColumnIndex].StyleId); 
             }
-            smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.Selected);
+            if (e.NewActiveColumnIndex != -1 && e.NewActiveRowIndex != -1)
+            {
+                smartGrid.Cells[e.NewActiveRowIndex, e.NewActiveColumnIndex].Style = GetStyle(SpatialLogic.PlotStyle.Selected);
+            }
         }
 
         private void SpatialGridSelectionChanged(object sender, EventArgs e)
