@@ -935,21 +935,26 @@ namespace Velviza.FRS.Mobile.Forms
             if (ValidateMap())
             {
                 var newMapPath = Path.Combine(_systemData.MapDirectory, _mapSubPlotDataSource.Name + _database.Map.MapExtension);
+                var rowsDoubled = false;
                 // Item 11 is RangeRowPage in ControlEnum.
                 pageView.Items[11].SetFocus();
                 try
                 {
                     // In new-file mode an existing file of the same name is an error; the catch
-                    // below reports it as a duplicate map name. In edit mode an existing path only
-                    // skips the rename.
+                    // below reports it as a duplicate map name. In edit mode an existing path skips
+                    // the rename only when it is the map's own file.
                     // File names ignore case, as on Windows.
                     if (_newFileMode && Directory.Exists(_systemData.MapDirectory) && Array.Exists(Directory.GetFiles(_systemData.MapDirectory),
                             f => string.Equals(Path.GetFileName(f), Path.GetFileName(newMapPath), StringComparison.OrdinalIgnoreCase)))
                         throw new DatabaseFileAlreadyExistsException("Rename File.");
                     // A Grid map stores twice the rows entered, so 5 rows wide is saved as 10.
-                    // This runs before both the create and the update below.
-                    if (_mapSubPlotDataSource.Map.Type == Map.MapType.Grid)
+                    // This runs only before the create below; an edited map already holds the
+                    // stored value.
+                    if (_mapSubPlotDataSource.Map.Type == Map.MapType.Grid && _mapForEdit == null)
+                    {
                         _mapSubPlotDataSource.RowsWide = _mapSubPlotDataSource.RowsWide * 2;
+                        rowsDoubled = true;
+                    }
 
                     if (_mapSubPlotDataSource.Map.Type == Map.MapType.LatinSquare)
                     {
@@ -985,7 +990,12 @@ namespace Velviza.FRS.Mobile.Forms
                         _mapInfoForEdit.Name = _mapSubPlotDataSource.Map.Name;
                         _mapInfoForEdit.Description = _mapSubPlotDataSource.Map.Description;
                         var oldMapPath = _mapInfoForEdit.Path;
-                        var newFilePath = oldMapPath.Replace(oldName, _mapInfoForEdit.Name);
+                        var newFilePath = Path.Combine(Path.GetDirectoryName(oldMapPath), Path.GetFileNameWithoutExtension(oldMapPath).Replace(oldName, _mapInfoForEdit.Name) + Path.GetExtension(oldMapPath));
+                        if (!string.Equals(newFilePath, oldMapPath, StringComparison.OrdinalIgnoreCase) && File.Exists(newFilePath))
+                        {
+                            _mapInfoForEdit.Name = oldName;
+                            throw new DatabaseFileAlreadyExistsException("Rename File.");
+                        }
 
                         //See if it is a valid folder
                         if(FrsBase.IsValidFolderPath(newFilePath))
@@ -1046,7 +1056,11 @@ namespace Velviza.FRS.Mobile.Forms
                             }
                     }
                         else
+                        {
                             FrsMobile.DisplayMessageFromResource("DatabasePathInvalidErrorMessage");
+                            _mapInfoForEdit.Name = oldName;
+                            rval = false;
+                        }
                     }
                 }
                 catch (InvalidDatabasePathException BadPath)
@@ -1065,6 +1079,7 @@ namespace Velviza.FRS.Mobile.Forms
                 catch (DiskFullForDatabaseException)
                 {
                     FrsMobile.DisplayMessageFromResource("DiskFullErrorMessage");
+                    rval = false;
                 }
 
                 catch (DatabaseFileAlreadyExistsException)
@@ -1078,7 +1093,10 @@ namespace Velviza.FRS.Mobile.Forms
                     FrsMobile.DisplayMessageFromResource("UnknownErrorMessage");
                     var sError = string.Format("unhandled exception:{0}", ex.Message);
                     ErrorLogger.WriteErrorToLog("Exception", sError, ex.StackTrace);
+                    rval = false;
                 }
+                if (!rval && rowsDoubled)
+                    _mapSubPlotDataSource.RowsWide = _mapSubPlotDataSource.RowsWide / 2;
             }
             return rval;
         }
@@ -1094,6 +1112,7 @@ namespace Velviza.FRS.Mobile.Forms
                 if (_toolTip != null)
                 {
                     _toolTip.Dispose();
+                    _toolTip = null;
                 }
                 if (Save())
                 {
