@@ -69,7 +69,8 @@ namespace Velviza.FRS.Mobile.Forms
 
                 Cursor.Current = Cursors.Default;
                 DialogResult = DialogResult.Cancel;
-                Close();
+                // Closed once shown: a form closed in its constructor is disposed before ShowDialog.
+                Load += (sender, args) => Close();
             }
             SubscribeEvents();
             _existingTraits = existingTraits;
