@@ -359,6 +359,9 @@ namespace Velviza.FRS.Mobile.Forms
                 case (char)Keys.Enter:
                     // Must run before HideTextBox, which clears the text this reads.
                     AddNewFolderToFileSystem();
+                    // An invalid name leaves the box open so the name can be corrected.
+                    if (EditTextboxEnabled)
+                        break;
                     HideTextBox();
                     HideKeyboard();
                     break;
