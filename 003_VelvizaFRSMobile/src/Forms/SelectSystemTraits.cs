@@ -129,7 +129,7 @@ namespace Velviza.FRS.Mobile.Forms
         private void advancedList1_KeyUp(object sender, KeyEventArgs e)
         {
             //check for key entered event to swap the value of the selected row
-            if (e.KeyCode == Keys.Enter)
+            if (e.KeyCode == Keys.Enter && advancedList1.SelectedRow != null)
             {
                 SwapRowTemplateCheckedUnchecked(advancedList1.SelectedRow);
             }
