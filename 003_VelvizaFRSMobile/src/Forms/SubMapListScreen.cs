@@ -613,7 +613,10 @@ namespace Velviza.FRS.Mobile.Forms
 		{
 			// The list's selection is written back to the collection so that both stay on the same
 			// index.
-			_subMaps.CurrentSelectedItemIndex = advancedList.SelectedRow.Index;
+			if(advancedList.SelectedRow != null)
+			{
+				_subMaps.CurrentSelectedItemIndex = advancedList.SelectedRow.Index;
+			}
 			SelectedSubMap = _subMaps.CurrentSelectedItem;
 		}
 	}
