@@ -61,6 +61,12 @@ namespace Velviza.FRS.Mobile.Keyboard
         private Size _previousSize;
 
         /// <summary>
+        /// Stores where the keyboard put the current control, so a second show for it that finds
+        /// it still there keeps the saved location.
+        /// </summary>
+        private Point _keyboardControlLocation;
+
+        /// <summary>
         /// Stores the state of the shift.
         /// </summary>
         private bool _shiftDown;
@@ -171,6 +177,7 @@ namespace Velviza.FRS.Mobile.Keyboard
                 // Example, non-VGA, 20-pixel label, panel at Y=200: the control goes to (1,
                 // 200+2+20+2) = (1, 224).
                 _currentControl.Location = new Point(leftPadding, _keyboardPanel.Location.Y + topPadding + _label.Height + topPadding);
+                _keyboardControlLocation = _currentControl.Location;
             }
         }
 
@@ -419,8 +426,11 @@ namespace Velviza.FRS.Mobile.Keyboard
                 _keyboardPanel.BringToFront();
                 // Location and size are saved before the control is moved, so HideKeyboard or the
                 // next control change can restore them.
-                _previousControlLocation = control.Location;
-                _previousSize = control.Size;
+                if (control != _currentControl || control.Location != _keyboardControlLocation)
+                {
+                    _previousControlLocation = control.Location;
+                    _previousSize = control.Size;
+                }
                 _label.Text = label;
                 _currentControl = control;
                 _currentControl.BringToFront();
@@ -429,6 +439,7 @@ namespace Velviza.FRS.Mobile.Keyboard
                 // The panel is as tall as the caption, the control and the keys, so none covers another.
                 _keyboardPanel.Height = 3 * topPadding + _label.Height + control.Height + _keyboard.Height;
                 _currentControl.Location = new Point(leftPadding, _keyboardPanel.Location.Y + topPadding + _label.Height + topPadding);
+                _keyboardControlLocation = _currentControl.Location;
                 _currentControl.Visible = true;
                 _currentControl.Focus();
             }
