@@ -167,14 +167,14 @@ namespace Velviza.FRS.Base.CollectData
             }
             set
             {
-                _systemData.CollectionLevel = _currentSelectedCollectionLevel = value;            
                 // For the subplot level, the map must have subplot info. The validation throws
                 // before InSubPlotMode is set or the level is saved.
-                if (_systemData.CollectionLevel == SystemData.CollectionLevels.SubPlot)
+                if (value == SystemData.CollectionLevels.SubPlot)
                 {
                         ValidateMapHasSubPlotInfo();
                         InSubPlotMode = true;
                 }
+                _systemData.CollectionLevel = _currentSelectedCollectionLevel = value;
                 _systemData.Save();
             }
         }
@@ -1108,6 +1108,7 @@ namespace Velviza.FRS.Base.CollectData
             SqlCeResultSet traitList = _database.Map.ReadTraits();
             if (traitList == null)
             {
+                result.Dispose();
                 string logMessage = string.Format("ResultSet for ReadTraits returned Null.");
                 ErrorLogger.WriteErrorToLog("ResultSetNull", logMessage, String.Empty);
 
@@ -1178,6 +1179,8 @@ namespace Velviza.FRS.Base.CollectData
                     traitsInTemplate.Add(mttRecord);
                 }
             }
+            result.Dispose();
+            traitList.Dispose();
             return traitsInTemplate;
         }
 
