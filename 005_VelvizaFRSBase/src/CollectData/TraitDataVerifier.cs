@@ -45,6 +45,10 @@ namespace Velviza.FRS.Base.CollectData
                     // If the data doesn't fit into an integer - return false
                     return false;
                 }
+                catch (OverflowException)
+                {
+                    return false;
+                }
             }
             else if (trait.Type == Trait.TraitType.Float)
             {
@@ -193,9 +197,9 @@ namespace Velviza.FRS.Base.CollectData
             }
 
             // The pattern matches an optional sign, zeros, then exactly Length minus Precision
-            // digits from 1 to 9. The doubled braces produce a literal {n}. With n=3, "12345"
+            // digits from 0 to 9. The doubled braces produce a literal {n}. With n=3, "12345"
             // becomes "123.45".
-            string pattern = string.Format("^{0}?0*[1-9]{{{1}}}", Regex.Escape(negativeValue), trait.Length - trait.Precision);
+            string pattern = string.Format("^{0}?0*[0-9]{{{1}}}", Regex.Escape(negativeValue), trait.Length - trait.Precision);
             Match myMatch = Regex.Match(traitData, pattern);
             // When nothing matches, Value is empty and the separator is inserted at index 0.
             int decimalPosition = myMatch.Value.Length;
