@@ -200,12 +200,14 @@ namespace Velviza.FRS.Base.GuiLogic
                 case (int) Frs.Database.Data.SystemData.CollectionLevels.Plot:
                     CurrentCollectionLevel = (Frs.Database.Data.SystemData.CollectionLevels) CollectionLevels[0].Value;
                     CollectSettingsItems[0].Value = CollectionLevels[0].Text;
-                    // When switching back to plot level, the plot entry may still show the
-                    // placeholder name. It is replaced by the first template so a real template
+                    // When switching back to plot level, the current plot template may still be
+                    // the placeholder. It is replaced by the template the entry shows, or by the
+                    // first template where the entry shows the placeholder, so a real template
                     // gets saved.
-                    if (CollectSettingsItems[2].Value.ToString().Equals("PlotTemplateForSubPlotting"))
+                    if (CurrentPlotTemplate != null && CurrentPlotTemplate.Name == "PlotTemplateForSubPlotting")
                     {
-                        CurrentPlotTemplate = MasterTemplates[0];
+                        CurrentPlotTemplate = MasterTemplates.Find(t => t.Name == CollectSettingsItems[2].Value.ToString()) ??
+                                              MasterTemplates[0];
                         CollectSettingsItems[2].Value = CurrentPlotTemplate.Name;
                     }
                     CollectSettingsItems[2].IsVisible = true;
