@@ -39,20 +39,17 @@ namespace Velviza.FRS.Base.GuiLogic
         {
            
             // Only the first "(" and first ")" are read; text between them that is not an integer
-            // makes Int32.Parse throw.
+            // is treated as no counter.
             int start = fileName.IndexOf('(');
             int end = fileName.IndexOf(')');
             int result;
-            if(start != -1 && end > start)
+            if(start != -1 && end > start && Int32.TryParse(fileName.Substring(start + 1, (end - 1 )-start), out result))
             {
-                string s = fileName.Substring(start + 1, (end - 1 )-start);
-                result = Int32.Parse(s);
                 result = result + 1;
 
-                // "maps(2)" becomes "maps(3)". Replace hits every "(2)" in the name, and if the
-                // digits were written like "(02)" nothing matches, so the counter changes but the
-                // name does not.
-                fileName = fileName.Replace("(" + (result - 1) + ")", "(" + result + ")");
+                // "maps(2)" becomes "maps(3)". The text between the first brackets is rewritten,
+                // so a counter written like "(02)" also becomes "(3)".
+                fileName = fileName.Substring(0, start) + "(" + result + ")" + fileName.Substring(end + 1);
 
 
             }
