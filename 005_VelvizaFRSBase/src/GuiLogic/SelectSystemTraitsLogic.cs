@@ -122,8 +122,8 @@ namespace Velviza.FRS.Base.GuiLogic
     }
 
     /// <summary>
-    /// Keeps existing flags and pads with false; CopyTo throws if the old array is longer than the
-    /// new one.
+    /// Keeps existing flags up to the new length and pads with false; flags past the new length
+    /// are dropped.
     /// </summary>
     public void ResizeRowSelected()
     {
@@ -131,7 +131,7 @@ namespace Velviza.FRS.Base.GuiLogic
 
       if (_rowSelected != null && _rowSelected.Length > 0)
       {
-        _rowSelected.CopyTo(selected, 0);
+        Array.Copy(_rowSelected, selected, Math.Min(_rowSelected.Length, selected.Length));
       }
 
       _rowSelected = selected;
