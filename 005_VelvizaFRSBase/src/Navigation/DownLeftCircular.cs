@@ -89,6 +89,7 @@ namespace Velviza.FRS.Base.Navigation
             else CurrentPrimary = startingPrimary;
 
             if (piece != null) piece.ReversePieceDirection();
+            else currentPiece.FlipCollectors();
 
             //If we get here .. can't move further.. WE ARE DONE!?!? WOOOO!
             return piece;
@@ -99,6 +100,11 @@ namespace Velviza.FRS.Base.Navigation
         /// </summary>
         public CollectorPiece MoveToPosition(PlotPosition plotPosition)
         {
+            CurrentPrimary = StartPrimary;
+            CurrentSecondary = StartSecondary;
+            _nextOpposite = new PlotPosition(1, 1);
+            _previousPositions.Clear();
+
             CollectorPiece piece = GetStartLocation(CollectorCount);
 
             if (piece.CurrentCollector != plotPosition)
@@ -318,6 +324,7 @@ namespace Velviza.FRS.Base.Navigation
                            {CurrentCollectorSound = NavSounds.Sound.ChangeDirection};
             }
 
+            _previousPositions.Pop();
             return null;
         }
         private CollectorPiece MoveSecondaryDirectionBackwards(CollectorPiece currentPiece)
