@@ -108,6 +108,8 @@ namespace Velviza.FRS.Base.Navigation
             var rowsRemaining = RemainingRows(currentPiece);
             var numberOfNewRows = Math.Min(rowsRemaining, currentPiece.NumberOfCollecters);
 
+            var previousOpposite = _nextOpposite;
+
             // Pushed before any change, so a backward move can return to the row this band started
             // from.
             _previousPositions.Push(currentPiece.CurrentCollector);
@@ -163,6 +165,8 @@ namespace Velviza.FRS.Base.Navigation
                 return new CollectorPiece(positions, currentPiece.IsFlipped) { CurrentCollectorSound = NavSounds.Sound.ChangeDirection };
             }
 
+            _previousPositions.Pop();
+            _nextOpposite = previousOpposite;
             return null;
         }
 
@@ -254,6 +258,10 @@ namespace Velviza.FRS.Base.Navigation
             {
                 previousCollectorPiece.ReversePieceDirection();
             }
+            else
+            {
+                currentPiece.FlipCollectors();
+            }
 
             return previousCollectorPiece;
         }
@@ -264,6 +272,11 @@ namespace Velviza.FRS.Base.Navigation
         /// </summary>
         public CollectorPiece MoveToPosition(PlotPosition plotPosition)
         {
+            CurrentPrimary = StartPrimary;
+            CurrentSecondary = StartSecondary;
+            _nextOpposite = new PlotPosition(MapSize.RangesDeep, MapSize.RowsWide);
+            _previousPositions.Clear();
+
             var startCollectorPiece = GetStartLocation(CollectorCount);
 
             if (startCollectorPiece.CurrentCollector != plotPosition)
