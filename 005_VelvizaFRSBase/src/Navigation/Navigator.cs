@@ -94,7 +94,11 @@ namespace Velviza.FRS.Base.Navigation
         public void MoveToAnyLocation(PlotPosition position)
         {
             // Callers pass full-map positions; the pattern navigator expects sub-map ones.
-            _collectors = _patternNavigator.MoveToPosition(RemoveSubMapOffset(position));
+            CollectorPiece moved = _patternNavigator.MoveToPosition(RemoveSubMapOffset(position));
+            if (moved != null)
+            {
+                _collectors = moved;
+            }
         }
 
         public void MoveToEnd()
