@@ -137,10 +137,14 @@ namespace Velviza.FRS.Base.Navigation
                 CurrentPrimary = currentPrimary;
             }
 
-            // The passed piece has already been reset and flipped, even when null is returned.
+            // The passed piece has been reset and flipped; when null is returned it is flipped back.
             if (result != null)
             {
                 result.ReversePieceDirection();
+            }
+            else
+            {
+                currentPiece.FlipCollectors();
             }
             return result;
         }
@@ -155,6 +159,10 @@ namespace Velviza.FRS.Base.Navigation
             // Replays MoveNext from the start location until the current collector matches.
             // Direction, _nextOpposite and the stack advance along the way. Returns null if the
             // position is never reached.
+            CurrentPrimary = StartPrimary;
+            CurrentSecondary = StartSecondary;
+            _nextOpposite = new PlotPosition(1, 1);
+            _previousPositions.Clear();
             CollectorPiece piece = GetStartLocation(CollectorCount);
             while (piece != null && piece.CurrentCollector != plotPosition)
             {
@@ -277,8 +285,6 @@ namespace Velviza.FRS.Base.Navigation
             // covers 2 rows.
             int plotIncrement = Math.Min(remainingRows, currentPiece.NumberOfCollecters);
 
-            // Pushed before any state changes so a backward move can find this row again.
-            _previousPositions.Push(currentPiece.CurrentCollector);
             PlotPosition currentPosition = _nextOpposite == null ? new PlotPosition(MapSize.RangesDeep, 1) : new PlotPosition(currentPiece.CurrentCollector.Range, _nextOpposite.Row);
             if (CurrentPrimary.Equals(StartPrimary))
             {
@@ -301,6 +307,9 @@ namespace Velviza.FRS.Base.Navigation
             // ends the pattern.
             if (!currentPiece.PrimaryInRow(_nextOpposite.Row))
             {
+                // Pushed only when the step is taken, before the piece is flipped, so a backward
+                // move can find this row again.
+                _previousPositions.Push(currentPiece.CurrentCollector);
                 int incrementer = -1;
                 currentPiece.FlipCollectors();
                 if(currentPiece.IsFlipped)
