@@ -130,6 +130,10 @@ namespace Velviza.FRS.Base.Navigation
                 //flip collectors to direction of travel
                 move.ReversePieceDirection();
             }
+            else
+            {
+                currentPiece.FlipCollectors();
+            }
 
             return move;
         }
@@ -138,6 +142,10 @@ namespace Velviza.FRS.Base.Navigation
         {
             // Replays forward moves from the start until the current collector reaches the target;
             // the result is null if the position is never reached.
+            CurrentPrimary = StartPrimary;
+            CurrentSecondary = StartSecondary;
+            _nextOpposite = new PlotPosition(MapSize.RangesDeep, MapSize.RowsWide);
+            _previousPositions.Clear();
             var piece = GetStartLocation(CollectorCount);
 
             if(piece.CurrentCollector != plotPosition)
@@ -266,6 +274,7 @@ namespace Velviza.FRS.Base.Navigation
             // The next block holds at most the remaining rows; with 2 rows left and 4 collectors
             // it has 2 positions.
             var rowsToOffset = Math.Min(remainingRows,currentPiece.NumberOfCollecters);
+            var previousOpposite = _nextOpposite;
             // The turn position is pushed so MoveSecondaryDirectionBackwards can pop it to undo
             // this turn.
             _previousPositions.Push(currentPiece.CurrentCollector);
@@ -324,6 +333,8 @@ namespace Velviza.FRS.Base.Navigation
             }
 
             //move is NOT ok so at the end return null
+            _previousPositions.Pop();
+            _nextOpposite = previousOpposite;
             return null;
         }
 
