@@ -123,7 +123,7 @@ namespace Velviza.FRS.Base.Spatial
                 }
 
                 // Leaves the ladder at the clamp, so the next step searches from MaximumZoom.
-                if (_zoomValues[_zoomIndex] > MaximumZoom)
+                if (_zoomIndex == -1 || _zoomValues[_zoomIndex] > MaximumZoom)
                 {// Beyond our maximum allowable zoom
                     CurrentZoom = MaximumZoom;
                     _zoomIndex = -1;
@@ -180,7 +180,7 @@ namespace Velviza.FRS.Base.Spatial
                 _zoomIndex--;
             }
 
-            if (_zoomValues[_zoomIndex] < MinimumZoom)
+            if (_zoomIndex == -1 || _zoomValues[_zoomIndex] < MinimumZoom)
             {// Beyond our minimum allowable zoom
                 CurrentZoom = MinimumZoom;
                 _zoomIndex = -1;
