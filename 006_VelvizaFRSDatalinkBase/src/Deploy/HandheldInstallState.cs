@@ -13,6 +13,8 @@ namespace Velviza.FRS.Datalink.Base.Deploy
     {
         private readonly Dictionary<string, string> _installedApps;
 
+        private static XmlSerializer _stateSerializer;
+
         public HandheldInstallState()
         {
             _installedApps = new Dictionary<string, string>();
@@ -152,14 +154,19 @@ namespace Velviza.FRS.Datalink.Base.Deploy
 
             using (var fs = new FileStream(inputFile, FileMode.Open))
             {
-                var xmlAttributes = new XmlAttributes();
-                var xmlRootAttribute = new XmlRootAttribute("InstalledApplicationState");
-                xmlAttributes.XmlRoot = xmlRootAttribute;
+                if (_stateSerializer == null)
+                {
+                    var xmlAttributes = new XmlAttributes();
+                    var xmlRootAttribute = new XmlRootAttribute("InstalledApplicationState");
+                    xmlAttributes.XmlRoot = xmlRootAttribute;
 
-                var attributeOverrides = new XmlAttributeOverrides();
-                attributeOverrides.Add(typeof(List<InstalledApplication>), xmlAttributes);
+                    var attributeOverrides = new XmlAttributeOverrides();
+                    attributeOverrides.Add(typeof(List<InstalledApplication>), xmlAttributes);
 
-                var xs = new XmlSerializer(typeof(List<InstalledApplication>), attributeOverrides);
+                    _stateSerializer = new XmlSerializer(typeof(List<InstalledApplication>), attributeOverrides);
+                }
+
+                var xs = _stateSerializer;
 
                 var list = (List<InstalledApplication>)xs.Deserialize(fs);
                 foreach (InstalledApplication app in list)
