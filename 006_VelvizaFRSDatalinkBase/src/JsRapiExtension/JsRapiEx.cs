@@ -412,6 +412,8 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
                 {
                     throw new JsRapiExCreateRemoteFileException(devicePath, "Could not create remote file.");
                 }
+
+                throw new JsRapiExCreateRemoteFileException(devicePath, ex.Message);
             }
 
             return fileDoesNotExist;
@@ -532,8 +534,8 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
             InstallCabData installCabData = 
                 new InstallCabData { CabOptionsAndName = string.Format("{0}\"{1}\"", WceLoadSignedOptions, cabFileName) };
 
-            // This returns at once; DoInstall runs on a pool thread, and exceptions thrown there
-            // are not caught in this class.
+            // This returns at once; DoInstall runs on a pool thread and reports its exceptions
+            // through the exception event.
             ThreadPool.QueueUserWorkItem(this.DoInstall, installCabData);
         }
 
@@ -651,6 +653,8 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
                     throw new JsRapiExCreateRemoteFileException(
                         this.devicePathToJsRapiEx, "Could not create remote file.");
                 }
+
+                throw new JsRapiExCreateRemoteFileException(this.devicePathToJsRapiEx, ex.Message);
             }
         }
 
@@ -748,6 +752,11 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
                                 new JsRapiExCreateRemoteFileException(
                                     Path.Combine(this.devicePathToCopyFile, cab.CabFileName), 
                                     "The copy operation was interrupted. Make sure the device is connected and try again.")));
+                    }
+                    else
+                    {
+                        this.HandleThreadException(
+                            new JsRapiExExceptionEventArgs(new JsRapiExException("Unhandheld Exception", ex)));
                     }
 
                     // One failed copy ends the whole run, and InstallationDone is not raised.
@@ -861,7 +870,31 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
             // The wrapper is unboxed back to the struct that the public InstallCab queued.
             var installCabData = (InstallCabData)obj;
 
-            this.InstallCab(installCabData);
+            try
+            {
+                this.InstallCab(installCabData);
+            }
+            catch (JsRapiExFileNotFoundException ex)
+            {
+                this.HandleThreadException(new JsRapiExExceptionEventArgs(ex));
+                return;
+            }
+            catch (JsRapiExUnsupportedOsException ex)
+            {
+                this.HandleThreadException(new JsRapiExExceptionEventArgs(ex));
+                return;
+            }
+            catch (JsRapiExSecureDeviceException ex)
+            {
+                this.HandleThreadException(new JsRapiExExceptionEventArgs(ex));
+                return;
+            }
+            catch (Exception ex)
+            {
+                this.HandleThreadException(
+                    new JsRapiExExceptionEventArgs(new JsRapiExException("Unhandheld Exception", ex)));
+                return;
+            }
 
             if (this.installCabCompleted != null)
             {
@@ -922,8 +955,8 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
             }
             catch (COMException ex)
             {
-                // A COMException with an error code not listed here is swallowed, and the install
-                // counts as successful.
+                // A COMException with an error code not listed here is reported as an unknown
+                // exception.
                 if (ex.ErrorCode.Equals(-2147023746))
                 {
                     throw new JsRapiExUnsupportedOsException(
@@ -934,6 +967,8 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension
                 {
                     throw new JsRapiExSecureDeviceException("Device security is enabled.");
                 }
+
+                throw new JsRapiExException("Unknown exception occured", ex);
             }
             catch (FileNotFoundException)
             {
