@@ -64,12 +64,14 @@ namespace Velviza.FRS.Datalink.Base.Logic
             if (rapiException.Message.CompareTo("Timeout waiting for device connection") == 0)
             {
                 if (Rapi != null) Rapi.Dispose();
+                Rapi = null;
 
                 throw new NoDevicePresentException("Please connect a device to PC via ActiveSync.");
             }
             else if (rapiException.Message.CompareTo("Unable to create ActiveSync object.  Make sure ActiveSync is installed") == 0)
             {
                 if (Rapi != null) Rapi.Dispose();
+                Rapi = null;
 
                 throw new ActiveSyncNotInstalledException("FRS Suite Manager requires ActiveSync to be installed. Please install ActiveSync and then run Suite Manager.");
             }
@@ -91,8 +93,9 @@ namespace Velviza.FRS.Datalink.Base.Logic
             Rapi.Disconnect();
          }
 
-         // Rapi is disposed but not set to null, so later calls reuse the disposed object.
+         // Rapi is disposed and set to null, so a later connect creates a new object.
          Rapi.Dispose();
+         Rapi = null;
       }
         
       private void OnRapiConnectedNotification()
