@@ -763,6 +763,9 @@ namespace Velviza.FRS.Datalink.Base.Logic
                     {
                         throw new FileInUseException("Cannot Open File because it is being used by another process");
                     }
+
+                    ErrorLogger.WriteErrorToLog("RAPIException", error.Message, error.StackTrace);
+                    return false;
                 }
             }
 
@@ -1132,7 +1135,15 @@ namespace Velviza.FRS.Datalink.Base.Logic
         /// </summary>
         private void CopyRemoteFilesToLocal()
         {
-            CopyRemoteFilesToLocal(_fileList, _localFolderPath, _overWrite);
+            try
+            {
+                CopyRemoteFilesToLocal(_fileList, _localFolderPath, _overWrite);
+            }
+            catch (Exception error)
+            {
+                ErrorLogger.WriteErrorToLog("CopyRemoteFilesToLocal", error.Message, error.StackTrace);
+                MessageBox.Show(error.Message, ResourceFetcher.GetResourceString("FRSSuiteManager"));
+            }
         }
 
         /// <summary>
