@@ -415,6 +415,7 @@ namespace Velviza.FRS.Datalink.Base.Logic
                                 };
 
             int exportedMapsCount = 0;
+            bool exportFailed = false;
             try
             {
                 CultureInfo culture = CultureInfo.CurrentUICulture;
@@ -525,8 +526,9 @@ namespace Velviza.FRS.Datalink.Base.Logic
                                     catch (NoDataException)
                                     {
                                         MessageBox.Show(string.Format("The map {0} had no exportable data.", mapInfo.Name));
-                                        // A map with no data is taken out of the total.
+                                        // A map with no data is taken out of the total and does not advance the progress.
                                         --progEvent.MaximumValue;
+                                        --progEvent.CurrentValue;
                                     }
                                     catch (DatabaseException ex)
                                     {
@@ -553,6 +555,15 @@ namespace Velviza.FRS.Datalink.Base.Logic
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                exportFailed = true;
+                ErrorLogger.WriteErrorToLog("General Exception: {0} {1}", ex.Message, ex.StackTrace);
+                if (!_stopExporting)
+                {
+                    MessageBox.Show("An error occurred while attempting to export the data.");
+                }
+            }
             finally
             {
                 #endregion
@@ -561,10 +572,10 @@ namespace Velviza.FRS.Datalink.Base.Logic
                 // was actually written.
                 if (!_stopExporting && ProgressChanged != null)
                 {
-                    progEvent.Text = "Export Complete!";
+                    progEvent.Text = exportFailed ? "Export Failed" : "Export Complete!";
                     progEvent.IsComplete = true;
                     ProgressChanged(this, progEvent);
-                    if (exportedMapsCount > 0)
+                    if (exportedMapsCount > 0 && !exportFailed)
                     {
                         MessageBox.Show("Export Successful!", "FRS Datalink");
                     }
