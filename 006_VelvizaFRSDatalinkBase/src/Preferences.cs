@@ -453,7 +453,7 @@ namespace Velviza.FRS.Datalink.Base
             {
                 try
                 {
-                    using (Stream fs = new FileStream(filePath, FileMode.Open))
+                    using (Stream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                     {
                         // Deserialize
                         XmlSerializer serializer = new XmlSerializer(typeof(Preferences));
