@@ -73,8 +73,8 @@ namespace Velviza.FRS.Logger
 		{
 			var fileStream = OpenOrCreateFile(out var streamWriter);
 			var dataBuilder = new StringBuilder();
-			// The timestamp's own commas fill the date and time columns whatever the separator is.
-			dataBuilder.Append(GetDateTime());
+			// The timestamp's commas are swapped for the separator to fill the date and time columns.
+			dataBuilder.Append(GetDateTime().Replace(",", seperator));
 
 			foreach (var identifier in identifiers)
 			{
