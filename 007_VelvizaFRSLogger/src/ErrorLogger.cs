@@ -68,6 +68,12 @@ namespace Velviza.FRS.Logger
 		/// </summary>
 		private static void DoLogCreateOrOpen(FileType type, string path, int sizeLimit)
 		{
+			// A log left open by an earlier call still holds its stream.
+			if (_fileStream != null && _fileStream.CanWrite)
+			{
+				CloseLog();
+			}
+
 			//Reset our last known position;
 			_lastKnownCircularFilePosition = 0;
 
