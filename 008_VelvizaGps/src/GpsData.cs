@@ -198,7 +198,7 @@ namespace Velviza.Gps
         public void StartCollecting()
         {
             // Drops strings left over from a previous session before new ones arrive.
-            this._gpsStrings.Clear();
+            lock (this._gpsStrings) { this._gpsStrings.Clear(); }
             // Connect to the serial port and start receiving data from it
             if (!this._reader.Connect()) { throw new GpsReaderException("Unable to connect to the GPS reciever."); }
             // Start parsing the strings received from the serial port after enabling the GPS reciever
@@ -223,7 +223,7 @@ namespace Velviza.Gps
                 catch (ThreadAbortException){} 
             }
             // Cleared after the parse thread is stopped, so it cannot dequeue anything further.
-            this._gpsStrings.Clear();
+            lock (this._gpsStrings) { this._gpsStrings.Clear(); }
             this._reader.Disconnect(); // Disable the GPS reciever and close the serial port
             // Only Mode2 and the fix indicator are reset, which makes FixAvailable false.
             // Position, speed, course and the DOP values keep their last values.
@@ -291,7 +291,7 @@ namespace Velviza.Gps
         {
             // While parsing is disabled, strings are dropped on arrival rather than queued.
             // RawOutput, which fires on dequeue, is then silent too.
-            if (!this.DisableNmeaParsing) { this._gpsStrings.Enqueue(e.GpsString); }
+            if (!this.DisableNmeaParsing) { lock (this._gpsStrings) { this._gpsStrings.Enqueue(e.GpsString); } }
         }
 
         void HandleSerialPortError(object sender, SerialPortErrorEventArgs e)
@@ -306,7 +306,7 @@ namespace Velviza.Gps
                 }
                 catch (ThreadAbortException){}
             }
-            this._gpsStrings.Clear();
+            lock (this._gpsStrings) { this._gpsStrings.Clear(); }
             this.ComLost?.Invoke(this, new SerialPortErrorEventArgs(e.Message));
             return;
         }
@@ -333,7 +333,8 @@ namespace Velviza.Gps
                 try
                 {
                     // Retrieve the next string to process
-                    var neuentry = this._gpsStrings.Dequeue();
+                    string neuentry;
+                    lock (this._gpsStrings) { neuentry = this._gpsStrings.Dequeue(); }
                     // Raised before validation, so handlers also see strings that fail
                     // verification.
                     if (!this.DisableRawOutput) { this.TriggerOutputRaw(neuentry); }
@@ -481,6 +482,7 @@ namespace Velviza.Gps
                     if ((satellite.Id == 33) || (satellite.Id == 120)) { arrayNumber = 35; }
                     if ((satellite.Id == 37) || (satellite.Id == 124)) { arrayNumber = 36; }
                     if ((satellite.Id == 39) || (satellite.Id == 126)) { arrayNumber = 37; }
+                    if ((arrayNumber < 0) || (arrayNumber >= this._satelliteData.Satellites.Count) || (this._satelliteData.Satellites[arrayNumber] == null)) { continue; }
                     this._satelliteData.Satellites[arrayNumber].IsInUse = true;
                     this._satelliteData.Satellites[arrayNumber].Channel = satellite.Channel;
                     // Reverse lookup from channel to slot, rebuilt from zero on every GSA.
@@ -531,6 +533,7 @@ namespace Velviza.Gps
                     if ((satellite.Id == 33) || (satellite.Id == 120)) { arrayNumber = 35; this._satelliteData.NumberOfEGNOSSatellitesInUse += 1; }
                     if ((satellite.Id == 37) || (satellite.Id == 124)) { arrayNumber = 36; this._satelliteData.NumberOfEGNOSSatellitesInUse += 1; }
                     if ((satellite.Id == 39) || (satellite.Id == 126)) { arrayNumber = 37; this._satelliteData.NumberOfEGNOSSatellitesInUse += 1; }
+                    if ((arrayNumber < 0) || (arrayNumber >= this._satelliteData.Satellites.Count) || (this._satelliteData.Satellites[arrayNumber] == null)) { continue; }
                     try
                     {
                         this._satelliteData.Satellites[arrayNumber].IsVisible = true;
