@@ -203,6 +203,10 @@ namespace Velviza.Gps
             {
                 MessageBox.Show(string.Format("There was an error retrieving the map settings file: {0}", ex.Message));
             }
+            catch (InvalidOperationException ex)
+            {
+                MessageBox.Show(string.Format("There was an error retrieving the map settings file: {0}", ex.Message));
+            }
             return null;
         }
 
