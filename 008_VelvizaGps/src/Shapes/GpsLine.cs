@@ -131,8 +131,7 @@ namespace Velviza.Gps.Shapes
         {
             for (int i = 0; i < _projectedCoordinates.Length; i++)
             {
-                // Absolute offsets lose direction here; the sign is restored in the else branch,
-                // or set by the rotated angle.
+                // Absolute offsets lose direction here; the sign is restored in each branch.
                 double deltaX = Math.Abs(projectedCenter.X - _projectedCoordinates[i].X);
                 double deltaY = Math.Abs(projectedCenter.Y - _projectedCoordinates[i].Y);
 
@@ -140,7 +139,9 @@ namespace Velviza.Gps.Shapes
                 {
                     // The arguments are (x, y), which measures the angle from the vertical axis,
                     // as a bearing is measured from north.
-                    double direction = Math.Atan2(deltaX, deltaY).ToRadians();
+                    if (_projectedCoordinates[i].X < projectedCenter.X) deltaX = -deltaX;
+                    if (_projectedCoordinates[i].Y < projectedCenter.Y) deltaY = -deltaY;
+                    double direction = Math.Atan2(deltaX, deltaY).ToDegrees();
 
                     double adjustedDirection = direction + rotation;
 
