@@ -104,11 +104,11 @@ namespace Velviza.Gps.Shapes
         /// <param name="graphics">Graphics to write onto</param>
         public void Draw(MapSettings mapSettings, Graphics graphics)
         {
-            // A polygon with three or fewer vertices is never drawn, so a triangle stays invisible
-            // here; the check runs before the color lookup.
-            if (_screenCoordinates.Length <= 3) return;
+            // A polygon with fewer than three vertices is never drawn; the check runs before the
+            // color lookup.
+            if (_screenCoordinates.Length < 3) return;
             var color = mapSettings.GetPolygonColor();
-            //  Only bother showing the polygon if there's more than three coordinates.
+            //  Only bother showing the polygon if there's at least three coordinates.
             if (mapSettings.FillPolygon)
             {
                 Drawer.DrawFilledPolygon(graphics, _screenCoordinates, color);
@@ -241,7 +241,7 @@ namespace Velviza.Gps.Shapes
         {
             for (var i = 0; i < _projectedCoordinates.Length; i++)
             {
-                // The sign of each delta is lost here and restored below in the unrotated branch.
+                // The sign of each delta is lost here and restored below in each branch.
                 var deltaX = Math.Abs(projectedCenter.X - _projectedCoordinates[i].X);
                 var deltaY = Math.Abs(projectedCenter.Y - _projectedCoordinates[i].Y);
 
@@ -262,7 +262,15 @@ namespace Velviza.Gps.Shapes
                 else
                 {
                     // We need to rotate the projected coordinate, so math gets a little funny.
-                    var angle = Math.Atan2(deltaX, deltaY).ToRadians();
+                    if (_projectedCoordinates[i].X < projectedCenter.X)
+                    {
+                        deltaX = -deltaX;
+                    }
+                    if (_projectedCoordinates[i].Y < projectedCenter.Y)
+                    {
+                        deltaY = -deltaY;
+                    }
+                    var angle = Math.Atan2(deltaX, deltaY).ToDegrees();
                     angle += rotation;
                     // Distance from the origin to (deltaX, deltaY), i.e. the point's distance from
                     // the projected center.
@@ -471,8 +479,8 @@ namespace Velviza.Gps.Shapes
         public double GetPerimeter()
         {
             double perimeter = 0;
-            // Sums only the open chain from the first to the last vertex; the closing edge back to
-            // the first vertex is not added. Square (0,0),(1,0),(1,1),(0,1) gives 3.
+            // Sums the chain from the first to the last vertex plus the closing edge back to the
+            // first vertex. Square (0,0),(1,0),(1,1),(0,1) gives 4.
             if (_projectedCoordinates.Length > 1)
             {
                 var start = _projectedCoordinates[0];
@@ -482,6 +490,7 @@ namespace Velviza.Gps.Shapes
                     perimeter += GetDistance(start, end);
                     start = end;
                 }
+                perimeter += GetDistance(start, _projectedCoordinates[0]);
             }
             return perimeter;
         }
@@ -505,8 +514,8 @@ namespace Velviza.Gps.Shapes
                 xxValue[_projectedCoordinates.Length - 1] = 0;
                 yyValue[_projectedCoordinates.Length - 1] = 0;
 
-                // Pairs only consecutive vertices; the wrap term from the last vertex back to the
-                // first is not added.
+                // Pairs consecutive vertices; the wrap term from the last vertex back to the first
+                // is added after the loop.
                 for (var i = 0; i < _projectedCoordinates.Length - 1; i++)
                 {
                     // Pairs with a not-yet-projected vertex are left out.
@@ -517,9 +526,14 @@ namespace Velviza.Gps.Shapes
                         area += xx - yy;
                     }
                 }
+                var last = _projectedCoordinates.Length - 1;
+                if (_projectedCoordinates[last] != null && _projectedCoordinates[0] != null)
+                {
+                    area += _projectedCoordinates[last].X*_projectedCoordinates[0].Y -
+                            _projectedCoordinates[last].Y*_projectedCoordinates[0].X;
+                }
             }
-            // Square (0,0),(2,0),(2,2),(0,2): the pairs give 0+4+4=8, halved to 4, whereas the
-            // full shoelace would be 4 as well only because the wrap term here is 0.
+            // Square (0,0),(2,0),(2,2),(0,2): the terms give 0+4+4+0=8, halved to 4.
             area /= 2;
             // Area is still a *signed* quantity, taking the absolute value will remedy this.
             area = Math.Abs(area);
