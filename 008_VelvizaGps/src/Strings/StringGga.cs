@@ -168,9 +168,8 @@ namespace Velviza.Gps.Strings
 
             if (totalLength >= 14)
             {
-                // Read as an integer, so a fractional age such as "3.5" fails to parse and gives
-                // 0.
-                AgeOfDiffCorr = parser.GetInt(gpsArray[13]);
+                // Read as a double, so a fractional age such as "3.5" is kept.
+                AgeOfDiffCorr = parser.GetDouble(gpsArray[13]);
             }
 
             if (totalLength >= 15)
