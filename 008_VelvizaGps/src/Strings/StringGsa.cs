@@ -6,8 +6,8 @@ using Velviza.FRS.Base;
 namespace Velviza.Gps.Strings {
     public sealed class StringGsa : IStringParser {
         /// <summary>
-        /// Parse only adds to this list, so reusing one instance accumulates satellites from
-        /// earlier messages.
+        /// Parse replaces the contents of this list with the satellites of each accepted
+        /// message.
         /// </summary>
         readonly List<Satellite> _satellitesInUse;
 
@@ -58,6 +58,8 @@ namespace Velviza.Gps.Strings {
             if ( sections.Length == 18 ) {
                 //Set our gsa string data .
                 MessageId = sections[0];
+
+                _satellitesInUse.Clear();
 
                 Mode1 = parser.GetMode1(sections[1]);
                 Mode2 = parser.GetMode2(sections[2]);
