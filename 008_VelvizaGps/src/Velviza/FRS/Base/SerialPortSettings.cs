@@ -58,7 +58,7 @@ namespace Velviza.FRS.Base {
             // A bare file name gives an empty directory here, which Directory.Exists reports as
             // missing and CreateDirectory rejects.
             string fileDirectory = Path.GetDirectoryName(filePath);
-            if ( !Directory.Exists(fileDirectory) ) {
+            if ( !String.IsNullOrEmpty(fileDirectory) && !Directory.Exists(fileDirectory) ) {
                 Directory.CreateDirectory(fileDirectory);
             }
 
