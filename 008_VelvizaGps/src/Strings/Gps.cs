@@ -237,8 +237,8 @@ namespace Velviza.Gps.Strings
     public sealed class StringGsv : IStringParser
     {
         /// <summary>
-        /// Parse only appends to this list and never clears it. Satellites from every sentence
-        /// parsed by the same instance therefore accumulate, duplicates included.
+        /// Parse appends each message's satellites to this list and clears it at the first
+        /// message of a cycle, so it holds the satellites of the current cycle's messages.
         /// </summary>
         private readonly List<Satellite> _satellitesInView;
 
@@ -318,6 +318,10 @@ namespace Velviza.Gps.Strings
                 NumberOfMessages = sp.GetInt(elements[1]);
                 MessageNumber = sp.GetInt(elements[2]);
                 NumberOfSatellitesInView = sp.GetInt(elements[3]);
+                if (MessageNumber == 1)
+                {
+                    _satellitesInView.Clear();
+                }
             }
 
             // Each GSV string can contain up to four satellite sections
@@ -1316,8 +1320,16 @@ namespace Velviza.Gps.Shapes
 
             if (rotation != 0)
             {
+                if (_projectedCoordinate.X < projectedCenter.X)
+                {
+                    distanceFromProjectedCenterX = -distanceFromProjectedCenterX;
+                }
+                if (_projectedCoordinate.Y < projectedCenter.Y)
+                {
+                    distanceFromProjectedCenterY = -distanceFromProjectedCenterY;
+                }
                 //Calculate the angle to rotate our point by.
-                double angle = MathExtensions.ToRadians(Math.Atan2(distanceFromProjectedCenterX, distanceFromProjectedCenterY));
+                double angle = Math.Atan2(distanceFromProjectedCenterX, distanceFromProjectedCenterY).ToDegrees();
 
                 //Rotate that point by the angle rotation from the Center
                 angle = angle + rotation;
