@@ -243,6 +243,9 @@ namespace Velviza.Tests.FieldLayout
             Assert.Equal(FrsFieldLayout.GetResourceString("DeleteLeftBasePointPrompt"), _messages.Single());
             Assert.False(mapper.HasLeftBasePoint);
             Assert.True(Find<Panel>(screen, p => p.Name == "pnlBaselineInfo").Enabled);
+            // A fix while the map follows the position has no left base point to pan from.
+            mapper.TrackCurrentPosition = true;
+            mapper.SetCurrentPosition(Right);
         }
 
         [Fact]
@@ -344,6 +347,20 @@ namespace Velviza.Tests.FieldLayout
             TapButton(screen, "btnExtent");
             Assert.True(mapper.AtExtent);
             Assert.Equal(leftBase, Marker(screen, "_baseLeft").ScreenCoordinate);
+        }
+
+        [Fact]
+        public void ZoomStepsFromTheZoomItWasSetTo()
+        {
+            var zoom = new Zoom { MinimumZoom = 0.5, MaximumZoom = 50 };
+            zoom.ZoomIn();
+            zoom.ZoomIn();
+            zoom.SetZoom(1);
+            zoom.ZoomIn();
+            Assert.Equal(2.5, zoom.CurrentZoom);
+            zoom.ZoomToMax();
+            zoom.ZoomOut();
+            Assert.Equal(25, zoom.CurrentZoom);
         }
 
         [Fact]

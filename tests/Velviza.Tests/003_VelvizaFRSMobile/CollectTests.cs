@@ -346,6 +346,9 @@ namespace Velviza.Tests.Mobile
 
                     grid.ActiveColumnIndex = 2;
                     Assert.Null(grid.Cells[plot, 3].Style);
+                    // The columns rebuilt, as the List tab rebuilds them after a new trait order.
+                    var session = Velviza.FRS.Base.CollectData.CommonCollectionData.Instance;
+                    Find<Velviza.FRS.Mobile.Controls.ListView>(screen).LoadListViewColumns(session.CurrentTemplateTraitList, session.IdentifierList, false);
                     _answers.Enqueue(DialogResult.Yes);
                     Type(grid, "5");
                     Assert.Equal(FrsBase.GetResourceString("OverwriteDataQuestion"), _messages.Single());

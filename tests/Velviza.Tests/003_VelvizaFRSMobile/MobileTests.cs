@@ -328,6 +328,20 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(Map.MapType.Grid, map.Type);
             Assert.Equal("5x8", map.MapSize.RangesDeep + "x" + map.MapSize.RowsWide);
             Assert.Equal(101, map.StartingPlotIdentifier);
+
+            // Saved again from its edit screen, it keeps the rows it has.
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("Plots");
+            TapCell(list, row, 0);
+            RunWhenShown<AddEditMapScreen>(() => TapCell(list, row, 4), edit =>
+                {
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.False(edit.Visible);
+                });
+            Assert.Equal(8, ReadMap(Path.Combine(_maps, "Plots.sdf")).MapSize.RowsWide);
         }
 
         [Fact]
@@ -367,6 +381,33 @@ namespace Velviza.Tests.Mobile
             Assert.False(File.Exists(trial));
             Assert.Equal("Renamed", ReadMap(Path.Combine(_maps, "Renamed.sdf")).Name);
             Assert.Equal(new[] { "Renamed", "Test" }, Names(list).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void AMapIsNotRenamedOntoAnotherMapsFile()
+        {
+            string trial = Path.Combine(_maps, "Trial.sdf");
+            FrsDatabase.Instance.Map.Disconnect();
+            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
+            FrsDatabase.Instance.Map.Disconnect();
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("Trial");
+            TapCell(list, row, 0);
+            RunWhenShown<AddEditMapScreen>(() => TapCell(list, row, 4), edit =>
+                {
+                    Find<DetailView>(edit).Items["MapName"].Text = "Test";
+                    var toolbar = Find<ToolbarControl>(edit, t => t.Name == "toolbar");
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 2);
+                    TapItem(toolbar, 4);
+                    Assert.Equal(FrsMobile.GetResourceString("MapNameAlreadyExistsErrorMessage"), _messages.Single());
+                    Assert.True(edit.Visible);
+                    edit.Close();
+                });
+
+            Assert.Equal("Trial", ReadMap(trial).Name);
+            Assert.Equal("Test", ReadMap(Path.Combine(_maps, "Test.sdf")).Name);
         }
 
         [Fact]

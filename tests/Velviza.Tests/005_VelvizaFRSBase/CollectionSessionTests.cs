@@ -101,5 +101,14 @@ namespace Velviza.Tests.Base
             Assert.Equal(new[] {"Height"}, ccd.CurrentTemplateTraitList.Select(t => t.Name));
             Assert.Contains(ccd.IdentifierList, i => i.Name == "SubRange");
         }
+
+        [Fact]
+        public void TheSubPlotLevelIsRefusedOnAMapWithoutSubPlots()
+        {
+            CommonCollectionData ccd = Machine.StartCollecting(Machine.NewMap("Field", 2, 2), Height);
+            Assert.Throws<Velviza.Frs.Database.Exceptions.RecordNotFoundException>(
+                () => ccd.CurrentSelectedCollectionLevel = SystemData.CollectionLevels.SubPlot);
+            Assert.Equal(SystemData.CollectionLevels.Plot, ccd.CurrentSelectedCollectionLevel);
+        }
     }
 }

@@ -115,6 +115,15 @@ namespace Velviza.Tests.Base
             logic.SetCurrentCollectionLevelFromIndex((int)SystemData.CollectionLevels.SubPlot);
             Assert.False(logic.CollectSettingsItems[2].IsVisible);
             Assert.True(logic.CollectSettingsItems[3].IsVisible);
+
+            // Back at plot level the plot template is the one shown, not the sub-plot placeholder.
+            Machine.AddTemplate("Summer", NewTrait("Awns"));
+            logic = new CollectDataSettingsLogic();
+            logic.SetCurrentPlotTemplateFromIndex(1);
+            logic.SetCurrentCollectionLevelFromIndex((int)SystemData.CollectionLevels.SubPlot);
+            logic.SetCurrentPlotTemplateFromIndex(CollectDataSettingsLogic.PlotTemplateForSubPlotting);
+            logic.SetCurrentCollectionLevelFromIndex((int)SystemData.CollectionLevels.Plot);
+            Assert.Equal("Summer", logic.CurrentPlotTemplate.Name);
         }
 
         [Fact]
@@ -128,6 +137,10 @@ namespace Velviza.Tests.Base
             File.WriteAllText(Path.Combine(exports, "Field(1).csv"), "taken");
             logic.GetUniqueFileName("Field", exports);
             Assert.Equal("Field(2)", logic.UniqueFileName);
+            // Brackets holding no number are part of the name.
+            File.WriteAllText(Path.Combine(exports, "Field (north).csv"), "taken");
+            logic.GetUniqueFileName("Field (north)", exports);
+            Assert.Equal("Field (north)(1)", logic.UniqueFileName);
         }
 
         [Fact]

@@ -11,6 +11,7 @@ namespace Velviza.Tests.Base
         [Theory]
         [InlineData("Integer", 3, 0, "-123", "12.5")]
         [InlineData("Integer", 3, 0, "999", "1000")]
+        [InlineData("Integer", 10, 0, "2147483647", "2147483648")]
         [InlineData("Float", 5, 2, "-123.45", "1234.5")]
         [InlineData("Float", 5, 2, "0012.5", "12.345")]
         [InlineData("Float", 5, 2, "123", "1234")]
@@ -39,6 +40,7 @@ namespace Velviza.Tests.Base
             Assert.True(TraitDataVerifier.TraitNeedsDecimal(trait, "123"));
             Assert.False(TraitDataVerifier.TraitNeedsDecimal(trait, "12"));
             Assert.Equal("123.45", TraitDataVerifier.AddDecimalToString(trait, "12345"));
+            Assert.Equal("103.45", TraitDataVerifier.AddDecimalToString(trait, "10345"));
         }
     }
 }

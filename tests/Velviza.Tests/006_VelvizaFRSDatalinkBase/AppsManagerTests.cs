@@ -70,6 +70,21 @@ namespace Velviza.Tests.DatalinkBase
         }
 
         [Fact]
+        public void AFailedCabCopyEndsTheDeployWithAnError()
+        {
+            using (var handheld = new Handheld())
+            {
+                handheld.PutOnDevice(@"\Application Data\Velviza Systems\Deploy", "not a folder");
+                var controller = new AppsManagerController(handheld.Manager);
+                var deploy = new AppDeployController(controller.GetDeployableApplication("Field Layout"), CreateJsRapiEx(handheld));
+                string last = null;
+                deploy.ProgressChanged += (s, e) => last = e.Text;
+                Handheld.RunToCompletion(h => deploy.ProgressChanged += h, deploy.StartInstall);
+                Assert.StartsWith("Install Error:", last);
+            }
+        }
+
+        [Fact]
         public void InstallerCabsAreFoundForCopying()
         {
             var finder = new DeployableApplicationFinder(Path.Combine(ExeFolder, "Deploy"));

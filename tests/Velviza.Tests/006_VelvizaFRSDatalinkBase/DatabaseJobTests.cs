@@ -203,6 +203,24 @@ namespace Velviza.Tests.DatalinkBase
         }
 
         [Fact]
+        public void AnExportFolderThatCannotBeMadeEndsTheExportWithAnError()
+        {
+            using (var handheld = new Handheld())
+            {
+                string notAFolder = Path.Combine(handheld.Root, "out");
+                File.WriteAllText(notAFolder, "a file");
+                using (var controller = new MapDataExportController(PreferencesIn(handheld), new FileUtilities(handheld.Manager)))
+                {
+                    string last = null;
+                    controller.ProgressChanged += (s, e) => last = e.Text;
+                    controller.StartExporting(notAFolder);
+                    Assert.Equal(1, Handheld.CloseMessageBoxes(() => !controller.IsExporting));
+                    Assert.Equal("Export Failed", last);
+                }
+            }
+        }
+
+        [Fact]
         public void MapDataIsExportedWithTheChosenIdentifiers()
         {
             using (var handheld = new Handheld())

@@ -82,6 +82,20 @@ namespace Velviza.Tests.DatalinkBase
         }
 
         [Fact]
+        public void ACopyToAMissingFolderIsReportedNotFatal()
+        {
+            using (var handheld = new Handheld())
+            {
+                handheld.PutOnDevice(RemoteMaps + @"\North.sdf", "north");
+                var files = new FileUtilities(handheld.Manager);
+                files.StartCopyRemoteFilesToLocal(files.GetRemoteFiles(RemoteMaps, "sdf"), Path.Combine(handheld.Root, "missing"), true);
+                Assert.True(SpinWait.SpinUntil(() => System.Windows.Forms.Application.OpenForms.Count > 0, 30000));
+                Assert.Equal(1, Handheld.CloseMessageBoxes(() => System.Windows.Forms.Application.OpenForms.Count == 0));
+                Assert.Contains("Local folder does not exist or is not valid.", handheld.ErrorLog);
+            }
+        }
+
+        [Fact]
         public void DeviceCallsWithoutAHandheldAreRefused()
         {
             using (var handheld = new Handheld(cradled: false))

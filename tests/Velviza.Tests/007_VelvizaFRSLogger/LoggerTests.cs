@@ -74,6 +74,12 @@ namespace Velviza.Tests.Logger
             Assert.Equal("Date,Time,Plot,Height,Rep", lines[0]);
             Assert.EndsWith(",101,42,1", lines[1]);
             Assert.Equal(5, lines[1].Split(',').Length);
+
+            // Another list separator divides the date and the time as well.
+            BackupLogger.MapName = "Semicolons";
+            BackupLogger.WriteBackUpHeader(identifiers, traits, extra, ";");
+            BackupLogger.WriteBackUp(identifiers, traits, extra, ";");
+            Assert.Equal(5, File.ReadAllLines(folder + "Semicolons_backup.csv")[1].Split(';').Length);
         }
 
         [Fact]
