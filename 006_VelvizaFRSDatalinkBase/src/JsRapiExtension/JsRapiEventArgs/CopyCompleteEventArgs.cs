@@ -4,6 +4,7 @@ namespace Velviza.FRS.Datalink.Base.JsRapiExtension.JsRapiEventArgs
 
     /// <summary>
     /// The copy complete event args.
+    /// Sent when a copy finishes; ProgressStep is the step the copy reached.
     /// </summary>
     public class CopyCompleteEventArgs : EventArgs
     {
