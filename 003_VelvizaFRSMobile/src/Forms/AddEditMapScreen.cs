@@ -28,7 +28,7 @@ namespace Velviza.FRS.Mobile.Forms
         /// <summary>
         /// The values are indices into pageView.Items and must match the item order of the detail
         /// view template. The gaps are items that have no name here; the code elsewhere uses raw
-        /// indices 1, 11, 18 and 19 for some of them.
+        /// indices 18 and 19 for two of them.
         /// </summary>
         private enum ControlEnum
         {
@@ -730,14 +730,14 @@ namespace Velviza.FRS.Mobile.Forms
                     // removed and focus is returned to the field.
                     if (!ValidateMapName())
                     {
-                        var mapName = (string) pageView.Items[1].Value;
+                        var mapName = (string) pageView.Items[(int) ControlEnum.MapName].Value;
                         if (!string.IsNullOrEmpty(mapName))
                         {
                             var nameLength = mapName.Length;
                             var newmapName = mapName.Remove(nameLength - 1, 1);
-                            pageView.Items[1].Value = newmapName;
+                            pageView.Items[(int) ControlEnum.MapName].Value = newmapName;
                         }
-                        pageView.Items[1].SetFocus();
+                        pageView.Items[(int) ControlEnum.MapName].SetFocus();
                     }
                     break;
                 case "ContainsSubPlots":
@@ -936,8 +936,7 @@ namespace Velviza.FRS.Mobile.Forms
             {
                 var newMapPath = Path.Combine(_systemData.MapDirectory, _mapSubPlotDataSource.Name + _database.Map.MapExtension);
                 var rowsDoubled = false;
-                // Item 11 is RangeRowPage in ControlEnum.
-                pageView.Items[11].SetFocus();
+                pageView.Items[(int) ControlEnum.RangeRowPage].SetFocus();
                 try
                 {
                     // In new-file mode an existing file of the same name is an error; the catch
@@ -1073,7 +1072,7 @@ namespace Velviza.FRS.Mobile.Forms
                 catch (InvalidDatabaseFileNameException)
                 {
                     FrsMobile.DisplayMessageFromResource("InvalidMapNameErrorMessage");
-                    pageView.Items[1].SetFocus();
+                    pageView.Items[(int) ControlEnum.MapName].SetFocus();
                     rval = false;
                 }
                 catch (DiskFullForDatabaseException)
@@ -1085,7 +1084,7 @@ namespace Velviza.FRS.Mobile.Forms
                 catch (DatabaseFileAlreadyExistsException)
                 {
                     FrsMobile.DisplayMessageFromResource("MapNameAlreadyExistsErrorMessage");
-                    pageView.Items[1].SetFocus();
+                    pageView.Items[(int) ControlEnum.MapName].SetFocus();
                     rval = false;
                 }
                 catch (Exception ex)
@@ -1229,14 +1228,14 @@ namespace Velviza.FRS.Mobile.Forms
             if (!string.IsNullOrEmpty(_mapSubPlotDataSource.Name))
             {
                 rval = true;
-                pageView.Items[1].ErrorMessage = string.Empty;
+                pageView.Items[(int) ControlEnum.MapName].ErrorMessage = string.Empty;
             }
             else
             {
                 //Display an error on the first record.
-                pageView.Items[1].ErrorBackground = ErrorBackground.RedLine;
+                pageView.Items[(int) ControlEnum.MapName].ErrorBackground = ErrorBackground.RedLine;
                 var errorMsg = FrsMobile.GetResourceString("NameNotEmpty");
-                pageView.Items[1].ErrorMessage = errorMsg;
+                pageView.Items[(int) ControlEnum.MapName].ErrorMessage = errorMsg;
 
                 // The keyboard is hidden while the message box is shown, and reopened afterwards
                 // only if it was showing before.
@@ -1246,7 +1245,7 @@ namespace Velviza.FRS.Mobile.Forms
 
                 MessageBox.Show(errorMsg);
 
-                pageView.Items[1].SetFocus();
+                pageView.Items[(int) ControlEnum.MapName].SetFocus();
 
                 if (tmpKeyboardShowing)
                 {
@@ -1281,7 +1280,7 @@ namespace Velviza.FRS.Mobile.Forms
 
                 // The handler is attached again after every template load, because loading a
                 // template can replace the items in the view.
-                pageView.Items[1].Changed += OnMapNameChanged;
+                pageView.Items[(int) ControlEnum.MapName].Changed += OnMapNameChanged;
 
                 // On an orientation change, the page view is reloaded and the toolbar is returned
                 // to its first-page state. The first resize only marks the UI as loaded.
