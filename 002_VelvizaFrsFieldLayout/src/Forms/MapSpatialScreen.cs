@@ -1190,13 +1190,11 @@ namespace Velviza.Frs.FieldLayout.Forms
             this.btnDeselectPlot.Text = FrsFieldLayout.GetResourceString("DeselectLabel");
             // ReSharper restore RedundantStringFormatCall
 
-            this.toolbarMain.Items[0].Text = FrsFieldLayout.GetResourceString("MenuLabel");
-	    // The order of these items must match NavigateButtonIndex, MeasureButtonIndex,
-	    // EditButtonIndex and DiagnosticsButtonIndex.
-	    this.toolbarMap.Items[0].Text = FrsFieldLayout.GetResourceString("NavigateLabel");
-	    this.toolbarMap.Items[1].Text = FrsFieldLayout.GetResourceString("MeasureLabel");
-	    this.toolbarMap.Items[2].Text = FrsFieldLayout.GetResourceString("EditLabel");
-	    this.toolbarMap.Items[3].Text = FrsFieldLayout.GetResourceString("DiagnosticsLabel");
+            this.toolbarMain.Items[MenuButtonIndex].Text = FrsFieldLayout.GetResourceString("MenuLabel");
+	    this.toolbarMap.Items[NavigateButtonIndex].Text = FrsFieldLayout.GetResourceString("NavigateLabel");
+	    this.toolbarMap.Items[MeasureButtonIndex].Text = FrsFieldLayout.GetResourceString("MeasureLabel");
+	    this.toolbarMap.Items[EditButtonIndex].Text = FrsFieldLayout.GetResourceString("EditLabel");
+	    this.toolbarMap.Items[DiagnosticsButtonIndex].Text = FrsFieldLayout.GetResourceString("DiagnosticsLabel");
 
             // This runs after every template load, so the flags apply to the items currently
             // loaded.
