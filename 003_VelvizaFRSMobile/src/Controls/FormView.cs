@@ -604,7 +604,7 @@ namespace Velviza.FRS.Mobile.Controls
 				_txtData.Top = _traitList.Top + rowTop + rowHeight/2 - _txtData.Height/2;
 				// Example at 96 dpi with the control at x = 0: 250 − 110 − 3 − 7 = 130, which
 				// leaves room for the scroll bar.
-				_txtData.Left = Right - _txtData.Width - 3 * ((int)CurrentAutoScaleDimensions.Height / QvgaDpi) - traitsScrollBar.Width;
+				_txtData.Left = Right - _txtData.Width - TextRightPadding * ((int)CurrentAutoScaleDimensions.Height / QvgaDpi) - traitsScrollBar.Width;
 
 				_txtData.ResumeLayout();
 				ResumeLayout();
@@ -641,7 +641,7 @@ namespace Velviza.FRS.Mobile.Controls
 				_datePicker.Top = _traitList.Top + rowTop + rowHeight/2 - _datePicker.Height/2;
 				// Example at 96 dpi with the control at x = 0: the picker goes at 250 − 100 − 3 =
 				// 147 and the button at 147 − 26 − 3 = 118.
-				_datePicker.Left = Right - _datePicker.Width - 3 * ((int)CurrentAutoScaleDimensions.Height / QvgaDpi);
+				_datePicker.Left = Right - _datePicker.Width - TextRightPadding * ((int)CurrentAutoScaleDimensions.Height / QvgaDpi);
 				_calendarButton.Top = _traitList.Top + rowTop + rowHeight/2 - _calendarButton.Height/2;
 				_calendarButton.Left = _datePicker.Left - _calendarButton.Width - 3 * ((int)CurrentAutoScaleDimensions.Height / QvgaDpi);
 

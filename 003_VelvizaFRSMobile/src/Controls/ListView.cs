@@ -325,7 +325,7 @@ namespace Velviza.FRS.Mobile.Controls
             int count;
             // At most three identifier columns. _identifiers keeps the full list, but only the
             // first _totalIdentifiers entries are read.
-            for (count = 0; count < identifiers.Count && count < 3; count++)
+            for (count = 0; count < identifiers.Count && count < MaxIdentifierColumns; count++)
             {
                 var identifier = identifiers[count];
                 var col = new Column

@@ -313,7 +313,7 @@ namespace Velviza.FRS.Mobile.Forms
                 _txtData.Top = advancedTree.Top + boundTop + (height / 2) - (_txtData.Height / 2);
                 // The DPI ratio is truncated before multiplying, so the margin is 3 at 131 DPI
                 // (ratio 1) and 6 at 192.
-                _txtData.Left = Right - _txtData.Width - (3 * (int)(CurrentAutoScaleDimensions.Height / QvgaDpi));
+                _txtData.Left = Right - _txtData.Width - (TextRightPadding * (int)(CurrentAutoScaleDimensions.Height / QvgaDpi));
             }
             else
             {
