@@ -154,8 +154,7 @@ namespace Velviza.Gps.Projections
         /// <returns>Returns the p constant.</returns>
         static double CalculateP(double c, double n, double latitude)
         {
-            // The radius is written as a literal here, equal to EarthRadius.
-            var result = 6378137 * (Math.Sqrt(c - 2 * n*Math.Sin(latitude))/n);
+            var result = EarthRadius * (Math.Sqrt(c - 2 * n*Math.Sin(latitude))/n);
             return result;
         }
 

@@ -476,7 +476,7 @@ namespace Velviza.Gps
         {
             [FieldOffset(0), MarshalAs(UnmanagedType.U1)] public BlendOperation BlendOperation;
             [FieldOffset(1), MarshalAs(UnmanagedType.U1)] public BlendFlags BlendFlags;
-            [FieldOffset(2)] public byte SourceConstancAlpha;
+            [FieldOffset(2)] public byte SourceConstantAlpha;
             [FieldOffset(3), MarshalAs(UnmanagedType.U1)] public AlphaFormat AlphaFormat;
         }
 
@@ -500,7 +500,7 @@ namespace Velviza.Gps
                 // A constant alpha for the whole source: 0 is fully transparent and 255 is opaque.
                 // Any per-pixel alpha in the bitmap is ignored, because AlphaFormat is
                 // SourceConstantAlpha.
-                blendFunction.SourceConstancAlpha = (byte) transparency;
+                blendFunction.SourceConstantAlpha = (byte) transparency;
                 blendFunction.AlphaFormat = AlphaFormat.SourceConstantAlpha;
 
                 // When the source and destination sizes differ, the source area is stretched to
