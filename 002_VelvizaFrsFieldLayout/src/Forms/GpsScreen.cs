@@ -396,21 +396,21 @@ namespace Velviza.Frs.FieldLayout.Forms {
                     satellites += string.Format(CultureInfo.InvariantCulture, " {0}", satellite.Id.ToString("00", CultureInfo.InvariantCulture));
                 }
             }
-            foreach (var controlReceptor in _satelliteControls) {
+            foreach (var satelliteControl in _satelliteControls) {
                 // ChannelIndexes maps a signal control's channel (1 to 12) to a slot in
                 // Satellites, so it needs at least 13 entries. A value of 0 means no satellite is
                 // on that channel, and the control is cleared rather than reading slot 0.
-                var i = _satelliteData.ChannelIndexes[controlReceptor.Channel];
+                var i = _satelliteData.ChannelIndexes[satelliteControl.Channel];
                 if (i != 0) {
                     var satelliteInfo = _satelliteData.Satellites[i];
                     if (satelliteInfo != null) {
-                        controlReceptor.UpdateSatelliteInfo(satelliteInfo);
+                        satelliteControl.UpdateSatelliteInfo(satelliteInfo);
                     } else {
-                        controlReceptor.ClearSatelliteInfo();
+                        satelliteControl.ClearSatelliteInfo();
                     }
                 }
                 else {
-                    controlReceptor.ClearSatelliteInfo();
+                    satelliteControl.ClearSatelliteInfo();
                 }
                 
             }
