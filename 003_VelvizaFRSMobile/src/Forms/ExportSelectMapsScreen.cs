@@ -452,7 +452,7 @@ namespace Velviza.FRS.Mobile.Forms
                 // view. Cancelling the folder dialog keeps the current path.
                 case 1:
                     var openDialog = new OpenFolderDialog();
-                    if ((DialogResult)DialogResult.OK == openDialog.ShowDialog())
+                    if (DialogResult.OK == openDialog.ShowDialog())
                     {
                         itemLinkExportPath.Text = openDialog.SelectedDirectoryPath;
                     }
