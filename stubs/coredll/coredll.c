@@ -2,9 +2,9 @@
  * Stand-in for coredll.dll, the Windows CE system library, on Linux under Mono.
  * Mono loads this file (libcoredll.so, beside the assemblies) for DllImport("coredll.dll").
  * Only the calls the code reaches are here:
- *   GetDeviceUniqueID  (004 WindowsCEIdGenerator)  an id for this machine: SHA-1 (libcrypto) of /etc/machine-id and the salt
- *   keybd_event        (005 TabHelper)             the key is sent into the X display through XTest
- *   AlphaBlend         (008 AlphaBlender)          a constant-alpha blend done with cairo on libgdiplus' graphics
+ *   GetDeviceUniqueID  (VelvizaActivation WindowsCEIdGenerator)  an id for this machine: SHA-1 (libcrypto) of /etc/machine-id and the salt
+ *   keybd_event        (VelvizaFRSBase TabHelper)                the key is sent into the X display through XTest
+ *   AlphaBlend         (VelvizaGps AlphaBlender)                 a constant-alpha blend done with cairo on libgdiplus' graphics
  */
 #include <dlfcn.h>
 #include <stdint.h>

@@ -1,4 +1,4 @@
-// Stands in for a serial NMEA GPS receiver (the device 008 Velviza.Gps reads through
+// Stands in for a serial NMEA GPS receiver (the device Velviza.Gps reads through
 // System.IO.Ports.SerialPort). It opens a pseudo-terminal, prints the path of its serial side
 // (e.g. /dev/pts/3) on the first line of standard output, and writes NMEA 0183 sentences to it:
 // GGA, GSA, GSV, RMC and VTG with correct checksums, one fix every interval (1 s by default).

@@ -1,6 +1,6 @@
 // Stands in for Resco MobileForms AdvancedList (Resco.Controls.AdvancedList.AdvancedList): a list whose
 // rows are drawn from row templates and data (bound records or rows added by hand), with a header row,
-// selection, button cells and the events 002/003 handle.
+// selection, button cells and the events Field Layout and FRS Mobile handle.
 using System;
 using System.Collections;
 using System.Drawing;

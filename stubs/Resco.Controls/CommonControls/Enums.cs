@@ -1,4 +1,4 @@
-// Stands in for the enums of Resco's CommonControls (Windows CE): the members 002 and 003 name. Names the callers
+// Stands in for the enums of Resco's CommonControls (Windows CE): the members Field Layout and FRS Mobile name. Names the callers
 // use for the same thing share one value.
 namespace Resco.Controls.CommonControls
 {

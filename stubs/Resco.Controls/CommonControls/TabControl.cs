@@ -1,5 +1,5 @@
 // Stands in for Resco's CommonControls TabControl (Windows CE): pages switched by a strip of tab items, with the
-// members 003 calls. A layout template (README.md) restyles the tabs.
+// members FRS Mobile calls. A layout template (README.md) restyles the tabs.
 using System;
 using System.ComponentModel;
 using System.Drawing;

@@ -1,5 +1,5 @@
 // Stands in for Resco's CommonControls ToolbarControl (Windows CE): a row of image/text items that the user taps,
-// with the members 002 and 003 call. Items come from the designer or from a layout template (README.md).
+// with the members Field Layout and FRS Mobile call. Items come from the designer or from a layout template (README.md).
 using System;
 using System.Collections.Generic;
 using System.Drawing;

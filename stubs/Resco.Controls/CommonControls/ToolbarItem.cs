@@ -1,5 +1,5 @@
 // Stands in for Resco's CommonControls ToolbarItem (Windows CE): one button, label or tab of a ToolbarControl,
-// with the members 002 and 003 set.
+// with the members Field Layout and FRS Mobile set.
 using System.Drawing;
 
 namespace Resco.Controls.CommonControls

@@ -1,5 +1,5 @@
 // Stands in for Resco MobileForms DetailView (Resco.Controls.DetailView): the enums, event
-// arguments and delegates the callers in 002/003 use.
+// arguments and delegates the callers in Field Layout and FRS Mobile use.
 using System;
 using System.Drawing;
 

@@ -1,5 +1,5 @@
 // Stands in for Resco's Keyboard CustomKeyboard (Windows CE): an on-screen keyboard whose layouts come from a layout
-// template (README.md), with the members 002 and 003 call.
+// template (README.md), with the members Field Layout and FRS Mobile call.
 using System;
 using System.Collections.Generic;
 using System.Drawing;

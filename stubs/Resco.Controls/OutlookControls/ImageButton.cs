@@ -1,5 +1,5 @@
 // Stands in for Resco's OutlookControls ImageButton (Windows CE): a button drawn from images, a text and gradients,
-// with the members 002 and 003 set. Click is the ordinary Control.Click.
+// with the members Field Layout and FRS Mobile set. Click is the ordinary Control.Click.
 using System;
 using System.ComponentModel;
 using System.Drawing;

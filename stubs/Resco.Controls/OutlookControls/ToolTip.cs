@@ -1,5 +1,5 @@
 // Stands in for Resco's OutlookControls ToolTip (Windows CE): a box with an optional title bar and a message,
-// shown over a form, with the members 002 and 003 call.
+// shown over a form, with the members Field Layout and FRS Mobile call.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -1,4 +1,4 @@
-// Stands in for the enums of Resco's ScrollBar (Windows CE): the members 002 and 003 name.
+// Stands in for the enums of Resco's ScrollBar (Windows CE): the members Field Layout and FRS Mobile name.
 namespace Resco.Controls.ScrollBar
 {
     /// <summary>

@@ -1,5 +1,5 @@
 // Stands in for Resco's ScrollBar VScrollBar and HScrollBar (Windows CE): drawn scroll bars with tracks, a thumb
-// and arrow buttons, with the members 002 and 003 set and those the list and grid stand-ins drive.
+// and arrow buttons, with the members Field Layout and FRS Mobile set and those the list and grid stand-ins drive.
 using System;
 using System.Drawing;
 using System.Windows.Forms;

@@ -9,7 +9,7 @@ namespace Velviza.Tests.DatalinkBase
 {
     /// <summary>
     /// A temp folder holding a handheld (the RAPI stand-in's device folder), the user's config folder and
-    /// the error log; the handheld is cradled and connected through a DeviceManager as 001 does at start.
+    /// the error log; the handheld is cradled and connected through a DeviceManager as Datalink does at start.
     /// </summary>
     internal sealed class Handheld : IDisposable
     {

@@ -32,7 +32,7 @@ namespace Velviza.Tests.DatalinkBase
             return (Preferences)new XmlSerializer(typeof(Preferences)).Deserialize(new StringReader(xml));
         }
 
-        /// <summary>Imports a range/row CSV into a new map in the maps folder, as 001's ImportCreateMaps does.</summary>
+        /// <summary>Imports a range/row CSV into a new map in the maps folder, as Datalink's ImportCreateMaps does.</summary>
         private static ImportMapAttributes ImportMap(Handheld handheld, string name)
         {
             string csv = Path.Combine(handheld.Folder("imports"), name + ".csv");

@@ -21,7 +21,7 @@ namespace Velviza.Tests.DatalinkBase
             get { return AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/'); }
         }
 
-        /// <summary>As 001's AppsManager builds it: Deploy\JsRapiEx.dll beside the program.</summary>
+        /// <summary>As Datalink's AppsManager builds it: Deploy\JsRapiEx.dll beside the program.</summary>
         private static JsRapiEx CreateJsRapiEx(Handheld handheld)
         {
             return new JsRapiEx(handheld.Manager.Rapi, string.Format("{0}{1}", ExeFolder, "\\Deploy\\JsRapiEx.dll"), "\\Program Files\\JsRapiEx\\JsRapiEx.dll");
