@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -10,8 +11,13 @@ using Xunit;
 namespace Velviza.Tests.Base
 {
     [Collection("Database")]
-    public class CollectionSessionTests
+    public class CollectionSessionTests : IDisposable
     {
+        public void Dispose()
+        {
+            Machine.End();
+        }
+
         private static readonly Trait Height = new Trait {Name = "Height", Type = Trait.TraitType.Integer, Length = 3};
         private static readonly Trait Weight = new Trait {Name = "Weight", Type = Trait.TraitType.Float, Length = 5, Precision = 2};
 

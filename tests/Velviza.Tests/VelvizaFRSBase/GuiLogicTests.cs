@@ -13,8 +13,13 @@ using Xunit;
 namespace Velviza.Tests.Base
 {
     [Collection("Database")]
-    public class GuiLogicTests
+    public class GuiLogicTests : IDisposable
     {
+        public void Dispose()
+        {
+            Machine.End();
+        }
+
         private static Trait NewTrait(string name)
         {
             return new Trait {Name = name, Type = Trait.TraitType.Integer, Length = 3};

@@ -18,10 +18,7 @@ namespace Velviza.Tests.Base
     {
         public static string Fresh()
         {
-            if (CommonCollectionData.IsActive)
-            {
-                CommonCollectionData.Instance.DisposeInstance();
-            }
+            End();
             FrsBase.Exit();
             // Exit closes the log but leaves it marked as created; a new machine gets a new log.
             ErrorLogger.IsCreated = false;
@@ -34,6 +31,18 @@ namespace Velviza.Tests.Base
             Directory.CreateDirectory(data.BackupDirectory);
             data.Save();
             return root;
+        }
+
+        /// <summary>
+        /// Ends the collection session a test started while its databases are open, so no later test finds
+        /// one holding databases that are closed by then.
+        /// </summary>
+        public static void End()
+        {
+            if (CommonCollectionData.IsActive)
+            {
+                CommonCollectionData.Instance.DisposeInstance();
+            }
         }
 
         /// <summary>

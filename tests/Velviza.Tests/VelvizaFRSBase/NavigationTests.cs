@@ -16,8 +16,13 @@ using Xunit;
 namespace Velviza.Tests.Base
 {
     [Collection("Database")]
-    public class NavigationTests
+    public class NavigationTests : IDisposable
     {
+        public void Dispose()
+        {
+            Machine.End();
+        }
+
         private static string Walk(CommonCollectionData ccd, Func<bool> move)
         {
             var positions = new List<PlotPosition> {ccd.CurrentPlotPosition};
