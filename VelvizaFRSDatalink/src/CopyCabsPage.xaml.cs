@@ -34,8 +34,8 @@ namespace Velviza.FRS.Datalink
         }
 
         /// <summary>
-        /// Copy stays disabled while the output path is empty or has characters the file system
-        /// rejects, so the handler below never gets those.
+        /// Copy stays disabled while the output path is empty or has invalid path characters, so
+        /// the handler below never gets those.
         /// </summary>
         private void OnCanExecuteCopyCabs(object sender, CanExecuteRoutedEventArgs e)
         {
@@ -46,7 +46,7 @@ namespace Velviza.FRS.Datalink
             }
 
             // Only invalid path characters are tested here; a folder that does not exist yet is
-            // still accepted and is created on execute.
+            // still accepted and is created on execute, where a path it cannot make is reported.
             if (this.outputDirectory.Text.IndexOfAny(Path.GetInvalidPathChars()) != -1)
             {
                 e.CanExecute = false;
@@ -83,6 +83,18 @@ namespace Velviza.FRS.Datalink
                     Directory.CreateDirectory(this.outputDirectory.Text);
                 }
                 catch (IOException ioException)
+                {
+                    System.Windows.Forms.MessageBox.Show(
+                        "The output directory could not be created. Please enter a new output directory.");
+                    return;
+                }
+                catch (ArgumentException argumentException)
+                {
+                    System.Windows.Forms.MessageBox.Show(
+                        "The output directory could not be created. Please enter a new output directory.");
+                    return;
+                }
+                catch (NotSupportedException notSupportedException)
                 {
                     System.Windows.Forms.MessageBox.Show(
                         "The output directory could not be created. Please enter a new output directory.");
