@@ -913,18 +913,19 @@ namespace Velviza.Frs.FieldLayout.Forms
                 return;
             }
 
-            string enteredCharacter = this.txtName.Text[this.txtName.Text.Length - 1].ToString();
             var invalidPathCharacters = Path.GetInvalidPathChars();
 
-            // Don't allow any invalid file system chars for name.
-            int index = enteredCharacter.IndexOfAny(invalidPathCharacters);
-            int invalidFilenameCharacterIndex = enteredCharacter.IndexOfAny(this._invalidFilenameCharacters);
+            // Don't allow any invalid file system chars for name, wherever they were typed or pasted.
+            int index = this.txtName.Text.IndexOfAny(invalidPathCharacters);
+            int invalidFilenameCharacterIndex = this.txtName.Text.IndexOfAny(this._invalidFilenameCharacters);
             if (index != -1 || invalidFilenameCharacterIndex != -1)
             {
+                int invalidIndex = index != -1 ? index : invalidFilenameCharacterIndex;
+                string enteredCharacter = this.txtName.Text[invalidIndex].ToString();
                 this.mapDetailsView.SuspendRedraw();
-                this.txtName.Text = this.txtName.Text.Substring(0, this.txtName.Text.Length - 1);
+                this.txtName.Text = this.txtName.Text.Remove(invalidIndex, 1);
                 this.txtName.SelectionLength = 0;
-                this.txtName.SelectionStart = this.txtName.Text.Length;
+                this.txtName.SelectionStart = invalidIndex;
                 this.mapDetailsView.ResumeRedraw();
                 MessageBox.Show(string.Format(FrsFieldLayout.GetResourceString("InvalidFilenameCharacterMessage"), enteredCharacter));
                 this.txtName.SetFocus();
@@ -1007,8 +1008,6 @@ namespace Velviza.Frs.FieldLayout.Forms
                     this.HideSip();
                 }
 
-                this.SetMaximumDetailedValues();
-
                 // Reset 'name space' to match controls defined in current template file.
                 this.txtName = this.mapDetailsView.Items["txtName"] as ItemTextBox;
                 this.txtDescription = this.mapDetailsView.Items["txtDescription"] as ItemTextBox;
@@ -1018,6 +1017,7 @@ namespace Velviza.Frs.FieldLayout.Forms
                 this.numPlotWidth = this.mapDetailsView.Items["numPlotWidth"] as ItemNumeric;
                 this.numAlleyDepth = this.mapDetailsView.Items["numAlleyDepth"] as ItemNumeric;
                 this.SubscribeEvents();
+                this.SetMaximumDetailedValues();
 
                 this.SetLabelsFromResource();
                 this.SetNumberFormats();

@@ -109,6 +109,9 @@ namespace Velviza.Tests.FieldLayout
                     TapItem(Find<ToolbarControl>(details), 0);
                     Assert.True(details.Visible);
                     view.Items["txtDescription"].Text = "Wheat trial";
+                    // The sizes keep the screen's limits once its template is loaded.
+                    ((ItemNumeric)view.Items["numRanges"]).NumericValue = 5000;
+                    Assert.Equal(1000, ((ItemNumeric)view.Items["numRanges"]).NumericValue);
                     ((ItemNumeric)view.Items["numRanges"]).NumericValue = 3;
                     ((ItemNumeric)view.Items["numRows"]).NumericValue = 4;
                     ((ItemNumeric)view.Items["numPlotWidth"]).NumericValue = 2;
@@ -391,7 +394,9 @@ namespace Velviza.Tests.FieldLayout
                 {
                     var view = Find<DetailView>(details);
                     // Demo disables the name field; the rename path is driven through it all the same.
-                    view.Items["txtName"].Text = "Barley";
+                    // A character a file name cannot hold is taken out wherever it was typed.
+                    view.Items["txtName"].Text = "Bar:ley";
+                    Assert.Equal("Barley", view.Items["txtName"].Text);
                     view.Items["txtDescription"].Text = "Barley trial";
                     ((ItemNumeric)view.Items["numRows"]).NumericValue = 5;
                     TapItem(Find<ToolbarControl>(details), 0);
