@@ -402,10 +402,11 @@ namespace Velviza.FRS.Mobile.Forms
             _newFileMode = _mapInfoForEdit == null;
             // The page view's items come only from its layout template, which LoadPageViews reads.
             AddEditMap_Resize(this, EventArgs.Empty);
-            // If loading fails, the form is closed from inside the constructor.
+            // If loading fails, the form closes once shown: a form closed in its constructor is
+            // disposed before ShowDialog.
             if (!LoadPageViews())
             {
-                Close();
+                Load += (sender, args) => Close();
                 Cursor.Current = Cursors.Default;
             }
             HideToolbarPreviousButton();
@@ -607,7 +608,7 @@ namespace Velviza.FRS.Mobile.Forms
                 {
                     FrsMobile.DisplayMessageFromResource("MapDatabaseCorruptErrorMessage");
                     rval = false;
-                    Close();
+                    Load += (sender, args) => Close();
                 }
                 _subPlotInfo = _database.Map.ReadSubPlotInfoRecord(1);
                 _mapSubPlotDataSource = new MapSubPlot(_mapForEdit, _subPlotInfo);
@@ -1306,25 +1307,25 @@ namespace Velviza.FRS.Mobile.Forms
                 return;
             }
             
-            // Only the last character is tested. It is rejected if it is an invalid path character
-            // or is in _invalidFilenameCharacters.
-            string lastChar = item.Text[item.Text.Length - 1].ToString();
-
+            // Every character is tested, wherever it was typed or pasted. One is rejected if it is
+            // an invalid path character or is in _invalidFilenameCharacters.
             char[] invalidPathChars = Path.GetInvalidPathChars();
 
-            int indexOfInvalidChar = lastChar.IndexOfAny(invalidPathChars);
-            int indexOfInvalidFilenameChar = lastChar.IndexOfAny(this._invalidFilenameCharacters);
+            int indexOfInvalidChar = item.Text.IndexOfAny(invalidPathChars);
+            int indexOfInvalidFilenameChar = item.Text.IndexOfAny(this._invalidFilenameCharacters);
 
             if ((indexOfInvalidChar != -1) || (indexOfInvalidFilenameChar != -1))
             {
+                int invalidIndex = indexOfInvalidChar != -1 ? indexOfInvalidChar : indexOfInvalidFilenameChar;
+                string invalidChar = item.Text[invalidIndex].ToString();
                 pageView.SuspendRedraw();
-                // The character is removed with redraw suspended, and the caret is placed at the
-                // end so typing can continue.
-                item.Text = item.Text.Substring(0, item.Text.Length - 1);
+                // The character is removed with redraw suspended, and the caret is placed where it
+                // stood so typing can continue.
+                item.Text = item.Text.Remove(invalidIndex, 1);
                 item.SelectionLength = 0;
-                item.SelectionStart = item.Text.Length;
+                item.SelectionStart = invalidIndex;
                 pageView.ResumeRedraw();
-                MessageBox.Show(string.Format(FrsMobile.GetResourceString("InvalidFilenameCharacterMessage"), lastChar));
+                MessageBox.Show(string.Format(FrsMobile.GetResourceString("InvalidFilenameCharacterMessage"), invalidChar));
 
                 item.SetFocus();
             }

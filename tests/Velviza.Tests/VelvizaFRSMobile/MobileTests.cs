@@ -279,7 +279,8 @@ namespace Velviza.Tests.Mobile
                     Assert.Equal(FrsMobile.GetResourceString("MapNameAlreadyExistsErrorMessage"), _messages.Last());
                     Assert.False(File.Exists(Path.Combine(_maps, "TEST.sdf")));
 
-                    page.Items["MapName"].Text = "Trial";
+                    page.Items["MapName"].Text = "Tri:al";
+                    Assert.Equal("Trial", page.Items["MapName"].Text);
                     TapItem(toolbar, 2);
                     TapItem(toolbar, 2);
                     TapItem(toolbar, 4);
@@ -381,6 +382,25 @@ namespace Velviza.Tests.Mobile
             Assert.False(File.Exists(trial));
             Assert.Equal("Renamed", ReadMap(Path.Combine(_maps, "Renamed.sdf")).Name);
             Assert.Equal(new[] { "Renamed", "Test" }, Names(list).OrderBy(n => n));
+        }
+
+        [Fact]
+        public void AMapWhoseFileIsGoneIsNotOpenedForEdit()
+        {
+            string trial = Path.Combine(_maps, "Trial.sdf");
+            FrsDatabase.Instance.Map.Disconnect();
+            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
+            FrsDatabase.Instance.Map.Disconnect();
+            var screen = Show(new MapsScreen());
+            var list = Find<AdvancedList>(screen);
+            int row = Names(list).IndexOf("Trial");
+            TapCell(list, row, 0);
+            File.Delete(trial);
+
+            TapCell(list, row, 4);
+
+            Assert.Equal(FrsMobile.GetResourceString("DatabaseFileNotFoundErrorMessage"), _messages.Single());
+            Assert.True(screen.Visible);
         }
 
         [Fact]
