@@ -2067,6 +2067,11 @@ namespace Velviza.Frs.FieldLayout.Forms
                     }
                 }
             }
+            catch (DatabaseException databaseException)
+            {
+                FrsFieldLayout.DisplayMessage(FrsFieldLayout.GetResourceString("MapDatabaseUpdateFailureMessage"));
+                ErrorLogger.WriteErrorToLog("DatabaseException", databaseException.Message, databaseException.StackTrace);
+            }
             finally
             {
                 this.SubscribeGpsEvents();
