@@ -317,9 +317,10 @@ namespace Velviza.FRS.Mobile.Controls
 
             if (FrsMobile.IsInVgaMode(CurrentAutoScaleDimensions))
             {
-                // On VGA only the start size is doubled, for example 20 becomes 40; the zoom list
-                // is left as it is.
+                // On VGA the start size and the zoom list are doubled, for example 20 becomes 40,
+                // so the start size is still found in the list.
                 _currentZoom *= 2;
+                _zoomValues = _zoomValues.ConvertAll(zoom => zoom * 2);
             }
         }
 
