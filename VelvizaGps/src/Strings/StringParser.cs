@@ -42,10 +42,9 @@ namespace Velviza.Gps.Strings
             {
                 try
                 {
-                    // The fraction is read as a whole number, so ".5" gives 5 milliseconds and
-                    // ".500" gives 500; values of 1000 or more make the DateTime constructor
-                    // throw.
-                    millisecond = int.Parse(stringArray[1]);
+                    // The fraction is read as thousandths of a second, so ".5" gives 500
+                    // milliseconds and ".1234" gives 123.
+                    millisecond = int.Parse(stringArray[1].PadRight(3, '0').Substring(0, 3));
                 }
                 catch (FormatException)
                 {

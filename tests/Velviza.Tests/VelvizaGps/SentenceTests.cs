@@ -60,6 +60,9 @@ namespace Velviza.Tests.Gps
             gll.Parse("$GPGLL,4916.45,N,12311.12,W,225444,A,A*5C");
             Assert.Equal(Direction.West, gll.EastWestIndicator);
             Assert.Equal(Status.Valid, gll.Status);
+            // A fraction of a second is read as such: .5 is half a second.
+            gll.Parse("$GPGLL,4916.45,N,12311.12,W,225444.5,A,A*47");
+            Assert.Equal(new System.TimeSpan(0, 22, 54, 44, 500), gll.UtcTime.TimeOfDay);
         }
 
         [Fact]
