@@ -152,7 +152,6 @@ namespace Velviza.Gps
                         switch (message)
                         {
                             case (int) PowerState.On:
-                                MessageBox.Show("On");
                                 // OnResume and OnSuspend are raised on the queue thread, not the
                                 // UI thread. Handlers that touch controls must marshal back with
                                 // Control.Invoke.
@@ -1370,17 +1369,9 @@ namespace Velviza.Gps.Shapes
                 distanceFromProjectedCenterX -= .5;
             }
 
-            distanceFromProjectedCenterX = distanceFromProjectedCenterX > 0
-                                               ? distanceFromProjectedCenterX + 5
-                                               : distanceFromProjectedCenterX - 5;
-
-            distanceFromProjectedCenterY = distanceFromProjectedCenterY > 0
-                                               ? distanceFromProjectedCenterY + 5
-                                               : distanceFromProjectedCenterY - 5;
-
             // Worked example: projected centre (100, 100), point (103, 96), zoom 2, rotation 0,
-            // map centre (120, 160). dx = 3 × 2 = 6, then 6.5, then 11.5, so x = 131. dy = 4 × 2 =
-            // 8, then 13, so y = 173.
+            // map centre (120, 160). dx = 3 × 2 = 6, then 6.5, so x = 126. dy = 4 × 2 = 8, so
+            // y = 168.
             int x = mapCenter.X + (int) distanceFromProjectedCenterX;
             int y = mapCenter.Y + (int) distanceFromProjectedCenterY;
 

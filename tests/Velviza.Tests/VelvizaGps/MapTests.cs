@@ -42,6 +42,12 @@ namespace Velviza.Tests.Gps
                 Assert.InRange((southWest.Y + farCorner.Y) / 2, 145, 155);
                 Assert.Equal(southWest, polygon.ScreenCoordinates[0]);
                 Assert.True(point.IsTapOn(point.ScreenCoordinate));
+                // A point on the field's north-west corner is drawn on that corner.
+                var onCorner = new GpsPoint(north, "post");
+                mapper.Project(onCorner);
+                mapper.SetScreenCoordinates(onCorner, graphics, settings);
+                Assert.InRange(onCorner.ScreenCoordinate.X - polygon.ScreenCoordinates[3].X, -1, 1);
+                Assert.InRange(onCorner.ScreenCoordinate.Y - polygon.ScreenCoordinates[3].Y, -1, 1);
 
                 graphics.Clear(Color.White);
                 polygon.Draw(settings, graphics);
