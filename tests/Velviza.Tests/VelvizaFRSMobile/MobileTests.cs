@@ -348,10 +348,7 @@ namespace Velviza.Tests.Mobile
         [Fact]
         public void AMapIsRenamedAndItsSizeLockedOnceItHasData()
         {
-            string trial = Path.Combine(_maps, "Trial.sdf");
-            FrsDatabase.Instance.Map.Disconnect();
-            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
-            FrsDatabase.Instance.Map.Disconnect();
+            string trial = CreateTrialMap();
             using (var connection = new System.Data.SqlServerCe.SqlCeConnection("Data Source=" + trial))
             {
                 connection.Open();
@@ -360,10 +357,8 @@ namespace Velviza.Tests.Mobile
                 insert.Parameters.AddWithValue("@value", 7);
                 insert.ExecuteNonQuery();
             }
-            var screen = Show(new MapsScreen());
-            var list = Find<AdvancedList>(screen);
-            int row = Names(list).IndexOf("Trial");
-            TapCell(list, row, 0);
+            int row;
+            AdvancedList list = ShowMapsAndOpenRow("Trial", out row);
             RunWhenShown<AddEditMapScreen>(() => TapCell(list, row, 4), edit =>
                 {
                     var page = Find<DetailView>(edit);
@@ -387,33 +382,23 @@ namespace Velviza.Tests.Mobile
         [Fact]
         public void AMapWhoseFileIsGoneIsNotOpenedForEdit()
         {
-            string trial = Path.Combine(_maps, "Trial.sdf");
-            FrsDatabase.Instance.Map.Disconnect();
-            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
-            FrsDatabase.Instance.Map.Disconnect();
-            var screen = Show(new MapsScreen());
-            var list = Find<AdvancedList>(screen);
-            int row = Names(list).IndexOf("Trial");
-            TapCell(list, row, 0);
+            string trial = CreateTrialMap();
+            int row;
+            AdvancedList list = ShowMapsAndOpenRow("Trial", out row);
             File.Delete(trial);
 
             TapCell(list, row, 4);
 
             Assert.Equal(FrsMobile.GetResourceString("DatabaseFileNotFoundErrorMessage"), _messages.Single());
-            Assert.True(screen.Visible);
+            Assert.True(list.FindForm().Visible);
         }
 
         [Fact]
         public void AMapIsNotRenamedOntoAnotherMapsFile()
         {
-            string trial = Path.Combine(_maps, "Trial.sdf");
-            FrsDatabase.Instance.Map.Disconnect();
-            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
-            FrsDatabase.Instance.Map.Disconnect();
-            var screen = Show(new MapsScreen());
-            var list = Find<AdvancedList>(screen);
-            int row = Names(list).IndexOf("Trial");
-            TapCell(list, row, 0);
+            string trial = CreateTrialMap();
+            int row;
+            AdvancedList list = ShowMapsAndOpenRow("Trial", out row);
             RunWhenShown<AddEditMapScreen>(() => TapCell(list, row, 4), edit =>
                 {
                     Find<DetailView>(edit).Items["MapName"].Text = "Test";
@@ -645,6 +630,25 @@ namespace Velviza.Tests.Mobile
             Assert.Equal(1, details.CurrentPageIndex);
             TapItem(toolbar, 4);
             Assert.False(screen.Visible);
+        }
+
+        /// <summary>The 4x3 Tree map "Trial" in the maps folder, its database closed again.</summary>
+        private string CreateTrialMap()
+        {
+            string trial = Path.Combine(_maps, "Trial.sdf");
+            FrsDatabase.Instance.Map.Disconnect();
+            FrsDatabase.Instance.CreateNewMap(trial, new Map { Name = "Trial", Type = Map.MapType.Tree, MapSize = new MapSize(4, 3) }, true);
+            FrsDatabase.Instance.Map.Disconnect();
+            return trial;
+        }
+
+        /// <summary>The maps screen shown with the named map's row opened, as a tap on it opens it.</summary>
+        private static AdvancedList ShowMapsAndOpenRow(string name, out int row)
+        {
+            AdvancedList list = Find<AdvancedList>(Show(new MapsScreen()));
+            row = Names(list).IndexOf(name);
+            TapCell(list, row, 0);
+            return list;
         }
 
         private static Map ReadMap(string path)
